@@ -1,0 +1,11 @@
+namespace QuavoBex.Sales.Core.Enums
+{
+	public enum FeedbackBehaviour
+	{
+		/// <summary>
+		/// Starts at 1, so 0 is not a valid value.
+		/// </summary>
+		General = 1,
+		Order = 2
+	}
+}

@@ -1,0 +1,13 @@
+namespace QuavoBex.Sales.Core.Models
+{
+	/// <summary>
+	/// The values are implicit ordinals, so their order must stay fixed.
+	/// </summary>
+	public enum CustomerInfoType
+	{
+		Text,
+		FAQ,
+		Rate,
+		Contact
+	}
+}

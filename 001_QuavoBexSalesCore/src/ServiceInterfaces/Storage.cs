@@ -1,0 +1,12 @@
+namespace QuavoBex.Sales.Core.ServiceInterfaces
+{
+    /// <summary>
+    /// Where stored data is kept. The numbers are fixed ordinals.
+    /// </summary>
+    public enum Storage
+    {
+        SessionStorage = 0,
+        LocalStorage = 1,
+        Database = 2,
+    }
+}

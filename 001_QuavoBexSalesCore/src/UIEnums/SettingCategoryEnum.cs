@@ -1,0 +1,10 @@
+namespace QuavoBex.Sales.Core.UIEnums
+{
+    /// <summary>
+    /// Groups of settings.
+    /// </summary>
+    public enum SettingCategoryEnum
+    {
+        MainSetting = 0,
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using QuavoBex.Sales.Core.Models;
+
+namespace QuavoBex.Sales.Core.UIModels
+{
+    public class TableOrderingUIModel : BaseModel
+    {
+        public int SalesChannelID { get; set; }
+        public string CustomerName { get; set; }
+        public string Description { get; set; }
+        public int BranchID { get; set; }
+        public string BranchName { get; set; }
+        public string TableNumber { get; set; }
+        public string ScanCompleteNotice { get; set; }
+
+        public string QRScanText { get; set; }
+
+        /// <summary>
+        /// Callback for a finished QR scan. It may be null if never set, so check it before
+        /// invoking.
+        /// </summary>
+        public Action OnScanCompletion { get; set; }
+
+
+
+    }
+}

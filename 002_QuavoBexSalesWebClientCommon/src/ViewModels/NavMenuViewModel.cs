@@ -1,0 +1,69 @@
+using System.Threading.Tasks;
+using QuavoBex.Sales.Core.Classes;
+using QuavoBex.Sales.Core.Extensions;
+using QuavoBex.Sales.Core.Helpers;
+using QuavoBex.Sales.Core.ServiceInterfaces;
+using QuavoBex.Sales.Core.UIEnums;
+using QuavoBex.Sales.Core.ViewModels;
+using QuavoBex.Sales.Web.Client.Common.Services;
+
+namespace QuavoBex.Sales.Web.Client.Common.ViewModels
+{
+    /// <summary>
+    /// Menu state: the branch id passed to the page plus the settings that decide which menu items
+    /// show.
+    /// </summary>
+    public class NavMenuViewModel : BaseViewModel<string>
+    {
+        IWebConfigurationDataService _webConfigurationDataService;
+        private Globals _globals;
+        public NavMenuViewModel(INavService navService,
+          IDialogService dialogService,
+          ILoggingApiService loggingApiService,
+          IConfigurationDataService configurationDataService,
+          ILocalStorageService localStorageService,
+          Globals globals
+          )
+          : base(navService, dialogService, loggingApiService, configurationDataService, localStorageService)
+        {
+            _webConfigurationDataService = (IWebConfigurationDataService) configurationDataService;
+            _localStorageService = localStorageService;
+            _globals = globals;
+        }
+
+        public string BranchIdEncode { get; set; }
+        public bool ManageSetting { get; set; }
+        /// <summary>
+        /// The system id is shown as its Systems enum name split into words.
+        /// </summary>
+        public string RestaurantName => ((Systems) _globals.SystemID).ToString().SplitCamelCase();
+
+        protected override async Task InitCode(string id)
+        {
+            // The branch id is stored locally before the property is set so later pages can read
+            // it.
+            await _localStorageService.SetData(DataName.BranchIdEncode, id);
+            BranchIdEncode = id;
+        }
+
+        public async Task GetInitialSetting()
+        {
+            var managePerBranch = await _webConfigurationDataService.GetSettingsValueBySystemId("ManagePerBranch");
+            // A missing or non-boolean setting parses as false, so per-branch management is off by
+            // default.
+            var res = bool.TryParse(managePerBranch, out var result);
+            ManageSetting = result;
+            await _localStorageService.SetData(DataName.ManagePerBranch, result);
+
+          var isUserFeedbackGeneral=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackGeneral.ToString());
+            var isUserFeedbackGeneralR= bool.TryParse(isUserFeedbackGeneral, out var result1);
+            // The two feedback flags also default to false when the setting is missing or
+            // unreadable.
+            ShowGeneralFeedbacks = result1;
+
+          var isUserFeedbackPostOrder=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackPostOrder.ToString());
+            var isUserFeedbackPostOrderR= bool.TryParse(isUserFeedbackPostOrder, out var result2);
+            ShowOrderFeedbacks = result2;
+        }
+    }
+}

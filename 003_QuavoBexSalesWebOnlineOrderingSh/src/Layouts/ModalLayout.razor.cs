@@ -1,0 +1,89 @@
+using Blazored.Modal;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Rendering;
+using System;
+using System.Threading.Tasks;
+using QuavoBex.Sales.Core.ServiceInterfaces;
+using QuavoBex.Sales.Core.ViewModels;
+
+namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
+{
+    /// <summary>
+    /// Layout for content shown inside a Blazored modal; re-renders when the shared view model
+    /// reports a change and closes itself when the navigation service raises its hide-popup event.
+    /// </summary>
+    public class ModalLayout : LayoutComponentBase
+    {
+        [Inject]
+        private INavService _navService { get; set; }
+        [Inject]
+        private BasicViewModel vm { get; set; }
+        [Inject]
+        private NavigationManager NavigationManager { get; set; }
+        [Parameter]
+        public RenderFragment PageContent { get; set; }
+        [CascadingParameter] BlazoredModalInstance BlazoredModalInstance { get; set; }
+        public bool IsRendreing { get; set; } = false;
+
+        /// <summary>
+        /// The handlers attached here are never detached, so each layout instance stays subscribed
+        /// to the injected services after it goes away.
+        /// </summary>
+        protected override Task OnInitializedAsync()
+        {
+            // While this flag is set BuildRenderTree emits nothing, so the StateHasChanged below
+            // renders an empty tree.
+            IsRendreing = true;
+            vm.PropertyHasChanged += () =>
+            {
+                OnPropertyChangeHandler();
+                return;
+            };
+            _navService.HidePopupEvent += () =>
+            {
+                close();
+                return;
+            };
+            // Marks the popup as open for the navigation service; nothing in this class sets it
+            // back to false.
+            _navService.IsPopUpInUse = true;
+            StateHasChanged();
+            IsRendreing = false;
+            return base.OnInitializedAsync();
+        }
+
+
+        /// <summary>
+        /// Cancelling closes the modal; with no cascaded modal instance the hide request is
+        /// ignored.
+        /// </summary>
+        async void close()
+        {
+            if (BlazoredModalInstance != null)
+            {
+                await BlazoredModalInstance.CancelAsync();
+            }
+        }
+        async void OnPropertyChangeHandler()
+        {
+            // The view model event may be raised off the renderer's synchronization context, so
+            // the re-render is marshalled through InvokeAsync.
+            await InvokeAsync(() =>
+            {
+                StateHasChanged();
+                return;
+            });
+        }
+        protected override void BuildRenderTree(RenderTreeBuilder __builder)
+        {
+
+
+            if (!IsRendreing)
+            {
+                __builder.AddContent(0, PageContent);
+            }
+        }
+
+    }
+
+}
