@@ -6,6 +6,8 @@ namespace QuavoBex.Sales.Core.Classes
 	public enum ErrorDialogStyle
 	{
 		Full,
-		Friendly
+		Friendly,
+		ContinueCancel,
+		Toast
 	}
 }

@@ -11,5 +11,6 @@ namespace QuavoBex.Sales.Core.Classes
 		PermissionDenied,
 		NoLocationReturned,
 		UnknownException,
+		Error,
 	}
 }

@@ -8,6 +8,7 @@ namespace QuavoBex.Sales.Core.Classes
 		Minimal = 1,
 		Normal = 2,
 		Debug = 3,
+		Info = Normal,
 	}
 
 }

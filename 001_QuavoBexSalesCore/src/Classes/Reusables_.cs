@@ -1,12 +1,9 @@
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
-using QuavoBex.Sales.Core.Classes.Cart;
 using QuavoBex.Sales.Core.Models;
-using QuavoBex.Sales.Core.Repositories;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Core.ViewModels.Basket;
 
 namespace QuavoBex.Sales.Core.Classes
 {

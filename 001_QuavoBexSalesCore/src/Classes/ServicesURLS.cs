@@ -1,6 +1,5 @@
 using System.ComponentModel.Design.Serialization;
 using System.Dynamic;
-using QuavoBex.Sales.Core.Repositories;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 
 namespace QuavoBex.Sales.Core.Classes

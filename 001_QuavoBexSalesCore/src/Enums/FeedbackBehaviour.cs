@@ -6,6 +6,8 @@ namespace QuavoBex.Sales.Core.Enums
 		/// Starts at 1, so 0 is not a valid value.
 		/// </summary>
 		General = 1,
-		Order = 2
+		Order = 2,
+		GeneralFeedback = General,
+		OrderFeedback = Order
 	}
 }

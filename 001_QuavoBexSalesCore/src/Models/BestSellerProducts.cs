@@ -2,9 +2,7 @@ using QuavoBex.Sales.Core.Dtos;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.ComponentModel.DataAnnotations;
 using QuavoBex.Sales.Core.Classes;
-using Flurl.Http;
 using AutoMapper;
-using QuavoBex.Sales.Core.Services.Admin;
 
 namespace QuavoBex.Sales.Core.Models
 {

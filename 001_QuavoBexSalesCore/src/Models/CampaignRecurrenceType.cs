@@ -18,6 +18,8 @@ namespace QuavoBex.Sales.Core.Models
 		[EnumMember]
 		Quarterly,
 		[EnumMember]
-		Annually
+		Annually,
+		[EnumMember]
+		Manual
 	}
 }

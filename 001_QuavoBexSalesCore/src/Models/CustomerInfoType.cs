@@ -8,6 +8,10 @@ namespace QuavoBex.Sales.Core.Models
 		Text,
 		FAQ,
 		Rate,
-		Contact
+		Contact,
+		Link,
+		TermsAndConditions,
+		PrivacyPolicy,
+		Faqs = FAQ
 	}
 }

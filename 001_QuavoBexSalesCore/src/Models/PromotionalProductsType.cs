@@ -8,5 +8,7 @@ namespace QuavoBex.Sales.Core.Models
 		None,
 		SpinToWin,
 		FreeProductOnRegistration,
+		PromoBoughtProduct,
+		Undefined = None,
 	}
 }

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using QuavoBex.Dtos.Sales;
 
 namespace QuavoBex.Sales.Core.Models
 {

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Flurl;
 using Newtonsoft.Json.Linq;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;

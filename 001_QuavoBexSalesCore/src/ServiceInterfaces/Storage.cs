@@ -8,5 +8,8 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         SessionStorage = 0,
         LocalStorage = 1,
         Database = 2,
+        Api = 3,
+        Default = 4,
+        LoggedInUser = 5,
     }
 }

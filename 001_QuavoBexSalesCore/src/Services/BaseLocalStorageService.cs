@@ -30,6 +30,16 @@ namespace QuavoBex.Sales.Core.Services
         }
 
         /// <summary>
+        /// A member without a StoreIn attribute is kept in the default place.
+        /// </summary>
+        protected Storage GetDataNameStorageLocation(DataName dataName)
+        {
+            var memberInfo = typeof(DataName).GetField(System.Enum.GetName(typeof(DataName), dataName));
+            var storeIn = System.Attribute.GetCustomAttribute(memberInfo, typeof(StoreInAttribute));
+            return storeIn == null ? Storage.Default : System.Enum.Parse<Storage>(storeIn.ToString());
+        }
+
+        /// <summary>
         /// Nullable wrappers are unwrapped first, so int? counts as simple just like int.
         /// </summary>
         protected bool IsSimpleType(System.Type type)

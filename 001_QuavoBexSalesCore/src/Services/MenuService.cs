@@ -9,7 +9,6 @@ using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Core.ViewModels;
-using static QuavoBex.Sales.Core.UIModels.MenuProductsUI;
 
 namespace QuavoBex.Sales.Core.Services
 {
@@ -128,7 +127,7 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public double GetImageWidth()
         {
-            var retinaFactor = PhotoService.GetRetinaFactor().retinaFactorWidth;
+            var retinaFactor = PhotoService.GetRetinaFactor().Item1;
             var productListImageWidth = 192;
             return productListImageWidth * retinaFactor;
         }

@@ -168,7 +168,7 @@ namespace QuavoBex.Sales.Core.Services
                 // branch is chosen, meaning a branch ID above zero.
                 if (itemSalesChannelList.Any(x => x.SalesChannelID == currentSalesChannelID) && currentBranchID > 0) //Check if this item is assigned to the current sales channel.
                 {
-                    await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, forceBlockade: true);
+                    await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, true);
                 }
 
                 else if (itemSalesChannelList.Any(x => x.SalesChannelID == currentSalesChannelID) && currentBranchID <= 0) //Check if this item is assigned to the current sales channel, and the branch is not selected
@@ -183,7 +183,7 @@ namespace QuavoBex.Sales.Core.Services
                     // Navigation to the details page is deferred until the branch popup closes.
                     await _salesChannelService.SelectBranchPopup(itemSalesChannel, onCloseActions: async () =>
                     {
-                        await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, forceBlockade: true);
+                        await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, true);
                     });
                 }
 
@@ -193,7 +193,7 @@ namespace QuavoBex.Sales.Core.Services
 
                     await _salesChannelService.SelectSalesChannelPopup(itemSalesChannelList, forceMessage: true, onCloseActions: async () =>
                     {
-                        await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, forceBlockade: true);
+                        await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, true);
                     });
                 }
 
@@ -207,7 +207,7 @@ namespace QuavoBex.Sales.Core.Services
                         //Ask the user to choose a sales channel from the ones that the item is assigned to.
                         await _salesChannelService.SelectSalesChannelPopup(itemSalesChannelList, forceMessage: false, onCloseActions: async () =>
                         {
-                            await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, forceBlockade: true);
+                            await _navService.NavigateTo<ProductDetailsPageViewModel, int>(menuItemID, true);
                         });
                     }
                 }

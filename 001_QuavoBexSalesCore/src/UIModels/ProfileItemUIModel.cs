@@ -1,5 +1,4 @@
 using QuavoBex.Sales.Core.UIEnums;
-using QuavoBex.Sales.Core.UIExtensions;
 
 namespace QuavoBex.Sales.Core.UIModels {
     public class ProfileItemUIModel : BaseUIModel {

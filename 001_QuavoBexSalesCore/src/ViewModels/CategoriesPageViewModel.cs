@@ -46,7 +46,7 @@ namespace QuavoBex.Sales.Core.ViewModels
 
             // The width factor scales the 192-unit tile width, so a factor of 2 requests images
             // 384 pixels wide.
-            var factor = _photoService.GetRetinaFactor().width;
+            var factor = _photoService.GetRetinaFactor().Item1;
             var imageWidth = (192 * factor);
 
             // Online-shop channels never read a stored branch, so they always fall through to the
@@ -115,7 +115,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                 {
                     ItemID = category.MenuCategoryID,
                     ItemBtnMainText = category.Name,
-                    ItemBgIMage = await _photoService.GenerateImageQueryParams(categoryImageName, width: imageWidth),
+                    ItemBgIMage = await _photoService.GenerateImageQueryParams(categoryImageName, imageWidth: imageWidth),
                 };
 
                 Categories.Add(item);
@@ -134,7 +134,7 @@ namespace QuavoBex.Sales.Core.ViewModels
 
             // A missing or unparsable setting value leaves showAllergiesPopup false, so the notice
             // is not shown.
-            bool.TryParse(await _configurationDataService.GetSettingsValues(SettingNameEnum.ShowAllergyPopup), out bool showAllergiesPopup);
+            bool.TryParse(await _configurationDataService.GetSettingsValueBySystemId(SettingNameEnum.ShowAllergyPopup.ToString()), out bool showAllergiesPopup);
 
             // Busy is cleared before the notice opens, so the page is not left busy while the
             // popup is up.

@@ -4,7 +4,6 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.UIEnums;
 using QuavoBex.Sales.Core.UIModels;
-using Services = QuavoBex.Sales.Core.Services.Interfaces;
 
 namespace QuavoBex.Sales.Core.ViewModels
 {
@@ -14,8 +13,8 @@ namespace QuavoBex.Sales.Core.ViewModels
     /// </summary>
     public class ChangeCountryViewModel : BaseViewModel
     {
-        private Services.IBagService _bagService;
-        private Services.ILocationService _locationService;
+        private Services.Interfaces.IBagService _bagService;
+        private Services.Interfaces.ILocationService _locationService;
 
         public ChangeCountryViewModel(
             INavService navService,
@@ -23,8 +22,8 @@ namespace QuavoBex.Sales.Core.ViewModels
             ILoggingApiService loggingApiService,
             IConfigurationDataService configurationDataService,
             ILocalStorageService localStorageService,
-            Services.IBagService bagService,
-            Services.ILocationService locationService)
+            Services.Interfaces.IBagService bagService,
+            Services.Interfaces.ILocationService locationService)
             : base(navService,
             dialogService,
             loggingApiService,
@@ -96,7 +95,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             }
             else
             {
-                await _navService.GoBack(backDialogModel: false);
+                await _navService.GoBack(callPreviousPagesInit: false);
             }
         }
 
@@ -121,13 +120,13 @@ namespace QuavoBex.Sales.Core.ViewModels
             // Runs even after a failure, so the popup closes and the page is left whether or not
             // the change succeeded.
             await _navService.HidePopup(false);
-            await _navService.GoBack(backDialogModel: false);
+            await _navService.GoBack(callPreviousPagesInit: false);
         }
 
         private async Task ExecuteCancelSelectedCountryChanged()
         {
             await _navService.HidePopup(false);
-            await _navService.GoBack(backDialogModel: false);
+            await _navService.GoBack(callPreviousPagesInit: false);
         }
     }
 }

@@ -6,7 +6,6 @@ using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.UIEnums;
 using QuavoBex.Sales.Core.UIModels;
 using Timers = System.Timers;
-using Services = QuavoBex.Sales.Core.Services.Interfaces;
 
 namespace QuavoBex.Sales.Core.ViewModels
 {
@@ -16,7 +15,7 @@ namespace QuavoBex.Sales.Core.ViewModels
     /// </summary>
     public class ChangePasswordPageViewModel : BaseViewModel<ChangePasswordUIModel>
     {
-        private readonly Services.IAccountService _accountService;
+        private readonly Services.Interfaces.IAccountService _accountService;
 
         #region Contractors
 
@@ -26,7 +25,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             ILoggingApiService loggingApiService,
             IConfigurationDataService configurationDataService,
             ILocalStorageService localStorageService,
-            Services.IAccountService accountService)
+            Services.Interfaces.IAccountService accountService)
             : base(navService, dialogService, loggingApiService, configurationDataService, localStorageService)
         {
             _accountService = accountService;
@@ -398,7 +397,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                     (_ReSendCode =
                         new Command(async () =>
                         {
-                            await _navService.GoBack(backDialogModel: false);
+                            await _navService.GoBack(callPreviousPagesInit: false);
                         })
                     );
             }
@@ -504,8 +503,8 @@ namespace QuavoBex.Sales.Core.ViewModels
                 {
                     // Goes back twice to leave this page and the one before it, then confirms the
                     // change.
-                    await _navService.GoBack(backDialogModel: false);
-                    await _navService.GoBack(backDialogModel: false);
+                    await _navService.GoBack(callPreviousPagesInit: false);
+                    await _navService.GoBack(callPreviousPagesInit: false);
                     await _dialogService.ShowMessageBox("Password has been changed", "Info");
                     // Returns with IsBusy still true; only failures and a false result reach the
                     // reset below.

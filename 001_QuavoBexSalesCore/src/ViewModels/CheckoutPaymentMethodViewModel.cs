@@ -1,10 +1,6 @@
 using System.Net.Http;
 using System.Threading.Tasks;
-using Flurl;
-using Flurl.Http;
 using Newtonsoft.Json;
-using QuavoBex.Sales.Core.Affirm;
-using QuavoBex.Sales.Core.Affirm.Models;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 

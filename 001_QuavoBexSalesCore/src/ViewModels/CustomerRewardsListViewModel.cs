@@ -59,7 +59,7 @@ namespace QuavoBex.Sales.Core.ViewModels
 
         protected override async Task ExecuteCancelPopup()
         {
-            await _navService.HidePopup(backDialogModel: false);
+            await _navService.HidePopup(callLastPageInit: false);
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
-using QuavoBex.Sales.Core.Resources.Enums;
 
 namespace QuavoBex.Sales.Core.Models.OrderModels
 {

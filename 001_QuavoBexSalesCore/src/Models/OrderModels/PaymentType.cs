@@ -1,6 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using QuavoBex.Sales.Core.Repositories;
-using Flurl;
 using System.ComponentModel.DataAnnotations.Schema;
 
 namespace QuavoBex.Sales.Core.Models.OrderModels

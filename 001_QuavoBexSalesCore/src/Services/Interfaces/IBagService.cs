@@ -2,7 +2,6 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.Models.OrderModels;
 using QuavoBex.Sales.Core.UIModels;
-using QuavoBex.Sales.Core.ViewModels.Rtl;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

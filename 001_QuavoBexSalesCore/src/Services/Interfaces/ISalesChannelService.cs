@@ -17,11 +17,11 @@ namespace QuavoBex.Sales.Core.Services.Interfaces
         Task ChangeSalesChannel(SalesChannel newSalesChannel, bool navigateAfterChange);
         Task ChangeSalesChannel(HomeListItemUIModel newHomeListItemUI, bool navigateAfterChange);
         /// <summary>
-        /// afterSelectionAction runs once a channel is picked. showWarning adds a warning to the
+        /// onCloseActions runs once a channel is picked. forceMessage adds a warning to the
         /// popup.
         /// </summary>
-        Task SelectSalesChannelPopup(IEnumerable<SalesChannel> salesChannels, bool showWarning = false, Action afterSelectionAction = null);
-        Task SelectBranchPopup(SalesChannel salesChannel, Action afterSelectionAction = null);
+        Task SelectSalesChannelPopup(IEnumerable<SalesChannel> salesChannels, bool forceMessage = false, Action onCloseActions = null);
+        Task SelectBranchPopup(SalesChannel salesChannel, Action onCloseActions = null);
         /// <summary>
         /// Raised after a sales channel change completes.
         /// </summary>

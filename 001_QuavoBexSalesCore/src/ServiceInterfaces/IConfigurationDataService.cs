@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using QuavoBex.Sales.Core.Classes;
+using QuavoBex.Sales.Core.Dtos;
+using QuavoBex.Sales.Core.Models;
+using QuavoBex.Sales.Core.UIEnums;
+using QuavoBex.Sales.Core.UIModels;
+
+namespace QuavoBex.Sales.Core.ServiceInterfaces
+{
+    /// <summary>
+    /// The product's backend: configuration, menus, customers and orders of the current system.
+    /// Every call throws OfflineException when the backend cannot be reached.
+    /// </summary>
+    public interface IConfigurationDataService
+    {
+        Task ShakeApiHands();
+
+        Task<List<Country>> SystenCountries();
+        Task<List<SystemCountryUIModel>> GetSystemsCountriesForChangeCountry();
+        Task<List<S_Languages>> GetAllLanguagesAndFlags(bool withFlags);
+        Task<S_Languages> GetLanguageDetails(int languageId);
+        Task<S_TextResources> GetTextResource(TextResourceKeys key);
+        Task<string> GetSettingsValueBySystemId(string settingName);
+
+        Task<List<HomeListItemUIModel>> HomeListItems(int countryID, bool includeHidden);
+        Task<List<SalesChannel>> GetSalesChannelBySystemID();
+        Task<List<Branch>> GetBranchNamesBySystemId();
+        Task<List<LocationListItemUIModel>> LocationListItems(int salesChannelId, byte countryId);
+
+        Task<int> GetMenuID(int salesChannelId, int branchId, int oldMenuId = 0);
+        Task<List<MenuCategory>> GetMenuCategories(int menuId, int branchId);
+        Task<List<ProductListGroup>> GetProductListGroups(int branchId, int salesChannelId, int customerId);
+        Task<List<ProductListItemUIModel>> GetProducts(int menuCategoryId, int branchId, int salesChannelId);
+        Task<List<BestSellerProductsUIModel>> GetBestSellerProducts(int branchId, int salesChannelId);
+        Task<List<SalesChannel>> GetProductSalesChannels(int productId);
+        Task<List<SalesChannel>> GetMenuItemSalesChannels(int menuItemId);
+        Task<List<MenuItem>> GetProductMenuItems(int productId, int salesChannelId);
+        Task<ProductVariant> GetProductNutritionalInformation(int productVariantId);
+        Task<IEnumerable<InstagramItemUIModel>> InstamPostProductsUI();
+
+        Task<BagUIModel> ValidateBag(BagUIModel bag);
+        Task<bool> CheckServiceChargeDiscount(int branchId, string code);
+
+        Task<PersonalDetailsUIModel> GetPersonalDetail(int customerId);
+        Task<List<CustomerAddress>> GetCustomerAddresses(int customerId);
+        Task<CustomerAddress> PostCustomerAddress(CustomerAddress customerAddress);
+        Task<List<PersonalDetailsPaymentItemUIModel>> GetCustomerPaymentMethodsUI(int customerId, int countryId);
+        Task<CustomerPaymentMethod> GetCustomerPaymentMethod(int customerPaymentMethodId);
+        Task<CustomerPaymentMethod> AddEditCustomerPaymentMethod(CustomerPaymentMethod customerPaymentMethod);
+        Task DeleteCustomerPaymentMethod(int customerPaymentMethodId);
+        Task<bool> SetCustomerFavourite(int productVariantId, int customerId, bool addedToWishlist);
+        Task<Tuple<bool, double, string>> ResendVerificationCodeExpiredInHours(VerificationData verificationData);
+        Task<ResetCodeDto> CheckResetCodeAndGenerateNewGuid(string code);
+        Task<bool> ResetPassword(ResetCodeDto resetCode);
+
+        Task<List<CustomerInfoItem>> LinkCustomerInfoItems(byte countryId, int languageId);
+        Task<CustomerInfoItem> CustomerIntoItemDetails(CustomerInfoItem customerInfoItem, int languageId);
+        Task<List<FeedbackTypes>> GetFeedbackTypes();
+    }
+}
