@@ -18,6 +18,7 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task ShakeApiHands();
 
         Task<List<Country>> SystenCountries();
+        Task<SystemsCountries> GetSystemCountryBySubDomain(string subDomain);
         Task<List<SystemCountryUIModel>> GetSystemsCountriesForChangeCountry();
         Task<List<S_Languages>> GetAllLanguagesAndFlags(bool withFlags);
         Task<S_Languages> GetLanguageDetails(int languageId);
@@ -28,6 +29,11 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task<List<SalesChannel>> GetSalesChannelBySystemID();
         Task<List<Branch>> GetBranchNamesBySystemId();
         Task<List<LocationListItemUIModel>> LocationListItems(int salesChannelId, byte countryId);
+        /// <summary>
+        /// The channel's branches in the country, nearest first, each with its distance from the
+        /// point in the country's unit.
+        /// </summary>
+        Task<List<LocationListItemUIModel>> GetNearestLocations(int salesChannelId, byte countryId, double latitude, double longitude);
 
         Task<int> GetMenuID(int salesChannelId, int branchId, int oldMenuId = 0);
         Task<List<MenuCategory>> GetMenuCategories(int menuId, int branchId);

@@ -11,10 +11,17 @@ namespace QuavoBex.Sales.Core.ViewModels
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        private static Action _propertyHasChanged;
+
         /// <summary>
-        /// Raised with every property change, for views that only need to re-render.
+        /// Raised when a property of any view model changes, so a layout re-renders whatever
+        /// page or popup it holds. The client runs one user per process, so one list serves all.
         /// </summary>
-        public event Action PropertyHasChanged;
+        public event Action PropertyHasChanged
+        {
+            add => _propertyHasChanged += value;
+            remove => _propertyHasChanged -= value;
+        }
 
         private bool _isBusy;
         public bool IsBusy
@@ -30,7 +37,7 @@ namespace QuavoBex.Sales.Core.ViewModels
         public void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-            PropertyHasChanged?.Invoke();
+            _propertyHasChanged?.Invoke();
         }
     }
 }
