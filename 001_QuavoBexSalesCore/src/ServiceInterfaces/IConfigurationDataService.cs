@@ -19,11 +19,13 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
 
         Task<List<Country>> SystenCountries();
         Task<SystemsCountries> GetSystemCountryBySubDomain(string subDomain);
+        Task<SystemsCountries> GetSystemCountry(byte countryId);
         Task<List<SystemCountryUIModel>> GetSystemsCountriesForChangeCountry();
         Task<List<S_Languages>> GetAllLanguagesAndFlags(bool withFlags);
         Task<S_Languages> GetLanguageDetails(int languageId);
         Task<S_TextResources> GetTextResource(TextResourceKeys key);
         Task<string> GetSettingsValueBySystemId(string settingName);
+        Task<List<CountryDialingCode>> GetCountryDialingCodes();
 
         Task<List<HomeListItemUIModel>> HomeListItems(int countryID, bool includeHidden);
         Task<List<SalesChannel>> GetSalesChannelBySystemID();
@@ -49,6 +51,11 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task<BagUIModel> ValidateBag(BagUIModel bag);
         Task<bool> CheckServiceChargeDiscount(int branchId, string code);
 
+        /// <summary>
+        /// A customer token for the email and password, or null when they do not match.
+        /// </summary>
+        Task<AuthResponse> CustomerSignIn(LoginDto loginDto);
+        Task<PersonalDetailsUIModel> GetSignedInCustomer(AuthResponse authResponse);
         Task<PersonalDetailsUIModel> GetPersonalDetail(int customerId);
         Task<List<CustomerAddress>> GetCustomerAddresses(int customerId);
         Task<CustomerAddress> PostCustomerAddress(CustomerAddress customerAddress);
@@ -58,10 +65,22 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task DeleteCustomerPaymentMethod(int customerPaymentMethodId);
         Task<bool> SetCustomerFavourite(int productVariantId, int customerId, bool addedToWishlist);
         Task<Tuple<bool, double, string>> ResendVerificationCodeExpiredInHours(VerificationData verificationData);
+        Task<Tuple<bool, ushort, string>> ResendVerificationCode(VerificationData verificationData);
+        Task<bool> CheckVerificationCode(VerificationData verificationData);
+        Task<Tuple<bool, string>> SendPasswordResetCode(VerificationData verificationData);
+        Task<int> CountUnreadNotifications(int customerId);
+        Task<CustomerTransactionSumDto> GetCustomerPointsByBranch(int customerId, int branchId, int countryId);
+        Task<CustomerTransactionSumDto> GetBranchLoyaltyScheme(int branchId, int countryId);
         Task<ResetCodeDto> CheckResetCodeAndGenerateNewGuid(string code);
         Task<bool> ResetPassword(ResetCodeDto resetCode);
+        Task<Tuple<bool, string>> ChangePassword(ChangePasswordDto changePassword);
+        Task<List<VoucherListUIModel>> GetCustomerVouchers(int customerId);
 
         Task<List<CustomerInfoItem>> LinkCustomerInfoItems(byte countryId, int languageId);
+        /// <summary>
+        /// The FAQ's questions and answers in order, as text resources keyed Q1, A1, Q2, …
+        /// </summary>
+        Task<List<S_TextResources>> GetFaqs(int languageId);
         Task<CustomerInfoItem> CustomerIntoItemDetails(CustomerInfoItem customerInfoItem, int languageId);
         Task<List<FeedbackTypes>> GetFeedbackTypes();
     }

@@ -28,6 +28,10 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task NavigateTo<TVM>(bool animate = true) where TVM : BaseViewModel;
         Task NavigateTo<TVM, TParameter>(TParameter parameter, bool animate = true);
         Task NavigateToUri(Uri uri);
+        /// <summary>
+        /// Opens the page a customer asked for before they had to sign in.
+        /// </summary>
+        Task LoginRedirect(PageRedirect pageRedirect);
         Task NavigateToStackLastChild(Type vmType);
         Task Popup<TVM>() where TVM : BaseViewModel;
         Task Popup<TVM, TParameter>(TParameter parameter) where TVM : BaseViewModel<TParameter>;

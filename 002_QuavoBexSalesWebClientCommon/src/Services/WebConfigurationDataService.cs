@@ -29,6 +29,32 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public Task ShakeApiHands() => GetAsync<object>(Url("Health", nameof(ShakeApiHands)));
 
+        public Task<SystemsCountries> GetSystemCountry(byte countryId) => GetAsync<SystemsCountries>(Url("Countries", nameof(GetSystemCountry), new { countryId }));
+
+        public Task<AuthResponse> CustomerSignIn(LoginDto loginDto) => PostAsync<AuthResponse>(Url("Customers", nameof(CustomerSignIn)), loginDto);
+
+        public Task<PersonalDetailsUIModel> GetSignedInCustomer(AuthResponse authResponse) => PostAsync<PersonalDetailsUIModel>(Url("Customers", nameof(GetSignedInCustomer)), authResponse);
+
+        public Task<Tuple<bool, ushort, string>> ResendVerificationCode(VerificationData verificationData) => PostAsync<Tuple<bool, ushort, string>>(Url("Customers", nameof(ResendVerificationCode)), verificationData);
+
+        public Task<bool> CheckVerificationCode(VerificationData verificationData) => PostAsync<bool>(Url("Customers", nameof(CheckVerificationCode)), verificationData);
+
+        public Task<Tuple<bool, string>> SendPasswordResetCode(VerificationData verificationData) => PostAsync<Tuple<bool, string>>(Url("Customers", nameof(SendPasswordResetCode)), verificationData);
+
+        public Task<int> CountUnreadNotifications(int customerId) => GetAsync<int>(Url("Customers", nameof(CountUnreadNotifications), new { customerId }));
+
+        public Task<CustomerTransactionSumDto> GetCustomerPointsByBranch(int customerId, int branchId, int countryId) => GetAsync<CustomerTransactionSumDto>(Url("Customers", nameof(GetCustomerPointsByBranch), new { customerId, branchId, countryId }));
+
+        public Task<CustomerTransactionSumDto> GetBranchLoyaltyScheme(int branchId, int countryId) => GetAsync<CustomerTransactionSumDto>(Url("Loyalty", nameof(GetBranchLoyaltyScheme), new { branchId, countryId }));
+
+        public Task<List<CountryDialingCode>> GetCountryDialingCodes() => GetAsync<List<CountryDialingCode>>(Url("Countries", nameof(GetCountryDialingCodes)));
+
+        public Task<Tuple<bool, string>> ChangePassword(ChangePasswordDto changePassword) => PostAsync<Tuple<bool, string>>(Url("Customers", nameof(ChangePassword)), changePassword);
+
+        public Task<List<VoucherListUIModel>> GetCustomerVouchers(int customerId) => GetAsync<List<VoucherListUIModel>>(Url("Vouchers", nameof(GetCustomerVouchers), new { customerId }));
+
+        public Task<List<S_TextResources>> GetFaqs(int languageId) => GetAsync<List<S_TextResources>>(Url("CustomerInfo", nameof(GetFaqs), new { languageId }));
+
         public Task<List<Country>> SystenCountries() => GetAsync<List<Country>>(Url("Countries", nameof(SystenCountries)));
 
         public Task<SystemsCountries> GetSystemCountryBySubDomain(string subDomain) => GetAsync<SystemsCountries>(Url("Countries", nameof(GetSystemCountryBySubDomain), new { subDomain }));
