@@ -5,8 +5,9 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
+using QuavoBex.Sales.Web.Client.Common.Services;
 
-namespace QuavoBex.Sales.Web.Client.Common.Services
+namespace QuavoBex.Sales.Core.Services
 {
     /// <summary>
     /// The backend's web storage: values kept per browser session and key, as JSON text.

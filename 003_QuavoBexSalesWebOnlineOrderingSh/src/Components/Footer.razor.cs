@@ -3,8 +3,6 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
-using QuavoBex.Sales.Core.Common.Constants;
-using QuavoBex.Sales.Core.CoreModels.General;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.ServiceInterfaces;

@@ -108,7 +108,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
 
 
             BranchName = await _localStorageService.GetData<string>(DataName.BranchName);
-            BranchCollectionWaitTime = await _localStorageService.GetData<int>(DataName.BranchWaitTime);
+            BranchCollectionWaitTime = await _localStorageService.GetData<int>(DataName.BranchCollectionWaitTime);
             IsLoggedIn = await _localStorageService.GetData<bool>(DataName.IsLoggedIn);
             if (IsLoggedIn)
             {

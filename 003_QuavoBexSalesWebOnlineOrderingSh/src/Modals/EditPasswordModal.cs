@@ -4,7 +4,6 @@ using Blazored.Modal;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Web.Client.Common.Helpers;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals;
 

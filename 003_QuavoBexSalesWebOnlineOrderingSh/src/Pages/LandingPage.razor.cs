@@ -5,7 +5,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using QuavoBex.Sales.Core.Constants;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Core.ViewModels;

@@ -3,8 +3,6 @@ using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Web.Client.Common.Services;
 using Microsoft.AspNetCore.Components;
-using QuavoBex.Sales.Core.Utilities;
-using QuavoBex.Sales.Core.Constants;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
 {

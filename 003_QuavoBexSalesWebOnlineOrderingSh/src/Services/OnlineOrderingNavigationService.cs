@@ -2,8 +2,6 @@ using Blazored.Modal;
 using Blazored.Modal.Services;
 using QuavoBex.Sales.Core;
 using QuavoBex.Sales.Core.Classes;
-using QuavoBex.Sales.Core.Diagnostics;
-using QuavoBex.Sales.Core.Entities;
 using QuavoBex.Sales.Core.Enums;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services;
@@ -15,7 +13,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using System.ComponentModel;
 using System.Text;
-using QuavoBex.Sales.Core.TypeTagBindings;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
 {
@@ -54,11 +51,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
         /// registered dependencies.
         /// </summary>
         public OnlineOrderingNavigationService(IServiceProvider scopeFactory, NavigationManager navigationManager, OnlineOrderingPageRegistration onlineOrderingPageRegistration, IModalService modalService, 
-            BlazoredModalInstance modalInstance,
             IJSRuntime jsRuntime, ILocalStorageService localStorageService)
         {
             _modalService = modalService;
-            _modalInstance = modalInstance;
             _jsRuntime = jsRuntime;
             _localStorageService = localStorageService;
             _serviceProvider = scopeFactory;
@@ -230,7 +225,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 // The modal receives the view model under "_" plus the view model's type name. For
                 // example, MenuViewModel becomes "_MenuViewModel", so the component's parameter
                 // must use that exact name.
-                _modalService.Show(page.Value.Route, "", new ModalParameters()
+                _modalService.Show((Type)page.Value.Route, "", new ModalParameters()
                     .Add($"_{typeof(TVM).Name}", vm));
 
             }
@@ -273,7 +268,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             {
                 BasePopupListViewModel<TParameter> vm = ActivatorUtilities.CreateInstance<TVM>(_serviceProvider);
                 await vm.Init(param);
-                _modalService.Show(popUp.Value.Route, "", new ModalParameters()
+                _modalService.Show((Type)popUp.Value.Route, "", new ModalParameters()
                      .Add($"_{typeof(TVM).Name}", vm));
 
 
@@ -308,7 +303,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                     await HidePopup();
                     await vm.Init();
 
-                    _modalService.Show(page.Route, "", new ModalParameters()
+                    _modalService.Show((Type)page.Route, "", new ModalParameters()
                         .Add($"_{typeof(TVM).Name}", vm));
                 }
             }
@@ -386,7 +381,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 await HidePopup();
                 await vm.Init(parameter);
 
-                _modalService.Show(page.Route, "", new ModalParameters()
+                _modalService.Show((Type)page.Route, "", new ModalParameters()
                     .Add($"_{typeof(TVM).Name}", vm));
 
             }
@@ -487,6 +482,41 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
         {
 
 
+        }
+
+        public async Task Popup<TVM>() where TVM : BaseViewModel
+        {
+            var page = _onlineOrderingPageRegistration.Map.FirstOrDefault(x => x.Key == typeof(TVM));
+            if (page.Value != null && !(page.Value.Route is string))
+            {
+                BaseViewModel vm = ActivatorUtilities.CreateInstance<TVM>(_serviceProvider);
+                await vm.Init();
+                _modalService.Show((Type)page.Value.Route, "", new ModalParameters()
+                    .Add($"_{typeof(TVM).Name}", vm));
+            }
+            else
+            {
+                IsPopUpInUse = false;
+            }
+        }
+
+        public async Task ShowOfflinePage()
+        {
+            await ShowMessage("We cannot reach our servers. Please check your connection and try again.", "You are offline");
+        }
+
+        /// <summary>
+        /// The browser keeps its own history, which a page cannot edit, so nothing is removed.
+        /// </summary>
+        public async Task RemoveLastView()
+        {
+        }
+
+        /// <summary>
+        /// The browser keeps its own history, which a page cannot clear.
+        /// </summary>
+        public async Task ClearBackStack()
+        {
         }
     }
 }
