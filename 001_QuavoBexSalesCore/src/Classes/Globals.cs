@@ -29,6 +29,11 @@ namespace QuavoBex.Sales.Core.Classes
         public bool LogErrors { get; set; }
         public LogLevel LogLevel { get; set; }
 
+        /// <summary>
+        /// The secret that ISecurityProvider derives its encryption key from.
+        /// </summary>
+        public string EncryptionKey { get; set; }
+
         protected void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
