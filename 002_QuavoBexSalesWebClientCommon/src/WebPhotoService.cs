@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Threading.Tasks;
-using QuavoBex.Sales.Core.Helpers;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 

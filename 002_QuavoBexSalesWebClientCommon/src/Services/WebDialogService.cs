@@ -24,19 +24,19 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public async Task ShowError(Exception error, string title, string buttonText, Action afterHideCallback)
         {
-            // Only the exception message is shown; the buttonText argument is ignored.
-            _toastService.ShowError(error.Message, title);
+            // The title and the exception message are shown; the buttonText argument is ignored.
+            _toastService.ShowError($"{title}: {error.Message}");
             afterHideCallback?.Invoke();
         }
 
         public async Task ShowMessage(string message, string title)
         {
-            _toastService.ShowInfo(message, title);
+            _toastService.ShowInfo($"{title}: {message}");
         }
 
         public async Task ShowMessage(string message, string title, string buttonText, Action afterHideCallback)
         {
-            _toastService.ShowInfo(message, title);
+            _toastService.ShowInfo($"{title}: {message}");
             afterHideCallback?.Invoke();
         }
 
@@ -46,13 +46,13 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         /// </summary>
         public async Task<bool> ShowMessage(string message, string title, string buttonConfirmText, string buttonCancelText, Action<bool> afterHideCallback)
         {
-            _toastService.ShowInfo(message, title);
+            _toastService.ShowInfo($"{title}: {message}");
             return true;
         }
 
         public async Task ShowMessageBox(string message, string title)
         {
-            _toastService.ShowInfo(message, title);
+            _toastService.ShowInfo($"{title}: {message}");
         }
     }
 }

@@ -248,5 +248,56 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         public async Task NavigateToStackLastChild(Type vmType)
         {
         }
+
+        /// <summary>
+        /// The browser shows a popup as the page registered for its view model.
+        /// </summary>
+        public virtual async Task Popup<TVM>() where TVM : BaseViewModel
+        {
+            await NavigateTo<TVM>();
+        }
+
+        public virtual async Task PopupList<TVM, TParameter>(TParameter param, bool showCloseButton = false) where TVM : BasePopupListViewModel<TParameter>
+        {
+            await NavigateTo<TVM, TParameter>(param);
+        }
+
+        public async Task ShowOfflinePage()
+        {
+            await NavigateTo<OfflinePageViewModel>();
+        }
+
+        /// <summary>
+        /// A browser cannot take out an earlier history entry, so this steps back one entry and
+        /// puts the current address in its place: going back then skips the page that was there.
+        /// </summary>
+        public async Task RemoveLastView()
+        {
+            var current = _navigationManager.Uri;
+            var steppedBack = new TaskCompletionSource<bool>();
+            EventHandler<Microsoft.AspNetCore.Components.Routing.LocationChangedEventArgs> onChanged = (sender, e) => steppedBack.TrySetResult(true);
+            _navigationManager.LocationChanged += onChanged;
+            try
+            {
+                if (await _jsRuntime.InvokeAsync<bool>("GoBack.historyGo", -1))
+                {
+                    await steppedBack.Task;
+                    _navigationManager.NavigateTo(current, false, true);
+                }
+            }
+            finally
+            {
+                _navigationManager.LocationChanged -= onChanged;
+            }
+        }
+
+        /// <summary>
+        /// The browser keeps its own history; the app's back button is turned off.
+        /// </summary>
+        public async Task ClearBackStack()
+        {
+            CanGoBack = false;
+            CanGoBackChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(CanGoBack)));
+        }
     }
 }

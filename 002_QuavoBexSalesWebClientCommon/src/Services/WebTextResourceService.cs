@@ -1,7 +1,5 @@
 using System.Net.Http;
 using System.Threading.Tasks;
-using QuavoBex.Sales.Core.ConfigurationResourceModels;
-using QuavoBex.Sales.Core.Models.BranchModels;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
 

@@ -5,7 +5,6 @@ using Microsoft.AspNetCore.Components;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Web.Client.Common.Services;
-using QuavoBex.Sales.Core.ViewModels.ViewModelInterfaces;
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Classes;
 

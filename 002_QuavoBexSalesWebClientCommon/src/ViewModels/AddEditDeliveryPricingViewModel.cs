@@ -4,12 +4,10 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using QuavoBex.Sales.Core.Classes;
-using QuavoBex.Sales.Core.Constants;
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Core.ViewModels.ViewModelInterfaces;
 using QuavoBex.Sales.Web.Client.Common.Services;
 
 namespace QuavoBex.Sales.Web.Client.Common.ViewModels

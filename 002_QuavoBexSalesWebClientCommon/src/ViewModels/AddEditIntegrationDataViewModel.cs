@@ -7,15 +7,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using QuavoBex.Sales.Core;
 using QuavoBex.Sales.Core.Classes;
-using QuavoBex.Sales.Core.Constants;
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Enums;
-using QuavoBex.Sales.Core.Helpers;
 using QuavoBex.Sales.Core.Models;
-using QuavoBex.Sales.Core.Repositories.RepositoriesInterface;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Core.ViewModels.ViewModelInterfaces;
 using QuavoBex.Sales.Web.Client.Common.Services;
 
 

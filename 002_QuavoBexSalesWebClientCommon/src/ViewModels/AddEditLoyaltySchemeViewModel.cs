@@ -7,7 +7,6 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Core.ViewModels.ViewModelInterfaces;
 using QuavoBex.Sales.Web.Client.Common.Services;
 
 namespace QuavoBex.Sales.Web.Client.Common.ViewModels

@@ -4,7 +4,6 @@ using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Web.Client.Common.Helper;
 using QuavoBex.Sales.Web.Client.Common.Services;
-using Flurl;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

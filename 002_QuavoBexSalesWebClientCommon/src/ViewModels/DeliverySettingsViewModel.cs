@@ -76,7 +76,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
 
 
-            Countries = await _webConfigurationDataService.Countries();
+            Countries = await _webConfigurationDataService.SystenCountries();
             // Branches are preloaded only when there is a single country; otherwise they load when
             // a country is picked.
             if (Countries.Count == 1)

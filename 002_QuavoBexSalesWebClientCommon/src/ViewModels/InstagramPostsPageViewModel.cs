@@ -8,7 +8,6 @@ using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.Models.Instagram;
 using QuavoBex.Sales.Core.ServiceInterfaces;
-using QuavoBex.Sales.Core.SignalR;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Web.Client.Common.Services;
 

@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Extensions;
-using QuavoBex.Sales.Core.Helpers;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.UIEnums;
 using QuavoBex.Sales.Core.ViewModels;
@@ -33,6 +32,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
         public string BranchIdEncode { get; set; }
         public bool ManageSetting { get; set; }
+        public bool ShowGeneralFeedbacks { get; set; }
+        public bool ShowOrderFeedbacks { get; set; }
         /// <summary>
         /// The system id is shown as its Systems enum name split into words.
         /// </summary>

@@ -6,11 +6,9 @@ using System.Threading.Tasks;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Enums;
-using QuavoBex.Sales.Core.Exceptions;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Web.Client.Common.Helpers;
 using QuavoBex.Sales.Web.Client.Common.Services;
 using Microsoft.AspNetCore.Components.Forms;
 
@@ -85,7 +83,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             IsBusy = true;
             Countries = new List<Country>();
 
-            Countries = await _webConfigurationDataService.Countries();
+            Countries = await _webConfigurationDataService.SystenCountries();
             // Customers load automatically only when there is exactly one country. Otherwise they
             // load when a country is chosen.
             if (Countries.Count == 1)

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Dtos;
-using QuavoBex.Sales.Core.Helpers;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.UIModels;
