@@ -1,5 +1,6 @@
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
+using QuavoBex.Sales.Core.Services;
 using QuavoBex.Sales.Web.Client.Common.Services;
 using Xunit;
 
