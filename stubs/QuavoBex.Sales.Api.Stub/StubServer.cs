@@ -59,6 +59,10 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapTextEndpoints();
             system.MapSalesChannelEndpoints();
             system.MapBranchEndpoints();
+            system.MapCustomerEndpoints();
+            system.MapPasswordEndpoints();
+            system.MapLoyaltyEndpoints();
+            system.MapVoucherEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -1,6 +1,7 @@
 // Stand-in for the product's backend REST API: the in-memory store behind it, seeded from seed.json.
 using System.Security.Cryptography;
 using Newtonsoft.Json;
+using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.UIModels;
 
@@ -17,6 +18,11 @@ namespace QuavoBex.Sales.Api.Stub
         /// How long an issued bearer token is accepted.
         /// </summary>
         public static readonly TimeSpan TokenLifetime = TimeSpan.FromHours(1);
+
+        /// <summary>
+        /// PBKDF2 rounds for customer passwords.
+        /// </summary>
+        public const int PasswordIterations = 100000;
 
         public List<StubClient> Clients { get; set; } = new List<StubClient>();
         public List<PosSystem> Systems { get; set; } = new List<PosSystem>();
@@ -41,6 +47,21 @@ namespace QuavoBex.Sales.Api.Stub
         public List<Setting> Settings { get; set; } = new List<Setting>();
         public List<LoyaltyScheme> LoyaltySchemes { get; set; } = new List<LoyaltyScheme>();
         public List<VouchersMgmt> Vouchers { get; set; } = new List<VouchersMgmt>();
+        public List<CountryDialingCode> CountryDialingCodes { get; set; } = new List<CountryDialingCode>();
+        public List<S_Faqs> Faqs { get; set; } = new List<S_Faqs>();
+
+        /// <summary>
+        /// Customers; Password holds only the salted hash made by HashPassword.
+        /// </summary>
+        public List<Customer> Customers { get; set; } = new List<Customer>();
+        public List<CustomerPhoneNumber> CustomerPhoneNumbers { get; set; } = new List<CustomerPhoneNumber>();
+
+        /// <summary>
+        /// Customers' saved addresses; the addresses themselves are in Addresses.
+        /// </summary>
+        public List<CustomerAddress> CustomerAddresses { get; set; } = new List<CustomerAddress>();
+        public List<CustomerPointTransaction> CustomerPointTransactions { get; set; } = new List<CustomerPointTransaction>();
+        public List<CustomerNotification> Notifications { get; set; } = new List<CustomerNotification>();
 
         /// <summary>
         /// Postcodes with their addresses and coordinates, in the postcode service's reply shape.
@@ -52,6 +73,18 @@ namespace QuavoBex.Sales.Api.Stub
         public List<Error> Errors { get; set; } = new List<Error>();
         public List<Event> Events { get; set; } = new List<Event>();
         public List<OutboxMessage> Outbox { get; set; } = new List<OutboxMessage>();
+        public List<CustomerToken> CustomerTokens { get; set; } = new List<CustomerToken>();
+
+        /// <summary>
+        /// The 5-character codes sent to customers who forgot their password.
+        /// </summary>
+        public List<CustomerPasswordResetCodes> PasswordResetCodes { get; set; } = new List<CustomerPasswordResetCodes>();
+
+        /// <summary>
+        /// The one-time codes a checked reset code is exchanged for, which allow the new password.
+        /// </summary>
+        public List<CustomerPasswordResetCodes> NewPasswordCodes { get; set; } = new List<CustomerPasswordResetCodes>();
+        public List<VerificationCode> VerificationCodes { get; set; } = new List<VerificationCode>();
 
         /// <summary>
         /// Reads a store from a seed file.
@@ -128,11 +161,98 @@ namespace QuavoBex.Sales.Api.Stub
         }
 
         /// <summary>
+        /// Issues a random customer token, as CustomerSignIn gives it, and keeps it until it expires.
+        /// </summary>
+        public AuthResponse IssueCustomerToken(int customerId)
+        {
+            var token = new CustomerToken
+            {
+                AccessToken = Convert.ToHexString(RandomNumberGenerator.GetBytes(32)),
+                CustomerID = customerId,
+                ExpiresUtc = DateTime.UtcNow.Add(TokenLifetime)
+            };
+            lock (this)
+            {
+                CustomerTokens.RemoveAll(t => t.ExpiresUtc <= DateTime.UtcNow);
+                CustomerTokens.Add(token);
+            }
+            return new AuthResponse { access_token = token.AccessToken, token_type = "Bearer", expires_in = (int)TokenLifetime.TotalSeconds };
+        }
+
+        /// <summary>
+        /// A salted PBKDF2 hash of a password: "iterations.salt.hash", both in Base64.
+        /// </summary>
+        public static string HashPassword(string password)
+        {
+            var salt = RandomNumberGenerator.GetBytes(16);
+            var hash = Rfc2898DeriveBytes.Pbkdf2(password ?? "", salt, PasswordIterations, HashAlgorithmName.SHA256, 32);
+            return $"{PasswordIterations}.{Convert.ToBase64String(salt)}.{Convert.ToBase64String(hash)}";
+        }
+
+        /// <summary>
+        /// True when the password gives the stored hash.
+        /// </summary>
+        public static bool PasswordMatches(string password, string storedHash)
+        {
+            var parts = storedHash?.Split('.');
+            if (parts?.Length != 3 || password == null)
+                return false;
+            var expected = Convert.FromBase64String(parts[2]);
+            var hash = Rfc2898DeriveBytes.Pbkdf2(password, Convert.FromBase64String(parts[1]), int.Parse(parts[0]), HashAlgorithmName.SHA256, expected.Length);
+            return CryptographicOperations.FixedTimeEquals(hash, expected);
+        }
+
+        /// <summary>
+        /// A random code of five digits and upper-case letters, as sent by email or SMS.
+        /// </summary>
+        public static string NewCode()
+        {
+            return RandomNumberGenerator.GetString("ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789", 5);
+        }
+
+        /// <summary>
         /// The system's row for a country, or its first country's row when none is named.
         /// </summary>
         public SystemsCountries SystemCountry(int systemId, byte? countryId = null)
         {
             return SystemsCountries.Where(sc => sc.SystemID == systemId && (countryId == null || sc.CountryID == countryId)).OrderBy(sc => sc.CountryID).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The system's customer of an id, or null.
+        /// </summary>
+        public Customer FindCustomer(int systemId, int customerId)
+        {
+            return Customers.FirstOrDefault(c => c.SystemID == systemId && c.CustomerID == customerId && c.IsDeleted != true);
+        }
+
+        /// <summary>
+        /// The system's customer with the email address (any case) or else the phone number, or
+        /// null. A phone number matches with or without its dialling code and leading zero, so
+        /// "+44 7700 900123", "+4407700900123" and "07700900123" are the same number.
+        /// </summary>
+        public Customer FindCustomer(int systemId, string email, string phone)
+        {
+            var customers = Customers.Where(c => c.SystemID == systemId && c.IsDeleted != true);
+            if (!string.IsNullOrWhiteSpace(email))
+                return customers.FirstOrDefault(c => string.Equals(c.EmailAddress, email.Trim(), StringComparison.OrdinalIgnoreCase));
+            var digits = Digits(phone);
+            if (digits.Length == 0)
+                return null;
+            return customers.FirstOrDefault(c => CustomerPhoneNumbers.Any(p => p.CustomerID == c.CustomerID && SameNumber(digits, Digits(p.Code), Digits(p.Number).TrimStart('0'))));
+        }
+
+        /// <summary>
+        /// The digits of a phone number, e.g. "+44 7700-900123" gives "447700900123".
+        /// </summary>
+        public static string Digits(string phone)
+        {
+            return string.Concat((phone ?? "").Where(char.IsDigit));
+        }
+
+        private static bool SameNumber(string digits, string code, string number)
+        {
+            return digits.TrimStart('0') == number || (digits.StartsWith(code) && digits.Substring(code.Length).TrimStart('0') == number);
         }
 
         /// <summary>
@@ -162,6 +282,44 @@ namespace QuavoBex.Sales.Api.Stub
         public string ClientId { get; set; }
         public string Scope { get; set; }
         public DateTime ExpiresUtc { get; set; }
+    }
+
+    /// <summary>
+    /// A customer's sign-in token, given by CustomerSignIn.
+    /// </summary>
+    public class CustomerToken
+    {
+        public string AccessToken { get; set; }
+        public int CustomerID { get; set; }
+        public DateTime ExpiresUtc { get; set; }
+    }
+
+    /// <summary>
+    /// A verification code sent to an email address or phone number, which need not belong to a
+    /// customer yet.
+    /// </summary>
+    public class VerificationCode
+    {
+        /// <summary>
+        /// The email address in lower case, or the phone number's digits.
+        /// </summary>
+        public string Recipient { get; set; }
+        public string Code { get; set; }
+        public DateTime ExpiresUtc { get; set; }
+    }
+
+    /// <summary>
+    /// A message sent to a customer through the app.
+    /// </summary>
+    public class CustomerNotification
+    {
+        public int NotificationID { get; set; }
+        public int SystemID { get; set; }
+        public int CustomerID { get; set; }
+        public string Title { get; set; }
+        public string Body { get; set; }
+        public DateTime SentUtc { get; set; }
+        public bool IsRead { get; set; }
     }
 
     /// <summary>

@@ -1,7 +1,8 @@
 namespace QuavoBex.Sales.Core.Models
 {
     /// <summary>
-    /// How an order is taken and handed over.
+    /// How an order is taken and handed over. An order collected from the counter is also
+    /// called a kiosk order.
     /// </summary>
     public enum SalesChannelType : byte
     {
@@ -9,7 +10,7 @@ namespace QuavoBex.Sales.Core.Models
         HOME_DELIVERY = 2,
         TableOrdering = 3,
         ShopOnline = 4,
-        Kiosk = 5,
-        KioskDelivery = 6,
+        Kiosk = ClickAndCollect,
+        KioskDelivery = HOME_DELIVERY,
     }
 }

@@ -58,10 +58,22 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task FillOnlineOrderingSystemCountry(string subDomain)
         {
-            var systemCountry = await _configurationDataService.GetSystemCountryBySubDomain(subDomain);
-            if (systemCountry != null)
+            try
             {
-                await StoreSystemCountry(systemCountry);
+                var systemCountry = await _configurationDataService.GetSystemCountryBySubDomain(subDomain);
+                if (systemCountry != null)
+                {
+                    await StoreSystemCountry(systemCountry);
+                }
+            }
+            catch (OfflineException)
+            {
+                await _navService.ShowOfflinePage();
+            }
+            catch (Exception ex)
+            {
+                _loggingApiService.TrackError("Error loading the shop's country", ex);
+                await _dialogService.ShowError(ex, "Error", "OK", null);
             }
         }
 

@@ -72,7 +72,7 @@ public class Footer : ComponentBase
                 builder.OpenElement(9, "li");
                 builder.AddAttribute(10, "class", "footer-menu-item");
                 builder.OpenElement(11, "a");
-                builder.AddAttribute(12, "href", "");
+                builder.AddEventPreventDefaultAttribute(12, "onclick", true);
                 builder.AddAttribute(13, "onclick",
                     EventCallback.Factory.Create<MouseEventArgs>(this, () => ExecutSelectInformation(link)));
                 builder.AddAttribute(14, "aria-current", "page");
@@ -106,7 +106,7 @@ public class Footer : ComponentBase
         }
 
         // The country ID is read as a byte, so it must be in the range 0–255.
-        byte countryID = await _localStorageService.GetData<byte>(DataName.Country);
+        byte countryID = await _localStorageService.GetData<byte>(DataName.CountryID);
         int restaurantid = await _localStorageService.GetData<int>(DataName.RestaurantId);
 
         var messages = await _configurationDataService.LinkCustomerInfoItems(countryID, restaurantid);
@@ -121,7 +121,7 @@ public class Footer : ComponentBase
         
         // The item is stored before navigating, so it is already saved when the information page
         // opens.
-        await _localStorageService.SetData(DataName.MenuInfo, customerInfoItem);
+        await _localStorageService.SetData(DataName.CustomerInfoItem, customerInfoItem);
         await _navService.NavigateTo<InformationTextPageViewModel, CustomerInfoItem>(customerInfoItem, true);
     }
 }

@@ -89,7 +89,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
 
                 // A missing country record gives an empty logo URL. If the read throws, logoURL
                 // stays as it was.
-                SystemsCountries systemsCountries = await _localStorageService.GetData<SystemsCountries>(DataName.Country);
+                SystemsCountries systemsCountries = await _localStorageService.GetData<SystemsCountries>(DataName.SystemCountry);
                 logoURL = systemsCountries?.WebLogoURL ?? "";
 
             }
@@ -130,7 +130,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             {
                 // Only Kiosk and KioskDelivery set the labels. Any other channel leaves the
                 // previous text, which is null on first load.
-                switch (await _localStorageService.GetData<SalesChannelType>(DataName.DefaultSalesChannel))
+                switch (await _localStorageService.GetData<SalesChannelType>(DataName.SalesChannelType))
                 {
                     case SalesChannelType.Kiosk:
                         S_TextResources collectionText = await _configurationDataService.GetTextResource(TextResourceKeys.CollectionTimeText);

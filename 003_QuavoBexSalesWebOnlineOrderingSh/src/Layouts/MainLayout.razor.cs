@@ -15,7 +15,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
     /// Root layout: cascades SharedDataService and renders header, optional sub-header, body and
     /// footer for the visited subdomain.
     /// </summary>
-    public class MainLayout : LayoutComponentBase
+    public class MainLayout : LayoutComponentBase, IDisposable
     {
         private const string StickyHeaderScript = "\r\n    window.addEventListener('scroll', function() {\r\n  var headerPanel = document.querySelector('.header-inner');\r\n  if (window.scrollY > 0) {\r\n    headerPanel .classList.add('sticky');\r\n  } else {\r\n    headerPanel .classList.remove('sticky');\r\n  }\r\n});\r\n\r\n";
 
@@ -142,9 +142,12 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         }
 
         // Remember to unsubscribe to avoid memory leaks
-        private void Dispose()
+        public void Dispose()
         {
             NavigationManager.LocationChanged -= LocationChanged;
+            SharedData.IsLandingPageChanged -= HandleBooleanValueChanged;
+            SharedData.SubDomainNameChanged -= HandleStringValueChanged;
+            vm.PropertyHasChanged -= HandlePropertyChange;
         }
     }
 }

@@ -114,7 +114,7 @@ public class GenericMessageModal : ComponentBase
     {
         if (DialogPopupModel?.ConfirmCommand != null)
         {
-            DialogPopupModel?.ConfirmCommand.Execute(null);
+            DialogPopupModel?.ConfirmCommand.Execute(DialogPopupModel.ConfirmCommanParameter);
         }
         else
         {
@@ -131,7 +131,7 @@ public class GenericMessageModal : ComponentBase
     {
         if (DialogPopupModel?.CancelCommand != null)
         {
-            DialogPopupModel?.CancelCommand.Execute(null);
+            DialogPopupModel?.CancelCommand.Execute(DialogPopupModel.CancelCommanParameter);
         }
         else
         {

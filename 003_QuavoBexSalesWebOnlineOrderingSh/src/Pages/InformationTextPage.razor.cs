@@ -18,6 +18,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages;
 /// Shows terms, privacy policy or FAQs for the item stored in local storage, and sets up the shared
 /// header for a sub-page.
 /// </summary>
+[Route("/InformationTextPage")]
 public class InformationTextPage : ComponentBase
 {
     [Inject]
@@ -31,6 +32,8 @@ public class InformationTextPage : ComponentBase
 
     [Inject]
     public ILocalStorageService _localStorageService { get; set; }
+
+    private int _shownItemID;
     /// <summary>
     /// Goes to the app's base address; the false argument keeps Blazor's client-side navigation
     /// instead of forcing a full page reload.
@@ -40,7 +43,11 @@ public class InformationTextPage : ComponentBase
         NavigationManager.NavigateTo("", false);
     }
 
-    protected async override Task OnInitializedAsync()
+    /// <summary>
+    /// Runs again whenever the page is shown anew, e.g. for another footer link while this page is
+    /// open; an item already shown is not loaded twice.
+    /// </summary>
+    protected async override Task OnParametersSetAsync()
     {
         // Reads the item from local storage rather than the CustomerInfoItem parameter, so the
         // page still works after a browser refresh.
@@ -52,6 +59,11 @@ public class InformationTextPage : ComponentBase
             NavigationManager.NavigateTo("/", false);
             return;
         }
+        if (item.CustomerInfoItemID == _shownItemID)
+        {
+            return;
+        }
+        _shownItemID = item.CustomerInfoItemID;
         await _informationTextPageViewModel.Init(item);
         // Busy is set only after Init has finished, so the loader appears just during the header
         // updates that follow.

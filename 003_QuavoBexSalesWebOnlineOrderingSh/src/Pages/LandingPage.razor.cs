@@ -22,6 +22,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
     /// postcode search, location button and nearest-store list only appear after a channel is
     /// chosen.
     /// </summary>
+    [Route("/")]
     public class LandingPage : ComponentBase
     {
         [CascadingParameter] private SharedDataService SharedData { get; set; }

@@ -4,7 +4,8 @@ using QuavoBex.Sales.Core.Models;
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
     /// <summary>
-    /// Health/ShakeApiHands, Countries/SystenCountries, Countries/GetSystemCountryBySubDomain and
+    /// Health/ShakeApiHands, Countries/SystenCountries, Countries/GetSystemCountryBySubDomain,
+    /// Countries/GetSystemCountry?countryId=, Countries/GetCountryDialingCodes and
     /// Settings/GetSettingsValueBySystemId.
     /// </summary>
     public static class SystemEndpoints
@@ -27,11 +28,24 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 lock (store)
                 {
                     var row = store.SystemsCountries.FirstOrDefault(sc => sc.SystemID == systemId && string.Equals(sc.OnlineOrderingSubDomain, subDomain, StringComparison.OrdinalIgnoreCase));
-                    if (row == null)
-                        return Results.NotFound();
-                    var reply = StubJson.Clone(row);
-                    reply.Country = WithCurrency(store, store.Countries.First(c => c.CountryID == row.CountryID));
-                    return StubJson.Reply(reply);
+                    return row == null ? Results.NotFound() : StubJson.Reply(WithCountry(store, row));
+                }
+            });
+
+            system.MapGet("/Countries/GetSystemCountry", (int systemId, byte countryId, StubStore store) =>
+            {
+                lock (store)
+                {
+                    var row = store.SystemsCountries.FirstOrDefault(sc => sc.SystemID == systemId && sc.CountryID == countryId);
+                    return row == null ? Results.NotFound() : StubJson.Reply(WithCountry(store, row));
+                }
+            });
+
+            system.MapGet("/Countries/GetCountryDialingCodes", (StubStore store) =>
+            {
+                lock (store)
+                {
+                    return StubJson.Reply(store.CountryDialingCodes);
                 }
             });
 
@@ -44,6 +58,16 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     return setting == null ? Results.NotFound() : StubJson.Reply(setting.SettingValue);
                 }
             });
+        }
+
+        /// <summary>
+        /// A copy of the system's country row with its country and that country's currency.
+        /// </summary>
+        private static SystemsCountries WithCountry(StubStore store, SystemsCountries row)
+        {
+            var reply = StubJson.Clone(row);
+            reply.Country = WithCurrency(store, store.Countries.First(c => c.CountryID == row.CountryID));
+            return reply;
         }
 
         private static Country WithCurrency(StubStore store, Country country)

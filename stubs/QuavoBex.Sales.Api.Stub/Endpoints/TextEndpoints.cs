@@ -4,9 +4,9 @@ using QuavoBex.Sales.Core.Models;
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
     /// <summary>
-    /// TextResources/GetTextResource?key= (in the language of the system's country) and
-    /// CustomerInfo/LinkCustomerInfoItems?countryId=&amp;languageId= (languageId 0: the language of
-    /// the system's country).
+    /// TextResources/GetTextResource?key= (in the language of the system's country),
+    /// CustomerInfo/LinkCustomerInfoItems?countryId=&amp;languageId= and CustomerInfo/GetFaqs?languageId=
+    /// (languageId 0: the language of the system's country).
     /// </summary>
     public static class TextEndpoints
     {
@@ -36,6 +36,21 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                         item.BodyResource = store.TextResource(systemId, item.BodyKey, languageId);
                     }
                     return StubJson.Reply(items);
+                }
+            });
+
+            system.MapGet("/CustomerInfo/GetFaqs", (int systemId, int languageId, StubStore store) =>
+            {
+                lock (store)
+                {
+                    if (languageId == 0)
+                        languageId = store.SystemCountry(systemId)?.LanguageID ?? 0;
+                    // Each FAQ in order gives its question and then its answer.
+                    var texts = store.Faqs.Where(f => f.SystemID == systemId).OrderBy(f => f.Postition)
+                        .SelectMany(f => new[] { store.TextResource(systemId, f.QuestionKey, languageId), store.TextResource(systemId, f.AnswerKey, languageId) })
+                        .Where(r => r != null)
+                        .ToList();
+                    return StubJson.Reply(texts);
                 }
             });
         }

@@ -1,0 +1,37 @@
+using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using QuavoBex.Sales.Core.Classes;
+using QuavoBex.Sales.Web.OnlineOrdering;
+using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
+
+namespace QuavoBex.Sales.Tests.Site
+{
+    /// <summary>
+    /// The ordering site as its start joins it (the registration method and App), opened at the
+    /// demo tenant's address with the backend at the given URLs.
+    /// </summary>
+    public sealed class SiteTestContext : IAsyncDisposable
+    {
+        public BunitContext Context { get; } = new BunitContext();
+
+        public SiteTestContext(Globals globals)
+        {
+            Context.JSInterop.Mode = JSRuntimeMode.Loose;
+            Context.Services.AddOnlineOrdering(globals);
+            Context.Services.AddScoped<IStorageService, MemoryStorageService>();
+        }
+
+        public NavigationManager Navigation => Context.Services.GetRequiredService<NavigationManager>();
+
+        public T Service<T>() => Context.Services.GetRequiredService<T>();
+
+        public IRenderedComponent<App> Open(string path)
+        {
+            Navigation.NavigateTo("http://demo.localhost/" + path.TrimStart('/'));
+            return Context.Render<App>();
+        }
+
+        public ValueTask DisposeAsync() => Context.DisposeAsync();
+    }
+}
