@@ -12,33 +12,15 @@ namespace QuavoBex.Sales.Core.Services
     /// The signed-in customer: sign-in and out with the backend's customer token, password reset,
     /// verification codes, notifications and loyalty points.
     /// </summary>
-    public class AccountService : IAccountService
+    public class AccountService : CoreServices, IAccountService
     {
-        private readonly INavService _navService;
-        private readonly IDialogService _dialogService;
-        private readonly ILoggingApiService _loggingApiService;
-        private readonly IConfigurationDataService _configurationDataService;
-        private readonly ILocalStorageService _localStorageService;
-        private readonly Globals _globals;
         private int _unreadNotificationsCount;
 
         public AccountService(INavService navService, IDialogService dialogService, ILoggingApiService loggingApiService,
             IConfigurationDataService configurationDataService, ILocalStorageService localStorageService, Globals globals)
+            : base(navService, localStorageService, configurationDataService, loggingApiService, dialogService, globals)
         {
-            _navService = navService;
-            _dialogService = dialogService;
-            _loggingApiService = loggingApiService;
-            _configurationDataService = configurationDataService;
-            _localStorageService = localStorageService;
-            _globals = globals;
         }
-
-        public INavService NavService => _navService;
-        public IDialogService DialogService => _dialogService;
-        public ILoggingApiService LoggingApiService => _loggingApiService;
-        public IConfigurationDataService ConfigurationDataService => _configurationDataService;
-        public ILocalStorageService LocalStorageService => _localStorageService;
-        public Globals Globals => _globals;
 
         public PersonalDetailsUIModel Customer { get; private set; }
         public Action OnSignIn { get; set; }
@@ -51,12 +33,12 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task<bool> IsSignedIn()
         {
-            return await _localStorageService.GetData<int>(DataName.CustomerID) > 0;
+            return await LocalStorageService.GetData<int>(DataName.CustomerID) > 0;
         }
 
         public async Task<AuthResult> SignIn(string username, string password)
         {
-            var token = await _configurationDataService.CustomerSignIn(new LoginDto { Email = username, Password = password });
+            var token = await ConfigurationDataService.CustomerSignIn(new LoginDto { Email = username, Password = password });
             if (token == null)
             {
                 return new AuthResult { Success = false, Message = "The email or password is incorrect." };
@@ -69,13 +51,13 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task<AuthResult> SetUserToken(AuthResponse response)
         {
-            var customer = await _configurationDataService.GetSignedInCustomer(response);
+            var customer = await ConfigurationDataService.GetSignedInCustomer(response);
             if (customer == null)
             {
                 return new AuthResult { Success = false, Message = "Your sign-in has expired. Please sign in again." };
             }
 
-            await _localStorageService.SetData(DataName.MyToken, response.access_token);
+            await LocalStorageService.SetData(DataName.MyToken, response.access_token);
             await StoreCustomer(customer);
             IsGuestModeOn = false;
             OnSignIn?.Invoke();
@@ -97,10 +79,10 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task SignOut()
         {
-            await _localStorageService.ClearData(DataName.CustomerID);
-            await _localStorageService.ClearData(DataName.PersonalDetails);
-            await _localStorageService.ClearData(DataName.MyToken);
-            await _localStorageService.SetData(DataName.IsLoggedIn, false);
+            await LocalStorageService.ClearData(DataName.CustomerID);
+            await LocalStorageService.ClearData(DataName.PersonalDetails);
+            await LocalStorageService.ClearData(DataName.MyToken);
+            await LocalStorageService.SetData(DataName.IsLoggedIn, false);
             Customer = null;
             ClearUnreadNotifications();
             OnSignOut?.Invoke();
@@ -113,7 +95,7 @@ namespace QuavoBex.Sales.Core.Services
         public Task<Tuple<bool, string>> ResetPawwsord(string resetMethodValue)
         {
             var byEmail = resetMethodValue?.Contains("@") ?? false;
-            return _configurationDataService.SendPasswordResetCode(new VerificationData
+            return ConfigurationDataService.SendPasswordResetCode(new VerificationData
             {
                 CustomerEmail = byEmail ? resetMethodValue : null,
                 CustomerPhone = byEmail ? null : resetMethodValue,
@@ -135,29 +117,29 @@ namespace QuavoBex.Sales.Core.Services
 
         public Task OnGuestModeChange()
         {
-            return _localStorageService.SetData(DataName.CheckoutGuestModeActive, IsGuestModeOn);
+            return LocalStorageService.SetData(DataName.CheckoutGuestModeActive, IsGuestModeOn);
         }
 
         public async Task<bool> CanCheckoutAsGuest()
         {
-            bool.TryParse(await _configurationDataService.GetSettingsValueBySystemId("CanCheckoutAsGuest"), out bool canCheckoutAsGuest);
+            bool.TryParse(await ConfigurationDataService.GetSettingsValueBySystemId("CanCheckoutAsGuest"), out bool canCheckoutAsGuest);
             return canCheckoutAsGuest;
         }
 
         public async Task<bool> IsVerificationRequired()
         {
-            bool.TryParse(await _configurationDataService.GetSettingsValueBySystemId("IsVerificationRequired"), out bool isVerificationRequired);
+            bool.TryParse(await ConfigurationDataService.GetSettingsValueBySystemId("IsVerificationRequired"), out bool isVerificationRequired);
             return isVerificationRequired;
         }
 
         public Task<Tuple<bool, ushort, string>> ResendVerificationCode()
         {
-            return _configurationDataService.ResendVerificationCode(CustomerVerificationData());
+            return ConfigurationDataService.ResendVerificationCode(CustomerVerificationData());
         }
 
         public async Task<bool> CheckVerificationCode(VerificationData verificationData)
         {
-            var verified = await _configurationDataService.CheckVerificationCode(verificationData);
+            var verified = await ConfigurationDataService.CheckVerificationCode(verificationData);
             if (verified && await IsSignedIn())
             {
                 await RefreshProfile();
@@ -167,8 +149,8 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task<int> CountUnreadNotifications()
         {
-            var customerID = await _localStorageService.GetData<int>(DataName.CustomerID);
-            _unreadNotificationsCount = customerID > 0 ? await _configurationDataService.CountUnreadNotifications(customerID) : 0;
+            var customerID = await LocalStorageService.GetData<int>(DataName.CustomerID);
+            _unreadNotificationsCount = customerID > 0 ? await ConfigurationDataService.CountUnreadNotifications(customerID) : 0;
             OnUnreadNotificationsCountChanged?.Invoke(_unreadNotificationsCount);
             return _unreadNotificationsCount;
         }
@@ -186,10 +168,10 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task RefreshProfile()
         {
-            var customerID = await _localStorageService.GetData<int>(DataName.CustomerID);
+            var customerID = await LocalStorageService.GetData<int>(DataName.CustomerID);
             if (customerID > 0)
             {
-                await StoreCustomer(await _configurationDataService.GetPersonalDetail(customerID));
+                await StoreCustomer(await ConfigurationDataService.GetPersonalDetail(customerID));
             }
         }
 
@@ -199,20 +181,20 @@ namespace QuavoBex.Sales.Core.Services
             {
                 return;
             }
-            var points = await GetCustomerPointsByBranch(await _localStorageService.GetData<int>(DataName.BranchID), await _localStorageService.GetData<byte>(DataName.CountryID));
+            var points = await GetCustomerPointsByBranch(await LocalStorageService.GetData<int>(DataName.BranchID), await LocalStorageService.GetData<byte>(DataName.CountryID));
             Customer.Points = points?.PointSum ?? 0;
             Customer.Stamps = points?.StampSum ?? 0;
-            await _localStorageService.SetData(DataName.PersonalDetails, Customer);
+            await LocalStorageService.SetData(DataName.PersonalDetails, Customer);
         }
 
         public async Task<CustomerTransactionSumDto> GetCustomerPointsByBranch(int branchID, int countryID)
         {
-            return await _configurationDataService.GetCustomerPointsByBranch(await _localStorageService.GetData<int>(DataName.CustomerID), branchID, countryID);
+            return await ConfigurationDataService.GetCustomerPointsByBranch(await LocalStorageService.GetData<int>(DataName.CustomerID), branchID, countryID);
         }
 
         public Task<CustomerTransactionSumDto> GetBranchLoyaltyScheme(int branchID, int countryID)
         {
-            return _configurationDataService.GetBranchLoyaltyScheme(branchID, countryID);
+            return ConfigurationDataService.GetBranchLoyaltyScheme(branchID, countryID);
         }
 
         /// <summary>
@@ -222,14 +204,14 @@ namespace QuavoBex.Sales.Core.Services
         {
             if (await IsSignedIn())
             {
-                Customer = await _localStorageService.GetData<PersonalDetailsUIModel>(DataName.PersonalDetails);
+                Customer = await LocalStorageService.GetData<PersonalDetailsUIModel>(DataName.PersonalDetails);
                 OnSignIn?.Invoke();
             }
         }
 
         public Task<Tuple<bool, double, string>> ResendVerificationCodeExpiredInHours()
         {
-            return _configurationDataService.ResendVerificationCodeExpiredInHours(CustomerVerificationData());
+            return ConfigurationDataService.ResendVerificationCodeExpiredInHours(CustomerVerificationData());
         }
 
         private VerificationData CustomerVerificationData()
@@ -245,9 +227,9 @@ namespace QuavoBex.Sales.Core.Services
         private async Task StoreCustomer(PersonalDetailsUIModel customer)
         {
             Customer = customer;
-            await _localStorageService.SetData(DataName.CustomerID, customer.CustomerID);
-            await _localStorageService.SetData(DataName.PersonalDetails, customer);
-            await _localStorageService.SetData(DataName.IsLoggedIn, true);
+            await LocalStorageService.SetData(DataName.CustomerID, customer.CustomerID);
+            await LocalStorageService.SetData(DataName.PersonalDetails, customer);
+            await LocalStorageService.SetData(DataName.IsLoggedIn, true);
         }
     }
 }

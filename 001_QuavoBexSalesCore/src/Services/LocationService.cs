@@ -14,14 +14,8 @@ namespace QuavoBex.Sales.Core.Services
     /// Keeps the country and branch the customer shops in, and what changes with them: the
     /// system country, the menu and, on a change of branch or country, the bag.
     /// </summary>
-    public class LocationService : ILocationService, ICoreService
+    public class LocationService : CoreServices, ILocationService
     {
-        private readonly INavService _navService;
-        private readonly IDialogService _dialogService;
-        private readonly ILoggingApiService _loggingApiService;
-        private readonly IConfigurationDataService _configurationDataService;
-        private readonly ILocalStorageService _localStorageService;
-        private readonly Globals _globals;
         private readonly IBagService _bagService;
 
         private LocationListItemUIModel _pendingLocation;
@@ -29,28 +23,16 @@ namespace QuavoBex.Sales.Core.Services
 
         public LocationService(INavService navService, IDialogService dialogService, ILoggingApiService loggingApiService,
             IConfigurationDataService configurationDataService, ILocalStorageService localStorageService, Globals globals, IBagService bagService)
+            : base(navService, localStorageService, configurationDataService, loggingApiService, dialogService, globals)
         {
-            _navService = navService;
-            _dialogService = dialogService;
-            _loggingApiService = loggingApiService;
-            _configurationDataService = configurationDataService;
-            _localStorageService = localStorageService;
-            _globals = globals;
             _bagService = bagService;
         }
-
-        public INavService NavService => _navService;
-        public IDialogService DialogService => _dialogService;
-        public ILoggingApiService LoggingApiService => _loggingApiService;
-        public IConfigurationDataService ConfigurationDataService => _configurationDataService;
-        public ILocalStorageService LocalStorageService => _localStorageService;
-        public Globals Globals => _globals;
 
         public List<Country> Countries { get; set; }
 
         public Task<byte> SelectedCountryID()
         {
-            return _localStorageService.GetData<byte>(DataName.CountryID);
+            return LocalStorageService.GetData<byte>(DataName.CountryID);
         }
 
         /// <summary>
@@ -60,7 +42,7 @@ namespace QuavoBex.Sales.Core.Services
         {
             try
             {
-                var systemCountry = await _configurationDataService.GetSystemCountryBySubDomain(subDomain);
+                var systemCountry = await ConfigurationDataService.GetSystemCountryBySubDomain(subDomain);
                 if (systemCountry != null)
                 {
                     await StoreSystemCountry(systemCountry);
@@ -68,12 +50,12 @@ namespace QuavoBex.Sales.Core.Services
             }
             catch (OfflineException)
             {
-                await _navService.ShowOfflinePage();
+                await NavService.ShowOfflinePage();
             }
             catch (Exception ex)
             {
-                _loggingApiService.TrackError("Error loading the shop's country", ex);
-                await _dialogService.ShowError(ex, "Error", "OK", null);
+                LoggingApiService.TrackError("Error loading the shop's country", ex);
+                await DialogService.ShowError(ex, "Error", "OK", null);
             }
         }
 
@@ -83,17 +65,17 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task ChangeCountry(byte countryId)
         {
-            var systemCountry = await _configurationDataService.GetSystemCountry(countryId);
+            var systemCountry = await ConfigurationDataService.GetSystemCountry(countryId);
             if (countryId != await SelectedCountryID())
             {
                 await _bagService.ClearBag();
-                await _localStorageService.ClearData(DataName.BranchID);
-                await _localStorageService.ClearData(DataName.BranchName);
-                await _localStorageService.ClearData(DataName.BranchLocation);
-                await _localStorageService.ClearData(DataName.SalesChannelID);
+                await LocalStorageService.ClearData(DataName.BranchID);
+                await LocalStorageService.ClearData(DataName.BranchName);
+                await LocalStorageService.ClearData(DataName.BranchLocation);
+                await LocalStorageService.ClearData(DataName.SalesChannelID);
             }
             await StoreSystemCountry(systemCountry);
-            await _navService.NavigateTo<IndexTabbedPageViewModel>(true);
+            await NavService.NavigateTo<IndexTabbedPageViewModel>(true);
         }
 
         /// <summary>
@@ -106,10 +88,10 @@ namespace QuavoBex.Sales.Core.Services
             _pendingLocation = location;
             _pendingBagService = bagService ?? _bagService;
 
-            var bag = await _localStorageService.GetData<BagUIModel>(DataName.Bag);
-            if (askToConfirm && bag != null && bag.HasItems && location.ItemID != await _localStorageService.GetData<int>(DataName.BranchID))
+            var bag = await LocalStorageService.GetData<BagUIModel>(DataName.Bag);
+            if (askToConfirm && bag != null && bag.HasItems && location.ItemID != await LocalStorageService.GetData<int>(DataName.BranchID))
             {
-                await _navService.PopupDialog("Change location", "Your bag holds items from another location. Changing the location empties the bag. Do you want to continue?",
+                await NavService.PopupDialog("Change location", "Your bag holds items from another location. Changing the location empties the bag. Do you want to continue?",
                     FontAwesomeIconTypes.WarningIcon, "Continue", confirmCommand, null, "Cancel", cancelCommand);
                 return;
             }
@@ -130,29 +112,29 @@ namespace QuavoBex.Sales.Core.Services
                 return;
             }
 
-            if (location.ItemID != await _localStorageService.GetData<int>(DataName.BranchID))
+            if (location.ItemID != await LocalStorageService.GetData<int>(DataName.BranchID))
             {
                 await _pendingBagService.ClearBag();
             }
 
-            var salesChannelID = await _localStorageService.GetData<int>(DataName.SalesChannelID);
-            await _localStorageService.SetData(DataName.BranchID, location.ItemID);
-            await _localStorageService.SetData(DataName.BranchName, location.LocationTitle);
-            await _localStorageService.SetData(DataName.BranchLocation, location);
-            await _localStorageService.SetData(DataName.BranchCollectionWaitTime, location.CollectionWaitTime);
-            await _localStorageService.SetData(DataName.MenuID, await _configurationDataService.GetMenuID(salesChannelID, location.ItemID));
+            var salesChannelID = await LocalStorageService.GetData<int>(DataName.SalesChannelID);
+            await LocalStorageService.SetData(DataName.BranchID, location.ItemID);
+            await LocalStorageService.SetData(DataName.BranchName, location.LocationTitle);
+            await LocalStorageService.SetData(DataName.BranchLocation, location);
+            await LocalStorageService.SetData(DataName.BranchCollectionWaitTime, location.CollectionWaitTime);
+            await LocalStorageService.SetData(DataName.MenuID, await ConfigurationDataService.GetMenuID(salesChannelID, location.ItemID));
             _pendingLocation = null;
 
-            await _navService.HidePopup();
+            await NavService.HidePopup();
         }
 
         private async Task StoreSystemCountry(SystemsCountries systemCountry)
         {
-            _globals.SystemID = systemCountry.SystemID;
-            await _localStorageService.SetData(DataName.SystemID, systemCountry.SystemID);
-            await _localStorageService.SetData(DataName.SystemCountry, systemCountry);
-            await _localStorageService.SetData(DataName.CountryID, systemCountry.CountryID);
-            await _localStorageService.SetData(DataName.LanguageID, systemCountry.LanguageID);
+            Globals.SystemID = systemCountry.SystemID;
+            await LocalStorageService.SetData(DataName.SystemID, systemCountry.SystemID);
+            await LocalStorageService.SetData(DataName.SystemCountry, systemCountry);
+            await LocalStorageService.SetData(DataName.CountryID, systemCountry.CountryID);
+            await LocalStorageService.SetData(DataName.LanguageID, systemCountry.LanguageID);
         }
     }
 }

@@ -15,52 +15,34 @@ namespace QuavoBex.Sales.Core.Services
     /// Keeps the sales channel the customer orders through. Another channel empties the bag,
     /// since prices and items differ between channels.
     /// </summary>
-    public class SalesChannelService : ISalesChannelService
+    public class SalesChannelService : CoreServices, ISalesChannelService
     {
-        private readonly INavService _navService;
-        private readonly IDialogService _dialogService;
-        private readonly ILoggingApiService _loggingApiService;
-        private readonly IConfigurationDataService _configurationDataService;
-        private readonly ILocalStorageService _localStorageService;
-        private readonly Globals _globals;
         private readonly IBagService _bagService;
 
         public SalesChannelService(INavService navService, IDialogService dialogService, ILoggingApiService loggingApiService,
             IConfigurationDataService configurationDataService, ILocalStorageService localStorageService, Globals globals, IBagService bagService)
+            : base(navService, localStorageService, configurationDataService, loggingApiService, dialogService, globals)
         {
-            _navService = navService;
-            _dialogService = dialogService;
-            _loggingApiService = loggingApiService;
-            _configurationDataService = configurationDataService;
-            _localStorageService = localStorageService;
-            _globals = globals;
             _bagService = bagService;
         }
-
-        public INavService NavService => _navService;
-        public IDialogService DialogService => _dialogService;
-        public ILoggingApiService LoggingApiService => _loggingApiService;
-        public IConfigurationDataService ConfigurationDataService => _configurationDataService;
-        public ILocalStorageService LocalStorageService => _localStorageService;
-        public Globals Globals => _globals;
 
         public Action OnSalesChannelChanged { get; set; }
 
         public async Task ChangeSalesChannel(SalesChannel newSalesChannel, bool navigateAfterChange)
         {
-            if (newSalesChannel.SalesChannelID != await _localStorageService.GetData<int>(DataName.SalesChannelID))
+            if (newSalesChannel.SalesChannelID != await LocalStorageService.GetData<int>(DataName.SalesChannelID))
             {
                 await _bagService.ClearBag();
             }
 
-            await _localStorageService.SetData(DataName.SalesChannelID, newSalesChannel.SalesChannelID);
-            await _localStorageService.SetData(DataName.SalesChannelName, newSalesChannel.ChannelName);
-            await _localStorageService.SetData(DataName.SalesChannelType, newSalesChannel.SalesChannelTypeID);
+            await LocalStorageService.SetData(DataName.SalesChannelID, newSalesChannel.SalesChannelID);
+            await LocalStorageService.SetData(DataName.SalesChannelName, newSalesChannel.ChannelName);
+            await LocalStorageService.SetData(DataName.SalesChannelType, newSalesChannel.SalesChannelTypeID);
             OnSalesChannelChanged?.Invoke();
 
             if (navigateAfterChange)
             {
-                await _navService.NavigateTo<LocationsViewModel>(true);
+                await NavService.NavigateTo<LocationsViewModel>(true);
             }
         }
 
@@ -84,16 +66,16 @@ namespace QuavoBex.Sales.Core.Services
             var channels = salesChannels.ToList();
             Action<int> select = async salesChannelID =>
             {
-                await _navService.HidePopup();
+                await NavService.HidePopup();
                 await ChangeSalesChannel(channels.First(c => c.SalesChannelID == salesChannelID), false);
                 onCloseActions?.Invoke();
             };
 
             if (forceMessage)
             {
-                await _dialogService.ShowMessage("This item is sold on another sales channel. Changing the channel empties your bag.", "Sales channel");
+                await DialogService.ShowMessage("This item is sold on another sales channel. Changing the channel empties your bag.", "Sales channel");
             }
-            await _navService.PopupList<SalesChannelListPopupViewModel, Tuple<List<SalesChannel>, Action<int>>>(Tuple.Create(channels, select), true);
+            await NavService.PopupList<SalesChannelListPopupViewModel, Tuple<List<SalesChannel>, Action<int>>>(Tuple.Create(channels, select), true);
         }
 
         /// <summary>
@@ -108,12 +90,12 @@ namespace QuavoBex.Sales.Core.Services
             {
                 if (!inUse)
                 {
-                    _navService.PopupHandler -= popupClosed;
+                    NavService.PopupHandler -= popupClosed;
                     onCloseActions?.Invoke();
                 }
             };
-            _navService.PopupHandler += popupClosed;
-            await _navService.Popup<LocationListPopupViewModel>();
+            NavService.PopupHandler += popupClosed;
+            await NavService.Popup<LocationListPopupViewModel>();
         }
     }
 }
