@@ -79,7 +79,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
 
         protected async override Task OnInitializedAsync()
         {
-            _accountService.OnAccountSignOut += () => { IsLoggedIn = false; };
+            _accountService.OnAccountSignOut += () => { IsLoggedIn = false; InvokeAsync(StateHasChanged); };
             _accountService.OnSignIn += async () => { await SignInHandler(); };
             SharedData.BranchCollectionWaitTimeChanged += onBranchCollectionWaitTimeChanged;
             SharedData.BranchNameChanged += onBranchNameChanged;
@@ -179,6 +179,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
         {
             IsLoggedIn = true;
             await FillCustomerName();
+            await InvokeAsync(StateHasChanged);
         }
 
         private async Task FillCustomerName()
