@@ -88,12 +88,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             var addresses = customerID > 0 ? await _configurationDataService.GetCustomerAddresses(customerID) : new List<CustomerAddress>();
             CustomerAddresses = addresses
                 .Where(a => a.IsArchived != true)
-                .Select(a =>
-                {
-                    var item = _mapper.Map<PersonalDetailsLocationItemUIModel>(a);
-                    item.AddressID = a.AddressID;
-                    return item;
-                })
+                .Select(a => _mapper.Map<PersonalDetailsLocationItemUIModel>(a))
                 .ToList();
             IsBusy = false;
         }
