@@ -32,6 +32,13 @@ namespace QuavoBex.Sales.Tests.Site
                 Assert.Empty(app.FindAll(".overlay[style*='flex']"));
             }, Patience);
 
+        /// <summary>
+        /// Finds the element and acts on it in one step on the renderer's thread, so no render
+        /// can replace its handler in between.
+        /// </summary>
+        private static void Act(IRenderedComponent<Web.OnlineOrdering.App> app, Action action) =>
+            app.InvokeAsync(action).GetAwaiter().GetResult();
+
         private static IRenderedComponent<Web.OnlineOrdering.App> OpenLandingPage(SiteTestContext site)
         {
             var app = site.Open("/");
@@ -45,14 +52,14 @@ namespace QuavoBex.Sales.Tests.Site
 
         private static void ChooseChannel(IRenderedComponent<Web.OnlineOrdering.App> app, string channel)
         {
-            app.FindAll(".big-button").First(b => b.TextContent == channel).Click();
+            Act(app, () => app.FindAll(".big-button").First(b => b.TextContent == channel).Click());
             WaitFor(app, () => app.Find("#Postcode"));
         }
 
         private static void SearchPostcode(IRenderedComponent<Web.OnlineOrdering.App> app, string postcode)
         {
-            app.Find("#Postcode").Change(postcode);
-            app.Find("#wf-form-Postcode-Form").Submit();
+            Act(app, () => app.Find("#Postcode").Change(postcode));
+            Act(app, () => app.Find("#wf-form-Postcode-Form").Submit());
         }
 
         private static IEnumerable<string> ListedShops(IRenderedComponent<Web.OnlineOrdering.App> app) =>
@@ -81,7 +88,7 @@ namespace QuavoBex.Sales.Tests.Site
             SearchPostcode(app, "nw1 7jh");
 
             WaitFor(app, () => Assert.Equal(new[] { "Camden", "Soho", "Greenwich" }, ListedShops(app)));
-            app.FindAll(".ssl-item-map-link")[0].Click();
+            Act(app, () => app.FindAll(".ssl-item-map-link")[0].Click());
             WaitFor(app, () => Assert.Equal("Camden", app.Find("#modal-google-maps .modal-heading").TextContent));
             var initMap = site.Context.JSInterop.Invocations["initMap"].Single();
             Assert.Equal(new object[] { "Camden", 51.53705, -0.14068 }, initMap.Arguments);
@@ -96,13 +103,13 @@ namespace QuavoBex.Sales.Tests.Site
             var app = OpenLandingPage(site);
             ChooseChannel(app, "Delivery");
 
-            app.Find("#wf-form-Postcode-Form").Submit();
+            Act(app, () => app.Find("#wf-form-Postcode-Form").Submit());
             WaitFor(app, () => Assert.Equal("Please enter your postcode", app.Find(".form-error-message").TextContent));
             SearchPostcode(app, "ZZ1 1ZZ");
             WaitFor(app, () => Assert.StartsWith("We could not find that postcode", app.Find(".form-error-message").TextContent));
             Assert.Empty(ListedShops(app));
 
-            app.Find(".use-my-location-link").Click();
+            Act(app, () => app.Find(".use-my-location-link").Click());
             WaitFor(app, () => Assert.Equal(new[] { "Soho", "Camden" }, ListedShops(app)));
             Assert.Empty(app.FindAll(".form-error-message"));
         }
@@ -116,7 +123,7 @@ namespace QuavoBex.Sales.Tests.Site
             SearchPostcode(app, "SE10 9BJ");
             WaitFor(app, () => Assert.Equal("Greenwich", ListedShops(app).First()));
 
-            app.Find(".ssl-item-buttons button").Click();
+            Act(app, () => app.Find(".ssl-item-buttons button").Click());
 
             WaitFor(app, () => Assert.Equal("http://demo.localhost/menu", site.Navigation.Uri));
             WaitFor(app, () => Assert.Contains("Greenwich", app.Find(".hd-item-text-span").TextContent));
@@ -140,9 +147,9 @@ namespace QuavoBex.Sales.Tests.Site
             SearchPostcode(app, "SE10 9BJ");
             WaitFor(app, () => Assert.Equal("Greenwich", ListedShops(app).First()));
 
-            app.Find(".ssl-item-buttons button").Click();
+            Act(app, () => app.Find(".ssl-item-buttons button").Click());
             WaitFor(app, () => Assert.Equal("Change location", app.Find("#modal-generic-action .modal-heading").TextContent));
-            app.FindAll("#modal-generic-action button").First(b => b.TextContent == "Continue").Click();
+            Act(app, () => app.FindAll("#modal-generic-action button").First(b => b.TextContent == "Continue").Click());
 
             WaitFor(app, () => Assert.Empty(app.FindAll("#modal-generic-action")));
             WaitFor(app, () => Assert.Equal("http://demo.localhost/menu", site.Navigation.Uri));
@@ -157,11 +164,11 @@ namespace QuavoBex.Sales.Tests.Site
             var app = OpenLandingPage(site);
             Assert.Equal(new[] { "Terms", "Privacy", "FAQs" }, app.FindAll(".footer-menu-item-link").Select(l => l.TextContent));
 
-            app.FindAll(".footer-menu-item-link")[0].Click();
+            Act(app, () => app.FindAll(".footer-menu-item-link")[0].Click());
             WaitFor(app, () => Assert.Equal("Terms and Conditions", app.Find(".sub-header-heading").TextContent));
             Assert.StartsWith("1. Orders are accepted", app.Find(".page-grey-card pre").TextContent);
 
-            app.FindAll(".footer-menu-item-link")[2].Click();
+            Act(app, () => app.FindAll(".footer-menu-item-link")[2].Click());
             WaitFor(app, () => Assert.Equal("Frequently Asked Questions", app.Find(".sub-header-heading").TextContent));
             WaitFor(app, () => Assert.Equal(3, app.FindAll(".page-grey-card h3").Count));
             Assert.Equal("How long does collection take?", app.Find(".page-grey-card h3").TextContent);
@@ -177,12 +184,12 @@ namespace QuavoBex.Sales.Tests.Site
             await app.InvokeAsync(() => dialogs.ShowError(new Exception("The kitchen is closed."), "Sorry", "OK", null));
             WaitFor(app, () => Assert.Equal("Sorry", app.Find("#modal-generic-action .modal-heading").TextContent));
             Assert.Contains("The kitchen is closed.", app.Find("#modal-generic-action .modal-content").TextContent);
-            app.Find("#modal-generic-action button").Click();
+            Act(app, () => app.Find("#modal-generic-action button").Click());
             WaitFor(app, () => Assert.Empty(app.FindAll("#modal-generic-action")));
 
             await app.InvokeAsync(() => site.Service<INavService>().ShowOfflinePage());
             WaitFor(app, () => Assert.Equal("You are offline", app.Find("#modal-generic-action .modal-heading").TextContent));
-            app.Find("#modal-generic-action .modal-close").Click();
+            Act(app, () => app.Find("#modal-generic-action .modal-close").Click());
             WaitFor(app, () => Assert.Empty(app.FindAll("#modal-generic-action")));
         }
     }
