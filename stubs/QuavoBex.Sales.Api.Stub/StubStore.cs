@@ -12,7 +12,7 @@ namespace QuavoBex.Sales.Api.Stub
     /// since start. The seed file has the same shape as this class. Handlers lock the store while
     /// they read or change it.
     /// </summary>
-    public class StubStore
+    public partial class StubStore
     {
         /// <summary>
         /// How long an issued bearer token is accepted.
