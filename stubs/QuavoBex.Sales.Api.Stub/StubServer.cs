@@ -53,6 +53,7 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapOutboxEndpoints();
             app.MapLoggingEndpoints();
             app.MapPostcodeEndpoints();
+            app.MapRalbeFenEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();

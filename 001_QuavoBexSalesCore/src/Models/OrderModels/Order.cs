@@ -270,7 +270,7 @@ namespace QuavoBex.Sales.Core.Models.OrderModels
                         ? $"{customer.FirstName} {customer.LastName} ({OrderID})"
                         : $"Guest ({OrderID})";
                 }
-                else if (!Name.Contains($"({OrderID}))"))
+                else if (!Name.Contains($"({OrderID})"))
                 {
                     Name += $" ({OrderID})";
                 }

@@ -33,11 +33,13 @@ namespace QuavoBex.Core.RalbeFen.Models
     }
 
     /// <summary>
-    /// Sign-in details sent to the hub; the password goes as bytes.
+    /// Sign-in details sent to the hub: the customer's username (their email address, as in
+    /// HubRiseCutomer.Username) and password, which goes as bytes.
     /// </summary>
     public class Credentials
     {
         public string ClientID { get; set; }
+        public string Username { get; set; }
         public string Password { get; set; }
         public byte[] PasswordEncrypted { get; set; }
     }
