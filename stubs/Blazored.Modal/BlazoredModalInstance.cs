@@ -11,8 +11,6 @@ namespace Blazored.Modal;
 /// </summary>
 public class BlazoredModalInstance : ComponentBase
 {
-    private ModalReference _renderedReference;
-
     /// <summary>The modal this instance hosts; set by <see cref="CascadingBlazoredModal"/>.</summary>
     [Parameter]
     public ModalReference Reference { get; set; }
@@ -31,13 +29,8 @@ public class BlazoredModalInstance : ComponentBase
         return Task.CompletedTask;
     }
 
-    // The content renders itself after its first render; re-rendering it here whenever another
-    // modal opens or closes would re-run its OnParametersSet.
-    protected override bool ShouldRender() => !ReferenceEquals(Reference, _renderedReference);
-
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
-        _renderedReference = Reference;
         if (Reference == null)
         {
             return;

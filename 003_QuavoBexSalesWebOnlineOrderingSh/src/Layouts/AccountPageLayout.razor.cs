@@ -9,7 +9,6 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Web.Client.Common.DirectiveComponents;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Enums;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
 

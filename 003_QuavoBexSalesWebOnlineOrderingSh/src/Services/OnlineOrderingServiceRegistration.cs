@@ -56,6 +56,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<InformationTextPageViewModel>();
             services.AddScoped<InformationPageViewModel>();
             services.AddScoped<ProfilePageViewModel>();
+            services.AddScoped<AddEditAddressPageViewModel>();
             services.AddScoped<IndexTabbedPageViewModel>();
             return services;
         }

@@ -4,6 +4,7 @@ using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
 using Xunit;
+using static QuavoBex.Sales.Tests.Site.SiteTestContext;
 
 namespace QuavoBex.Sales.Tests.Site
 {
@@ -18,26 +19,6 @@ namespace QuavoBex.Sales.Tests.Site
         {
             _fixture = fixture;
         }
-
-        private static readonly TimeSpan Patience = TimeSpan.FromSeconds(10);
-
-        /// <summary>
-        /// Waits until the assertion holds and nothing is loading any more, so the next click
-        /// meets the screen as the customer would.
-        /// </summary>
-        private static void WaitFor(IRenderedComponent<Web.OnlineOrdering.App> app, Action assertion) =>
-            app.WaitForAssertion(() =>
-            {
-                assertion();
-                Assert.Empty(app.FindAll(".overlay[style*='flex']"));
-            }, Patience);
-
-        /// <summary>
-        /// Finds the element and acts on it in one step on the renderer's thread, so no render
-        /// can replace its handler in between.
-        /// </summary>
-        private static void Act(IRenderedComponent<Web.OnlineOrdering.App> app, Action action) =>
-            app.InvokeAsync(action).GetAwaiter().GetResult();
 
         private static IRenderedComponent<Web.OnlineOrdering.App> OpenLandingPage(SiteTestContext site)
         {

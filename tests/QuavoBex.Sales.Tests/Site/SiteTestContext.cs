@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Xunit;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Web.OnlineOrdering;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
@@ -31,6 +32,26 @@ namespace QuavoBex.Sales.Tests.Site
             Navigation.NavigateTo("http://demo.localhost/" + path.TrimStart('/'));
             return Context.Render<App>();
         }
+
+        private static readonly TimeSpan Patience = TimeSpan.FromSeconds(10);
+
+        /// <summary>
+        /// Waits until the assertion holds and nothing is loading any more, so the next click
+        /// meets the screen as the customer would.
+        /// </summary>
+        public static void WaitFor(IRenderedComponent<App> app, Action assertion) =>
+            app.WaitForAssertion(() =>
+            {
+                assertion();
+                Assert.Empty(app.FindAll(".overlay[style*='flex']"));
+            }, Patience);
+
+        /// <summary>
+        /// Finds the element and acts on it in one step on the renderer's thread, so no render
+        /// can replace its handler in between.
+        /// </summary>
+        public static void Act(IRenderedComponent<App> app, Action action) =>
+            app.InvokeAsync(action).GetAwaiter().GetResult();
 
         public ValueTask DisposeAsync() => Context.DisposeAsync();
     }
