@@ -53,6 +53,7 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapOutboxEndpoints();
             app.MapLoggingEndpoints();
             app.MapPostcodeEndpoints();
+            app.MapCheckoutPageEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();
@@ -63,6 +64,13 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPasswordEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
+            system.MapBackOfficeEndpoints();
+            system.MapBranchAdminEndpoints();
+            system.MapMessagingAccountEndpoints();
+            system.MapPaymentGatewayEndpoints();
+            system.MapDeliveryEndpoints();
+            system.MapCustomerAdminEndpoints();
+            system.MapCampaignEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -95,13 +95,15 @@ namespace QuavoBex.Sales.Api.Stub
         }
 
         /// <summary>
-        /// Issues a random opaque bearer token to a client and keeps it until it expires.
+        /// Issues a random opaque bearer token to a client and keeps it until it expires. Its dot
+        /// keeps it from reading as Base64, since the back office first tries to decrypt the
+        /// token it gets.
         /// </summary>
         public IssuedToken IssueToken(string clientId, string scope)
         {
             var token = new IssuedToken
             {
-                AccessToken = Convert.ToHexString(RandomNumberGenerator.GetBytes(32)),
+                AccessToken = "at." + Convert.ToHexString(RandomNumberGenerator.GetBytes(32)),
                 ClientId = clientId,
                 Scope = scope,
                 ExpiresUtc = DateTime.UtcNow.Add(TokenLifetime)

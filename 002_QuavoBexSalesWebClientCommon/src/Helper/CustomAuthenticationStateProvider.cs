@@ -41,7 +41,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Helper
         {
             try
             {
-                var encryptedPayload = await _localStorageService.GetData<string>(DataName.MyToken);
+                var encryptedPayload = await _localStorageService.GetData<string>(DataName.BackofficeUserToken);
 
                 var identity = new ClaimsIdentity();
                 if (string.IsNullOrEmpty(encryptedPayload))

@@ -60,7 +60,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             IsBusy = true;
             BranchMenuId = tuple.Item1;
             BranchId = tuple.Item2;
-			ManageBranch = await _localStorageService.GetData<bool>(DataName.ManageBranch);
+			ManageBranch = await _localStorageService.GetData<bool>(DataName.ManagePerBranch);
 			BranchIdEncode = await _localStorageService.GetData<string>(DataName.BranchIdEncode);
 			// Only a positive pricing ID loads an existing record; otherwise a new one is set up
 			// for the current branch, menu and system.

@@ -90,7 +90,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                         if (int.TryParse(id.GetString(), out int value))
                         {
                             string encryptedKey = _securityProvider.EncryptKey(value.ToString());
-                            await _localStorageService.SetData(DataName.TokenID, encryptedKey);
+                            await _localStorageService.SetData(DataName.UserId, encryptedKey);
                         }
                     }
 
@@ -138,7 +138,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             try
             {
                 await _tokenService.RemoveToken();
-                // Clears every stored item, including any saved system id and token id.
+                // Clears every stored item, including any saved system id and user id.
                 await _localStorageService.ClearAllData();
 
                 _customAuthenticationStateProvider.StateChanged();

@@ -44,7 +44,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
             // When ManageBranch is set, the screen is limited to the branch decoded from Item1,
             // which becomes bid.
-            ManageBranch = await _localStorageService.GetData<bool>(DataName.ManageBranch);
+            ManageBranch = await _localStorageService.GetData<bool>(DataName.ManagePerBranch);
             
             if (ManageBranch)
             {

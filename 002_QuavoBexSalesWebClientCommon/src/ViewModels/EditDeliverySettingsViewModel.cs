@@ -60,8 +60,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
             // When ManageBranch is set, edits and deletes are allowed only if the stored encoded
             // branch decodes to the branch in the URL.
-            ManageBranch = await _localStorageService.GetData<bool>(DataName.ManageBranch);
-            BranchIdEncode = await _localStorageService.GetData<string>(DataName.ManageBranchId);
+            ManageBranch = await _localStorageService.GetData<bool>(DataName.ManagePerBranch);
+            BranchIdEncode = await _localStorageService.GetData<string>(DataName.BranchIdEncode);
 
             BranchId = tuple.Item1;
             BranchMenuId = tuple.Item2;

@@ -74,7 +74,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             fBQuetions = new List<FeedbackQuestionairre>() { new FeedbackQuestionairre() { SystemID = _globals.SystemID } };
             feedbackTypes = null;
             feedbackTypes = await _webConfigurationDataService.GetFeedbackTypes();
-            CustomerID = await _localStorageService.GetEncryptedData<int>(DataName.CustomerID);
+            CustomerID = await _localStorageService.GetEncryptedData<int>(DataName.UserId);
 
 
             // A missing or unparsable setting leaves the flag false, which hides that behaviour.

@@ -10,9 +10,10 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
     public static class TokenEndpoints
     {
         /// <summary>
-        /// Paths served without a token: the token endpoint itself and the outbox people read.
+        /// Paths served without a token: the token endpoint itself and the outbox and test checkout
+        /// pages people read.
         /// </summary>
-        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox" };
+        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox", "/checkout" };
 
         public static void MapTokenEndpoints(this WebApplication app)
         {

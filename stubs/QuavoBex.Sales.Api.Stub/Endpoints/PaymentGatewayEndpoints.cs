@@ -1,0 +1,131 @@
+// Stand-in for the product's backend REST API: the payment gateway accounts, and the billing stand-in's test checkout, which stays unpaid.
+using System.Net;
+using System.Security.Cryptography;
+using QuavoBex.Sales.Core.Dtos;
+using QuavoBex.Sales.Core.Models;
+
+namespace QuavoBex.Sales.Api.Stub.Endpoints
+{
+    /// <summary>
+    /// PaymentGateways/GetPaymentGatewayAccountListBySystemID (unarchived), GetPaymentGatewayAccountByID?paymentGatewayAccountID=,
+    /// InsertPaymentGatewayAccount and UpdatePaymentGatewayAccount (a publishable key is required),
+    /// ArchivePaymentGatewayAccount?paymentGatewayAccountID= and CreateCheckoutUrlForTest (an
+    /// account body: a test checkout of 1.00 on the billing stand-in, served at GET /checkout/{token};
+    /// no URL when the gateway would refuse the key). No payment is taken: the checkout answers
+    /// unpaid.
+    /// </summary>
+    public static class PaymentGatewayEndpoints
+    {
+        public static void MapPaymentGatewayEndpoints(this RouteGroupBuilder system)
+        {
+            system.MapGet("/PaymentGateways/GetPaymentGatewayAccountListBySystemID", (int systemId, StubStore store) =>
+            {
+                lock (store)
+                {
+                    return StubJson.Reply(store.PaymentGatewayAccounts.Where(a => a.SystemID == systemId && !a.IsArchived).ToList());
+                }
+            });
+
+            system.MapGet("/PaymentGateways/GetPaymentGatewayAccountByID", (int systemId, int paymentGatewayAccountID, StubStore store) =>
+            {
+                lock (store)
+                {
+                    var account = Find(store, systemId, paymentGatewayAccountID);
+                    return account == null ? Results.NotFound() : StubJson.Reply(account);
+                }
+            });
+
+            system.MapPost("/PaymentGateways/InsertPaymentGatewayAccount", async (int systemId, HttpRequest request, StubStore store) =>
+            {
+                var sent = await StubJson.ReadAsync<PaymentGatewayAccount>(request);
+                if (string.IsNullOrWhiteSpace(sent?.PublishableKey))
+                    return StubJson.Reply(new KeyValuePair<bool, string>(false, "A publishable key is required."));
+                lock (store)
+                {
+                    sent.SystemID = systemId;
+                    sent.IsArchived = false;
+                    sent.PaymentGatewayAccountID = StubStore.NextId(store.PaymentGatewayAccounts, a => a.PaymentGatewayAccountID);
+                    store.PaymentGatewayAccounts.Add(sent);
+                    return StubJson.Reply(new KeyValuePair<bool, string>(true, sent.PaymentGatewayAccountID.ToString()));
+                }
+            });
+
+            system.MapPost("/PaymentGateways/UpdatePaymentGatewayAccount", async (int systemId, HttpRequest request, StubStore store) =>
+            {
+                var sent = await StubJson.ReadAsync<PaymentGatewayAccount>(request);
+                if (string.IsNullOrWhiteSpace(sent?.PublishableKey))
+                    return StubJson.Reply(new KeyValuePair<bool, string>(false, "A publishable key is required."));
+                lock (store)
+                {
+                    var stored = Find(store, systemId, sent.PaymentGatewayAccountID);
+                    if (stored == null)
+                        return StubJson.Reply(new KeyValuePair<bool, string>(false, "No such account."));
+                    stored.PaymentGatewayTypeId = sent.PaymentGatewayTypeId;
+                    stored.PublishableKey = sent.PublishableKey;
+                    return StubJson.Reply(new KeyValuePair<bool, string>(true, stored.PaymentGatewayAccountID.ToString()));
+                }
+            });
+
+            system.MapPost("/PaymentGateways/ArchivePaymentGatewayAccount", (int systemId, int paymentGatewayAccountID, StubStore store) =>
+            {
+                lock (store)
+                {
+                    var stored = Find(store, systemId, paymentGatewayAccountID);
+                    if (stored == null)
+                        return StubJson.Reply(new KeyValuePair<bool, string>(false, "No such account."));
+                    stored.IsArchived = true;
+                    return StubJson.Reply(new KeyValuePair<bool, string>(true, "Archived."));
+                }
+            });
+
+            system.MapPost("/PaymentGateways/CreateCheckoutUrlForTest", async (int systemId, HttpRequest request, StubStore store) =>
+            {
+                var account = await StubJson.ReadAsync<PaymentGatewayAccount>(request);
+                var key = account?.PublishableKey?.Trim() ?? "";
+                // Stripe's and Checkout.com's publishable keys start with "pk_"; PayPal takes any client id.
+                if (key.Length == 0 || (account.PaymentGatewayTypeId != PaymentGatewayType.PayPal && !key.StartsWith("pk_")))
+                    return StubJson.Reply(new CheckoutUrlDto { PaymentGatewayType = account?.PaymentGatewayTypeId ?? 0, IsSuccessfulOrder = false, FailureMessage = "The gateway refused the publishable key." });
+                var checkout = new TestCheckout
+                {
+                    Token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)),
+                    SystemID = systemId,
+                    GatewayType = account.PaymentGatewayTypeId,
+                    PublishableKey = key,
+                    Amount = 1.00m,
+                    CreatedUtc = DateTime.UtcNow
+                };
+                lock (store)
+                {
+                    store.TestCheckouts.Add(checkout);
+                }
+                var url = $"{request.Scheme}://{request.Host}/checkout/{checkout.Token}";
+                return StubJson.Reply(new CheckoutUrlDto { Url = url, PaymentToken = checkout.Token, PaymentGatewayType = checkout.GatewayType, IsSuccessfulOrder = false });
+            });
+        }
+
+        /// <summary>
+        /// GET /checkout/{token}: the billing stand-in's page for a test checkout. It takes no
+        /// payment, so it always says the checkout is not paid.
+        /// </summary>
+        public static void MapCheckoutPageEndpoints(this WebApplication app)
+        {
+            app.MapGet("/checkout/{token}", (string token, StubStore store) =>
+            {
+                TestCheckout checkout;
+                lock (store)
+                {
+                    checkout = store.TestCheckouts.FirstOrDefault(c => c.Token == token);
+                }
+                if (checkout == null)
+                    return Results.NotFound();
+                var html = $"<!DOCTYPE html><html><body><h1>Test checkout</h1><p>{checkout.GatewayType} account {WebUtility.HtmlEncode(checkout.PublishableKey)}: {checkout.Amount:0.00}</p><p>{(checkout.Paid ? "Paid" : "Not paid")}</p></body></html>";
+                return Results.Content(html, "text/html");
+            });
+        }
+
+        private static PaymentGatewayAccount Find(StubStore store, int systemId, int accountId)
+        {
+            return store.PaymentGatewayAccounts.FirstOrDefault(a => a.SystemID == systemId && a.PaymentGatewayAccountID == accountId && !a.IsArchived);
+        }
+    }
+}
