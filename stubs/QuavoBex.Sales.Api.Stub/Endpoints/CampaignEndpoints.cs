@@ -21,7 +21,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             {
                 lock (store)
                 {
-                    return StubJson.Reply(store.Campaigns.Where(c => c.SystemID == systemId).OrderBy(c => c.StartDate).ToList());
+                    return StubJson.Reply(store.Campaigns.Where(c => c.SystemID == systemId).OrderBy(c => c.CampaignID).ToList());
                 }
             });
 
