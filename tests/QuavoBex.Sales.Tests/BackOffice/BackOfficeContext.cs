@@ -1,27 +1,22 @@
-using Blazored.Toast;
 using Bunit;
-using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop.Infrastructure;
 using QuavoBex.Sales.Api.Stub;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Dtos;
-using QuavoBex.Sales.Core.ServiceInterfaces;
-using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.ViewModels;
+using QuavoBex.Sales.Examples.BackOffice;
 using QuavoBex.Sales.Tests.Stub;
-using QuavoBex.Sales.Web.Client.Common.Helper;
-using QuavoBex.Sales.Web.Client.Common.Services;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
 using Xunit;
 
 namespace QuavoBex.Sales.Tests.BackOffice
 {
     /// <summary>
-    /// The back office's services as that program joins them, with the backend at the stub and
-    /// bUnit's JS interop and navigation manager in place of the browser: Blazored's local
-    /// storage keeps its items in BrowserStorage. View models are built from these services and
-    /// started the way the back office starts them.
+    /// The back office's services as that program joins them (the example's AddBackOffice), with
+    /// the backend at the stub and bUnit's JS interop and navigation manager in place of the
+    /// browser: Blazored's local storage keeps its items in BrowserStorage. View models are built
+    /// from these services and started the way the back office starts them.
     /// </summary>
     public sealed class BackOfficeContext : IAsyncDisposable
     {
@@ -48,26 +43,7 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Context.JSInterop.AddInvocationHandler(new StorageRead(BrowserStorage));
             Context.JSInterop.AddInvocationHandler(new StorageWrite(BrowserStorage));
 
-            var services = Context.Services;
-            services.AddSingleton(Globals);
-            Blazored.LocalStorage.ServiceCollectionExtensions.AddBlazoredLocalStorage(services);
-            services.AddBlazoredToast();
-            services.AddScoped<ISecurityProvider, SecurityProvider>();
-            services.AddScoped<ILocalStorageService, WebLocalStorageService>();
-            services.AddScoped<ICacheService, WebCacheService>();
-            services.AddScoped<IEnvironmentInfoService, WebEnvironmentInfoService>();
-            services.AddScoped<ILoggingApiService, WebLoggingApiService>();
-            services.AddScoped<BackOfficeConfigurationDataService>();
-            services.AddScoped<IConfigurationDataService>(s => s.GetRequiredService<BackOfficeConfigurationDataService>());
-            services.AddScoped<IWebConfigurationDataService>(s => s.GetRequiredService<BackOfficeConfigurationDataService>());
-            services.AddScoped<PageRegistration>();
-            services.AddScoped<WebNavigationService>();
-            services.AddScoped<INavService>(s => s.GetRequiredService<WebNavigationService>());
-            services.AddScoped<IWebNavigationService>(s => s.GetRequiredService<WebNavigationService>());
-            services.AddScoped<IDialogService, WebDialogService>();
-            services.AddScoped<ITokenService, TokenService>();
-            services.AddScoped<CustomAuthenticationStateProvider>();
-            services.AddScoped<AuthenticationStateProvider>(s => s.GetRequiredService<CustomAuthenticationStateProvider>());
+            Context.Services.AddBackOffice(Globals);
         }
 
         public BunitContext Context { get; } = new BunitContext();
