@@ -54,6 +54,7 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapLoggingEndpoints();
             app.MapPostcodeEndpoints();
             app.MapRalbeFenEndpoints();
+            app.MapCheckoutPageEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();
@@ -64,6 +65,13 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPasswordEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
+            system.MapBackOfficeEndpoints();
+            system.MapBranchAdminEndpoints();
+            system.MapMessagingAccountEndpoints();
+            system.MapPaymentGatewayEndpoints();
+            system.MapDeliveryEndpoints();
+            system.MapCustomerAdminEndpoints();
+            system.MapCampaignEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
