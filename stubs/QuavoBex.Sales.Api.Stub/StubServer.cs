@@ -53,6 +53,10 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapOutboxEndpoints();
             app.MapLoggingEndpoints();
             app.MapPostcodeEndpoints();
+            app.MapHostedCheckoutEndpoints();
+            app.MapStripeEndpoints();
+            app.MapCheckoutComEndpoints();
+            app.MapPayPalEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();
@@ -63,6 +67,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPasswordEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
+            system.MapPaymentMethodEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -16,9 +16,15 @@ namespace QuavoBex.Sales.Core.Services
     /// </summary>
     public class StripePaymentService : IPaymentService
     {
+        /// <summary>
+        /// The Stripe API's address; null means Stripe's own. Here it points at the backend
+        /// stand-in's Stripe stand-in.
+        /// </summary>
+        public static string ApiBase { get; set; }
+
         public async Task<string> AddCutomerPaymentMethod(string secretKey, string customerID, string paymentMethodID)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentMethodService = new PaymentMethodService(stripeClient);
             await paymentMethodService.AttachAsync(paymentMethodID, new PaymentMethodAttachOptions { Customer = customerID });
 
@@ -31,7 +37,7 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task<string> CapturePayment(string secretKey, string paymentID, string publicKey = null)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             var pi = await paymentIntentService.CaptureAsync(paymentID);
 
@@ -40,7 +46,7 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task CancelPaymentAuthorization(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             await paymentIntentService.CancelAsync(paymentToken);
         }
@@ -61,7 +67,7 @@ namespace QuavoBex.Sales.Core.Services
                 UseStripeSdk = true,
             };
 
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             var paymentIntent = await paymentIntentService.CreateAsync(options);
             // Confirming after creation sends the card through 3D Secure when the issuer asks;
@@ -90,7 +96,7 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task<CustomerPaymentMethod> CreateCustomer(string secretKey, string paymentMethodID, Models.Customer customer)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var customerOptions = new CustomerCreateOptions
             {
                 PaymentMethod = paymentMethodID,
@@ -117,7 +123,7 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task<CustomerPaymentMethod> CreatePaymentMethod(string publicKey, string cardNumber, int expMonth, int expYear, string cvc)
         {
-            var stripeClient = new StripeClient(publicKey);
+            var stripeClient = new StripeClient(publicKey, apiBase: ApiBase);
             var paymentMethodService = new PaymentMethodService(stripeClient);
             var options = new PaymentMethodCreateOptions
             {
@@ -144,7 +150,7 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task DeleteCustomerPaymentMethod(string secretKey, string paymentMethodId)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentMethodService = new PaymentMethodService(stripeClient);
             await paymentMethodService.DetachAsync(paymentMethodId);
         }
@@ -155,7 +161,7 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task<bool> IsPaymentCanceled(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             PaymentIntent paymentIntent = await paymentIntentService.GetAsync(paymentToken);
             return paymentIntent.Status == "canceled" || paymentIntent.Status == "requires_payment_method";
@@ -180,10 +186,13 @@ namespace QuavoBex.Sales.Core.Services
                 {
                     new Stripecheckout.SessionLineItemOptions
                     {
-                        Amount = total,
+                        PriceData = new Stripecheckout.SessionLineItemPriceDataOptions
+                        {
+                            UnitAmount = total,
+                            Currency = currencyCode,
+                            ProductData = new Stripecheckout.SessionLineItemPriceDataProductDataOptions { Name = "Total" },
+                        },
                         Quantity = 1,
-                        Currency = currencyCode,
-                        Name = "Total",
                     },
                 },
                 Mode = "payment",
@@ -201,7 +210,7 @@ namespace QuavoBex.Sales.Core.Services
                 };
             }
 
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var service = new Stripecheckout.SessionService(stripeClient);
             var session = await service.CreateAsync(options);
 
@@ -218,44 +227,43 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         public async Task<bool> IsPaymentSuccessOrInProcessing(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             PaymentIntent paymentIntent = await paymentIntentService.GetAsync(paymentToken);
             return paymentIntent.Status == "succeeded" || paymentIntent.Status == "processing";
         }
         public async Task ExpireCheckoutPaymentSession(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var sessionService = new Stripecheckout.SessionService(stripeClient);
             await sessionService.ExpireAsync(paymentToken);
         }
         public async Task<bool> PaymentRequiresCapture(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
             PaymentIntent paymentIntent = await paymentIntentService.GetAsync(paymentToken);
             return paymentIntent.Status == "requires_capture";
         }
         public async Task<RetriveSessionData> PaymentSessionData(string secretKey, string paymentToken)
         {
-            var stripeClient = new StripeClient(secretKey);
+            var stripeClient = new StripeClient(secretKey, apiBase: ApiBase);
             var paymentIntentService = new PaymentIntentService(stripeClient);
-            // The balance transaction on each charge is expanded so charge data comes back in the
-            // same call.
+            // The latest charge is expanded so charge data comes back in the same call.
             var options = new PaymentIntentGetOptions
             {
                 Expand = new List<string>
                 {
-                    "charges.data.balance_transaction",
+                    "latest_charge",
                 },
             };
             PaymentIntent paymentIntent = await paymentIntentService.GetAsync(paymentToken, options);
             DateTime? authorizationDate = null;
             // With no charge yet, AuthorizationDate stays null; otherwise it takes the creation
-            // time of the first charge.
-            if (paymentIntent.Charges.Data.Count > 0)
+            // time of the latest charge.
+            if (paymentIntent.LatestCharge != null)
             {
-                authorizationDate = paymentIntent.Charges.Data[0].Created;
+                authorizationDate = paymentIntent.LatestCharge.Created;
             }
             return new RetriveSessionData
             {

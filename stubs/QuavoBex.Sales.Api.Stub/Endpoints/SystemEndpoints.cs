@@ -61,12 +61,14 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         }
 
         /// <summary>
-        /// A copy of the system's country row with its country and that country's currency.
+        /// A copy of the system's country row with its country and that country's currency, and its
+        /// payment gateway account.
         /// </summary>
         private static SystemsCountries WithCountry(StubStore store, SystemsCountries row)
         {
             var reply = StubJson.Clone(row);
             reply.Country = WithCurrency(store, store.Countries.First(c => c.CountryID == row.CountryID));
+            reply.PaymentGatewayAccount = store.PaymentGatewayAccounts.FirstOrDefault(a => a.PaymentGatewayAccountID == row.PaymentGatewayAccountID);
             return reply;
         }
 

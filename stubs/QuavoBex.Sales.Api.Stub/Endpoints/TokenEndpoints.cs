@@ -10,9 +10,10 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
     public static class TokenEndpoints
     {
         /// <summary>
-        /// Paths served without a token: the token endpoint itself and the outbox people read.
+        /// Paths served without a token: the token endpoint itself, the outbox people read and the
+        /// payment gateways' stand-ins, which check their own keys.
         /// </summary>
-        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox" };
+        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox", "/gateways" };
 
         public static void MapTokenEndpoints(this WebApplication app)
         {
