@@ -156,7 +156,6 @@ namespace Checkout.Payments
 
     public class GetPaymentResponse
     {
-        public string Id { get; set; }
         public string Status { get; set; }
         public DateTime? AuthorizedOn { get; set; }
     }
@@ -168,7 +167,6 @@ namespace Checkout.Payments
 
     public class HostedPaymentResponse
     {
-        public string Id { get; set; }
         public string PaymentId { get; set; }
         public string RedirectUrl { get; set; }
     }

@@ -28,7 +28,6 @@ namespace Checkout.Tokens
             ExpiryYear = expiryYear;
         }
 
-        public string Type => "card";
         public string Number { get; }
         public int ExpiryMonth { get; }
         public int ExpiryYear { get; }

@@ -19,15 +19,10 @@ namespace QuavoBex.Sales.Core.Services
             await api.Payments.VoidAsync(paymentToken);
         }
 
-        /// <summary>
-        /// A declined payment counts as canceled too, since it holds no funds.
-        /// </summary>
         public async Task<bool> IsPaymentCanceled(string secretKey, string paymentToken)
         {
-            CheckoutApi api = CheckoutApi.Create(secretKey, true, null);
-
-            GetPaymentResponse payment = await api.Payments.GetAsync(paymentToken);
-            return payment.Status == "Voided" || payment.Status == "Declined";
+            GetPaymentResponse payment = await GetPayment(secretKey, paymentToken);
+            return payment.Status == "Voided";
         }
 
         /// <summary>
@@ -60,9 +55,7 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task<bool> IsPaymentSuccessOrInProcessing(string secretKey, string paymentToken)
         {
-            CheckoutApi api = CheckoutApi.Create(secretKey, true, null);
-
-            GetPaymentResponse payment = await api.Payments.GetAsync(paymentToken);
+            GetPaymentResponse payment = await GetPayment(secretKey, paymentToken);
             return payment.Status == "Captured";
         }
 
@@ -76,22 +69,25 @@ namespace QuavoBex.Sales.Core.Services
 
         public async Task<bool> PaymentRequiresCapture(string secretKey, string paymentToken)
         {
-            CheckoutApi api = CheckoutApi.Create(secretKey, true, null);
-
-            GetPaymentResponse payment = await api.Payments.GetAsync(paymentToken);
+            GetPaymentResponse payment = await GetPayment(secretKey, paymentToken);
             return payment.Status == "Authorized";
         }
 
         public async Task<RetriveSessionData> PaymentSessionData(string secretKey, string paymentToken)
         {
-            CheckoutApi api = CheckoutApi.Create(secretKey, true, null);
-
-            GetPaymentResponse payment = await api.Payments.GetAsync(paymentToken);
+            GetPaymentResponse payment = await GetPayment(secretKey, paymentToken);
             return new RetriveSessionData()
             {
                 Status = payment.Status,
                 AuthorizationDate = payment.AuthorizedOn
             };
+        }
+
+        private static Task<GetPaymentResponse> GetPayment(string secretKey, string paymentToken)
+        {
+            CheckoutApi api = CheckoutApi.Create(secretKey, true, null);
+
+            return api.Payments.GetAsync(paymentToken);
         }
     }
 }
