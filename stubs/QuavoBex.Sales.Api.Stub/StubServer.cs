@@ -54,7 +54,10 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapLoggingEndpoints();
             app.MapPostcodeEndpoints();
             app.MapRalbeFenEndpoints();
-            app.MapCheckoutPageEndpoints();
+            app.MapHostedCheckoutEndpoints();
+            app.MapStripeEndpoints();
+            app.MapCheckoutComEndpoints();
+            app.MapPayPalEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();
@@ -72,6 +75,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapDeliveryEndpoints();
             system.MapCustomerAdminEndpoints();
             system.MapCampaignEndpoints();
+            system.MapPaymentMethodEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -35,10 +35,7 @@ namespace QuavoBex.Sales.Api.Stub
         public List<AirshipUnit> AirshipUnits { get; set; } = new List<AirshipUnit>();
         public List<EmailAccount> EmailAccounts { get; set; } = new List<EmailAccount>();
         public List<SmsAccount> SmsAccounts { get; set; } = new List<SmsAccount>();
-        public List<PaymentGatewayAccount> PaymentGatewayAccounts { get; set; } = new List<PaymentGatewayAccount>();
-        public List<TestCheckout> TestCheckouts { get; set; } = new List<TestCheckout>();
         public List<MDeliveryRadiusPricing> DeliveryRadiusPrices { get; set; } = new List<MDeliveryRadiusPricing>();
-        public List<CustomerPaymentMethod> CustomerPaymentMethods { get; set; } = new List<CustomerPaymentMethod>();
 
         /// <summary>
         /// Campaigns, each with its filters and messages.
@@ -123,21 +120,6 @@ namespace QuavoBex.Sales.Api.Stub
     public class AirshipUnit : UnitDataItem
     {
         public int AccountID { get; set; }
-    }
-
-    /// <summary>
-    /// A checkout opened on the billing stand-in to test a payment gateway account; it stays
-    /// unpaid.
-    /// </summary>
-    public class TestCheckout
-    {
-        public string Token { get; set; }
-        public int SystemID { get; set; }
-        public PaymentGatewayType GatewayType { get; set; }
-        public string PublishableKey { get; set; }
-        public decimal Amount { get; set; }
-        public bool Paid { get; set; }
-        public DateTime CreatedUtc { get; set; }
     }
 
     public class AnonymousDevice

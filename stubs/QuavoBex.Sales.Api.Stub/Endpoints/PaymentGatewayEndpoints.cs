@@ -1,6 +1,4 @@
 // Stand-in for the product's backend REST API: the payment gateway accounts, and the billing stand-in's test checkout, which stays unpaid.
-using System.Net;
-using System.Security.Cryptography;
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Models;
 
@@ -10,8 +8,8 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
     /// PaymentGateways/GetPaymentGatewayAccountListBySystemID (unarchived), GetPaymentGatewayAccountByID?paymentGatewayAccountID=,
     /// InsertPaymentGatewayAccount and UpdatePaymentGatewayAccount (a publishable key is required),
     /// ArchivePaymentGatewayAccount?paymentGatewayAccountID= and CreateCheckoutUrlForTest (an
-    /// account body: a test checkout of 1.00 on the billing stand-in, served at GET /checkout/{token};
-    /// no URL when the gateway would refuse the key). No payment is taken: the checkout answers
+    /// account body: a test checkout of 1.00 on the billing stand-in's page, gateways/pay/{id};
+    /// no URL when the gateway would refuse the key). No payment is taken: the page answers
     /// unpaid.
     /// </summary>
     public static class PaymentGatewayEndpoints
@@ -85,41 +83,23 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 // Stripe's and Checkout.com's publishable keys start with "pk_"; PayPal takes any client id.
                 if (key.Length == 0 || (account.PaymentGatewayTypeId != PaymentGatewayType.PayPal && !key.StartsWith("pk_")))
                     return StubJson.Reply(new CheckoutUrlDto { PaymentGatewayType = account?.PaymentGatewayTypeId ?? 0, IsSuccessfulOrder = false, FailureMessage = "The gateway refused the publishable key." });
-                var checkout = new TestCheckout
-                {
-                    Token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16)),
-                    SystemID = systemId,
-                    GatewayType = account.PaymentGatewayTypeId,
-                    PublishableKey = key,
-                    Amount = 1.00m,
-                    CreatedUtc = DateTime.UtcNow
-                };
                 lock (store)
                 {
-                    store.TestCheckouts.Add(checkout);
+                    // A payment of 1.00 in the system's currency, on the billing stand-in's page, which
+                    // returns to itself: the back office only shows the page.
+                    var country = store.Countries.FirstOrDefault(c => c.CountryID == store.SystemCountry(systemId)?.CountryID);
+                    var payment = new GatewayPayment
+                    {
+                        Id = StubStore.NewGatewayId("pi_"),
+                        Gateway = account.PaymentGatewayTypeId.ToString().ToLowerInvariant(),
+                        Amount = 100,
+                        Currency = store.Currencies.FirstOrDefault(c => c.CurrencyID == country?.CurrencyID)?.CurrencyCode?.ToLowerInvariant()
+                    };
+                    store.GatewayPayments.Add(payment);
+                    var session = store.OpenCheckoutSession("cs_test_", payment.Id, null, null);
+                    session.SuccessUrl = session.CancelUrl = HostedCheckoutEndpoints.PageUrl(request, session);
+                    return StubJson.Reply(new CheckoutUrlDto { Url = session.SuccessUrl, PaymentToken = session.Id, PaymentGatewayType = account.PaymentGatewayTypeId, IsSuccessfulOrder = false });
                 }
-                var url = $"{request.Scheme}://{request.Host}/checkout/{checkout.Token}";
-                return StubJson.Reply(new CheckoutUrlDto { Url = url, PaymentToken = checkout.Token, PaymentGatewayType = checkout.GatewayType, IsSuccessfulOrder = false });
-            });
-        }
-
-        /// <summary>
-        /// GET /checkout/{token}: the billing stand-in's page for a test checkout. It takes no
-        /// payment, so it always says the checkout is not paid.
-        /// </summary>
-        public static void MapCheckoutPageEndpoints(this WebApplication app)
-        {
-            app.MapGet("/checkout/{token}", (string token, StubStore store) =>
-            {
-                TestCheckout checkout;
-                lock (store)
-                {
-                    checkout = store.TestCheckouts.FirstOrDefault(c => c.Token == token);
-                }
-                if (checkout == null)
-                    return Results.NotFound();
-                var html = $"<!DOCTYPE html><html><body><h1>Test checkout</h1><p>{checkout.GatewayType} account {WebUtility.HtmlEncode(checkout.PublishableKey)}: {checkout.Amount:0.00}</p><p>{(checkout.Paid ? "Paid" : "Not paid")}</p></body></html>";
-                return Results.Content(html, "text/html");
             });
         }
 

@@ -116,7 +116,7 @@ namespace QuavoBex.Sales.Tests.BackOffice
             var list = await backOffice.Open<PaymentGatewayViewModel>();
             await list.CreateCheckoutURL(Assert.Single(list.PaymentGatewayAccountList));
             using (var browser = new HttpClient())
-                Assert.Contains("Not paid", await browser.GetStringAsync(list.CheckoutUrlDto.Url));
+                Assert.Contains("stays unpaid", await browser.GetStringAsync(list.CheckoutUrlDto.Url));
 
             var add = await backOffice.Open<AddEditPaymentGatewayAccount>();
             add.PaymentGatewayAccount.PaymentGatewayTypeId = PaymentGatewayType.Stripe;
