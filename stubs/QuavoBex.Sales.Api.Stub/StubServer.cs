@@ -63,6 +63,8 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPasswordEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
+            system.MapMenuEndpoints();
+            system.MapBagEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

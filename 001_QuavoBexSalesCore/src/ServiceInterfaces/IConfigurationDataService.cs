@@ -46,6 +46,10 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task<List<SalesChannel>> GetMenuItemSalesChannels(int menuItemId);
         Task<List<MenuItem>> GetProductMenuItems(int productId, int salesChannelId);
         Task<ProductVariant> GetProductNutritionalInformation(int productVariantId);
+        /// <summary>
+        /// A menu item as its product page shows it: price, image, description and option groups.
+        /// </summary>
+        Task<ProductDetailsUIModel> GetProductDetails(int menuItemId);
         Task<IEnumerable<InstagramItemUIModel>> InstamPostProductsUI();
 
         Task<BagUIModel> ValidateBag(BagUIModel bag);

@@ -97,6 +97,8 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public Task<ProductVariant> GetProductNutritionalInformation(int productVariantId) => GetAsync<ProductVariant>(Url("Menus", nameof(GetProductNutritionalInformation), new { productVariantId }));
 
+        public Task<ProductDetailsUIModel> GetProductDetails(int menuItemId) => GetAsync<ProductDetailsUIModel>(Url("Menus", nameof(GetProductDetails), new { menuItemId }));
+
         public Task<IEnumerable<InstagramItemUIModel>> InstamPostProductsUI() => GetAsync<IEnumerable<InstagramItemUIModel>>(Url("Instagram", nameof(InstamPostProductsUI)));
 
         public Task<BagUIModel> ValidateBag(BagUIModel bag) => PostAsync<BagUIModel>(OrdersUrl(nameof(ValidateBag)), bag);

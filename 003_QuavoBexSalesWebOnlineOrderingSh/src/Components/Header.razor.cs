@@ -116,7 +116,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             }
 
 
-            // Loads the basket count and total shown on the basket button.
+            // Loads the basket count and total shown on the basket button, and shows them again
+            // whenever the bag changes.
+            _indexTabbedPageVM.PropertyChanged += (sender, e) => InvokeAsync(StateHasChanged);
             await _indexTabbedPageVM.Init();
 
             // One render after all the awaited loads, so login state and name appear together.

@@ -42,6 +42,11 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
 
         private bool isDirty { get; set; }
         public bool ShowState { get; set; } = true;
+
+        /// <summary>
+        /// Counts the clicks whose tick was not taken, so their boxes are drawn anew without it.
+        /// </summary>
+        private int untakenClicks;
         
 
         private CheckBoxGroupResultModel<OptionItemUIModel> _inputResult = new CheckBoxGroupResultModel<OptionItemUIModel>();
@@ -123,6 +128,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             }
 
 
+
+            if (e.Value is bool ticked && ticked != value.IsChecked)
+                untakenClicks++;
 
             //Call parent Event
             OnCheckBoxGrpValueChanged.InvokeAsync( new XSelectionGroupResultModel { ChangedItem = foundItem, ResultList = InputResult.value });
@@ -210,8 +218,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 builder.OpenElement(29, "label");
                 builder.AddAttribute(30, "class", "w-checkbox pds-item-checkbox-container");
                 builder.OpenElement(31, "input");
+                builder.SetKey((value.OptionID, untakenClicks));
                 builder.AddAttribute(32, "type", "checkbox");
-                builder.AddAttribute(33, "id", $"{value}-id");
+                builder.AddAttribute(33, "id", $"{value.OptionID}-id");
                 builder.AddAttribute(34, "name", value.Name);
                 builder.AddAttribute(35, "checked", value.IsChecked);
                 // The lambda captures the loop item, so each checkbox reports its own option.

@@ -82,9 +82,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             // the click is ignored.
             if (InputResult.value.Sum(i => i.Quantity) <= maxQuantity - 1 || maxQuantity == 0)
             {
-                // An item already in the list is matched by PLU and its quantity is raised in
-                // place; a new item gets its own Quantity raised before it is added.
-                var index = InputResult.value.FindIndex(0, InputResult.value.Count, i => i.PLU == item.PLU);
+                // An item already in the list is matched by its variant and its quantity is raised
+                // in place; a new item gets its own Quantity raised before it is added.
+                var index = InputResult.value.FindIndex(0, InputResult.value.Count, i => i.ProductVariantStr == item.ProductVariantStr);
                 if (index < 0)
                 {
                     item.Quantity++;
@@ -116,7 +116,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             // otherwise the click changes nothing but is still reported.
             if (InputResult.value.Where(s => s != null && s == checkedItem).Count() > 0)
             {
-                int index = InputResult.value.FindIndex(0, InputResult.value.Count, i => i.PLU == item.PLU);
+                int index = InputResult.value.FindIndex(0, InputResult.value.Count, i => i.ProductVariantStr == item.ProductVariantStr);
                 // Above one, the quantity is just lowered. At one, the item drops to zero and
                 // leaves the list, so no entry with zero quantity is kept.
                 if (InputResult.value.ElementAt(index).Quantity > 1)

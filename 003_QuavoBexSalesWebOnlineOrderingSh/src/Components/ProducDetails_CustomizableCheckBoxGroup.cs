@@ -145,9 +145,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             // A required group with no minimum is treated as minimum 1. For example, isRequired
             // with minQuantity 0 gives 1, and 0 ticked items then fails validation.
             minQuantity = (minQuantity == 0 && isRequired) ? 1 : minQuantity;
-            // The copy runs only when more than one initial value is given. A single initial value
-            // is not ticked and not reported.
-            if (InitValues.Count() > 1) {
+            if (InitValues.Count() > 0) {
                 InitValues.ForEach(item => {
                     InputResult.valuesList.Add(item);
                 });

@@ -108,9 +108,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.DataTemplates
         private async void AddObservers()
         {
             // Only the tile for the last product of the last group does this, and only once.
-            // Products.Last() throws on an empty list, and an empty last group makes LastOrDefault
-            // return null.
-            if (!observersAdded && Products != null && Products.Last().LastOrDefault().ItemID.Equals(MenuItem.ItemID) && renderCounter == 3)
+            if (!observersAdded && Products != null && Products.LastOrDefault()?.LastOrDefault()?.ItemID == MenuItem.ItemID && renderCounter == 3)
             {
                 // Sends one category ID per group, taken from each group's first product, to a
                 // page-level script function.

@@ -4,10 +4,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.JSInterop;
 using QuavoBex.Sales.Core.ServiceInterfaces;
-using QuavoBex.Sales.Core.StringResources;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Web.Client.Common.Utilities;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals

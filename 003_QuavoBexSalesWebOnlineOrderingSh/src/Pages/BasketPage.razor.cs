@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using QuavoBex.Sales.Core.Constants;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
@@ -16,7 +15,6 @@ using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.DataTemplates;
 using QuavoBex.Sales.Core.UIModels;
-using QuavoBex.Sales.Core.Interfaces;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
 {
@@ -25,7 +23,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
     /// busy, the item list with service charge and total when the bag has items, and an
     /// empty-basket prompt otherwise.
     /// </summary>
-    public class BasketPage : ComponentBase
+    [Route("/basket")]
+    public class BasketPage : ComponentBase, IDisposable
     {
         [CascadingParameter] private SharedDataService SharedData { get; set; }
         [Inject] public INavService _navService { get; set; }
@@ -161,7 +160,19 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
             // The back button always goes to the "/menu" route, whatever page led here.
             SharedData.SubHeaderBackBtnAction = backBtnClicked;
             SharedData.SubHeaderBackBtnText = "Back To Menu";
+            // The lines' counters change the bag through the view model, which then tells the page.
+            _vm.PropertyChanged += OnBagChanged;
             await _vm.Init();
+        }
+
+        private void OnBagChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            InvokeAsync(StateHasChanged);
+        }
+
+        public void Dispose()
+        {
+            _vm.PropertyChanged -= OnBagChanged;
         }
     }
 }

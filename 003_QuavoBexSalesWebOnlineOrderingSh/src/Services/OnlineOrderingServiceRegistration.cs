@@ -50,6 +50,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<ILocationService, LocationService>();
             services.AddScoped<ISalesChannelService, SalesChannelService>();
             services.AddScoped<IPostcodeLookupService, PostcodeLookupService>();
+            services.AddScoped<IMenuService, MenuService>();
 
             services.AddScoped<BasicViewModel>();
             services.AddScoped<LocationsViewModel>();
@@ -57,6 +58,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<InformationPageViewModel>();
             services.AddScoped<ProfilePageViewModel>();
             services.AddScoped<IndexTabbedPageViewModel>();
+            services.AddScoped<ProductListViewModel>();
+            services.AddScoped<ProductDetailsPageViewModel>();
+            services.AddScoped<BagPageViewModel>();
             return services;
         }
     }

@@ -41,16 +41,25 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             {
                 lock (store)
                 {
-                    var menus = ChannelMenus(store, systemId, branchId, salesChannelId);
-                    var open = menus.Where(bm => ActiveTimes(store, bm).Any(t => t.IsEnabled())).ToList();
-                    var candidates = open.Count > 0 ? open : menus;
-                    if (candidates.Count == 0)
-                        return Results.NotFound();
-                    // The menu the caller already has stays while it is still one of the branch's.
-                    var menuId = candidates.Any(bm => bm.MenuID == oldMenuId) ? oldMenuId.Value : candidates[0].MenuID;
-                    return StubJson.Reply(menuId);
+                    var menuId = MenuID(store, systemId, branchId, salesChannelId, oldMenuId);
+                    return menuId == null ? Results.NotFound() : StubJson.Reply(menuId.Value);
                 }
             });
+        }
+
+        /// <summary>
+        /// The branch's menu for the channel that is open now, else any of its menus for the
+        /// channel, or null when it has none.
+        /// </summary>
+        internal static int? MenuID(StubStore store, int systemId, int branchId, int salesChannelId, int? oldMenuId)
+        {
+            var menus = ChannelMenus(store, systemId, branchId, salesChannelId);
+            var open = menus.Where(bm => ActiveTimes(store, bm).Any(t => t.IsEnabled())).ToList();
+            var candidates = open.Count > 0 ? open : menus;
+            if (candidates.Count == 0)
+                return null;
+            // The menu the caller already has stays while it is still one of the branch's.
+            return candidates.Any(bm => bm.MenuID == oldMenuId) ? oldMenuId.Value : candidates[0].MenuID;
         }
 
         /// <summary>

@@ -1,0 +1,242 @@
+using AngleSharp.Dom;
+using Bunit;
+using QuavoBex.Sales.Core.ServiceInterfaces;
+using QuavoBex.Sales.Core.UIModels;
+using QuavoBex.Sales.Tests.Stub;
+using QuavoBex.Sales.Web.OnlineOrdering;
+using Xunit;
+
+namespace QuavoBex.Sales.Tests.Site
+{
+    /// <summary>
+    /// The menu, a product's options and the basket, as a customer meets them after choosing
+    /// collection from the Greenwich branch, against the backend stand-in.
+    /// </summary>
+    public class MenuAndBasketTests : IClassFixture<StubFixture>
+    {
+        private readonly StubFixture _fixture;
+
+        public MenuAndBasketTests(StubFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
+        /// <summary>
+        /// Waits until the assertion holds and nothing is loading, so the next step meets the
+        /// screen as the customer would.
+        /// </summary>
+        private static void Settle(IRenderedComponent<App> app, Action assertion) =>
+            app.WaitForAssertion(() =>
+            {
+                assertion();
+                Assert.Empty(app.FindAll(".overlay[style*='flex']"));
+            }, TimeSpan.FromSeconds(30));
+
+        /// <summary>
+        /// Finds and acts in one step on the renderer's thread.
+        /// </summary>
+        private static void Do(IRenderedComponent<App> app, Action action) =>
+            app.InvokeAsync(action).GetAwaiter().GetResult();
+
+        private static IRenderedComponent<App> OpenMenu(SiteTestContext site)
+        {
+            var app = site.Open("/");
+            Settle(app, () => Assert.NotEmpty(app.FindAll(".big-button")));
+            Do(app, () => app.FindAll(".big-button").First(b => b.TextContent == "Collection").Click());
+            Settle(app, () => app.Find("#Postcode"));
+            Do(app, () => app.Find("#Postcode").Change("SE10 9BJ"));
+            Do(app, () => app.Find("#wf-form-Postcode-Form").Submit());
+            Settle(app, () => Assert.Equal("Greenwich", app.Find(".ssl-item-heading").TextContent));
+            Do(app, () => app.Find(".ssl-item-buttons button").Click());
+            Settle(app, () => Assert.Equal(3, app.FindAll(".menu-page-section").Count));
+            return app;
+        }
+
+        private static void OpenProduct(IRenderedComponent<App> app, string name)
+        {
+            Do(app, () => app.FindAll(".mps-grid-item").First(t => t.QuerySelector(".mps-grid-item-name").TextContent == name).Click());
+            Settle(app, () => Assert.Equal(name, app.Find("#modal-product-details .modal-heading").TextContent));
+        }
+
+        /// <summary>
+        /// The input of the option of that name in the topmost modal.
+        /// </summary>
+        private static IElement Option(IRenderedComponent<App> app, string name) =>
+            app.FindAll(".blazored-modal").Last().QuerySelectorAll("label, .pdsi-counter").First(l => l.TextContent.Contains(name)).QuerySelector("input, .counter-plus");
+
+        private static void AddToBasket(IRenderedComponent<App> app)
+        {
+            Do(app, () => app.FindAll("#modal-product-details button").First(b => b.TextContent == "Add to basket").Click());
+        }
+
+        private static string HeaderBasket(IRenderedComponent<App> app) =>
+            app.Find(".basket-num").TextContent + " " + app.Find(".header-controls .ms-custom").TextContent;
+
+        private static async Task<BagUIModel> StoredBag(SiteTestContext site) =>
+            await site.Service<ILocalStorageService>().GetData<BagUIModel>(DataName.Bag);
+
+        [Fact]
+        public async Task The_menu_shows_the_branchs_categories_with_their_products_and_a_category_scrolls_to_its_section()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+
+            Assert.Equal(new[] { "Burgers", "Sides", "Drinks" }, app.FindAll(".mpn-item-link").Select(l => l.TextContent));
+            var sections = app.FindAll(".menu-page-section");
+            Assert.Equal(new[] { "1", "2", "3" }, sections.Select(s => s.Id));
+            Assert.Equal(new[] { "Cola", "Large Cola", "Lemonade" }, sections[2].QuerySelectorAll(".mps-grid-item-name").Select(n => n.TextContent));
+            Assert.Equal("£8.95", sections[0].QuerySelector(".mps-grid-item-price").TextContent);
+
+            Do(app, () => app.FindAll(".mpn-item-link").First(l => l.TextContent == "Drinks").Click());
+
+            var scroll = site.Context.JSInterop.Invocations["BlazorScrollToIdForPagesONLY"].Single();
+            Assert.Equal(3, scroll.Arguments.Single());
+        }
+
+        [Fact]
+        public async Task A_product_is_added_only_with_its_required_choice_and_goes_to_the_basket_with_its_options_and_quantity()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Classic Burger");
+            Assert.Equal("£8.95", app.Find(".product-details-price").TextContent);
+            Assert.Equal(new[] { "Cooking", "Extras" }, app.FindAll("#modal-product-details .pds-heading").Select(h => h.FirstChild.TextContent));
+
+            AddToBasket(app);
+            Settle(app, () => Assert.Equal("Cooking is required", app.Find("#modal-product-details .form-error-message").TextContent));
+            Assert.False((await StoredBag(site)).HasItems);
+
+            Do(app, () => Option(app, "Medium").Change("on"));
+            Settle(app, () => Assert.Empty(app.FindAll(".form-error-message")));
+            Do(app, () => Option(app, "Cheddar").Change(true));
+            Do(app, () => Option(app, "Bacon").Change(true));
+            Do(app, () => app.Find("#modal-product-details .counter-plus").Click());
+            Settle(app, () => Assert.Equal("2", app.Find("#modal-product-details .counter-value").TextContent));
+            AddToBasket(app);
+
+            Settle(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            var line = (await StoredBag(site)).BagOrderItems.Single();
+            Assert.Equal("Classic Burger", line.ProductTitle);
+            Assert.Equal(2, line.ProductQuantity);
+            Assert.Equal(new[] { "Medium", "Cheddar", "Bacon" }, line.ProductOptions.Select(o => o.Name));
+            Assert.Equal(22.90m, line.ProductTotal);
+            Settle(app, () => Assert.Equal("2 £22.90", HeaderBasket(app)));
+        }
+
+        [Fact]
+        public async Task Extras_keep_to_their_maximum_and_an_extra_with_its_own_choices_asks_for_them()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Classic Burger");
+            Do(app, () => Option(app, "Well done").Change("on"));
+            Do(app, () => Option(app, "Cheddar").Change(true));
+            Do(app, () => Option(app, "Bacon").Change(true));
+
+            Do(app, () => Option(app, "Jalapenos").Change(true));
+            Settle(app, () => Assert.False(Option(app, "Jalapenos").HasAttribute("checked")));
+
+            Do(app, () => Option(app, "Sauce pot").Change(true));
+            Settle(app, () => Assert.Equal("Sauce pot", app.FindAll(".blazored-modal").Last().QuerySelector(".modal-heading").TextContent));
+            Do(app, () => Option(app, "BBQ sauce").Change("on"));
+            Do(app, () => app.FindAll(".blazored-modal").Last().QuerySelector(".modal-close").Click());
+            Settle(app, () => Assert.Single(app.FindAll(".blazored-modal")));
+            Settle(app, () => Assert.Contains("BBQ sauce", app.FindAll("#modal-product-details .pds-list")[1].TextContent));
+
+            // Three extras are one more than the group allows, so nothing is added.
+            AddToBasket(app);
+            Settle(app, () => Assert.Equal("Max Number of selection 2 items", app.Find("#modal-product-details .form-error-message").TextContent));
+            Assert.False((await StoredBag(site)).HasItems);
+
+            Do(app, () => Option(app, "Bacon").Change(false));
+            AddToBasket(app);
+            Settle(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            var line = (await StoredBag(site)).BagOrderItems.Single();
+            Assert.Equal(new[] { "Well done", "Cheddar", "Sauce pot", "BBQ sauce" }, line.ProductOptions.Select(o => o.Name));
+            Assert.Equal(10.35m, line.ProductTotal);
+        }
+
+        [Fact]
+        public async Task Counted_choices_add_up_to_the_groups_maximum()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Fries");
+
+            Do(app, () => Option(app, "Ketchup").Click());
+            Do(app, () => Option(app, "Ketchup").Click());
+            Do(app, () => Option(app, "Garlic mayo").Click());
+            Settle(app, () => Assert.All(app.FindAll("#modal-product-details .pds-list .counter-plus"), plus => Assert.True(plus.HasAttribute("disabled"))));
+            Assert.Equal(new[] { "2", "1", "0" }, app.FindAll("#modal-product-details .pds-list .counter-value").Select(v => v.TextContent));
+
+            AddToBasket(app);
+            Settle(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            var line = (await StoredBag(site)).BagOrderItems.Single();
+            Assert.Equal(new[] { "Ketchup:2", "Garlic mayo:1" }, line.ProductOptions.Select(o => $"{o.Name}:{o.Quantity}"));
+            Assert.Equal(4.05m, line.ProductTotal);
+        }
+
+        [Fact]
+        public async Task The_basket_lists_its_lines_counters_change_and_remove_them_and_reviewing_asks_to_sign_in()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Fries");
+            Do(app, () => Option(app, "Ketchup").Click());
+            AddToBasket(app);
+            Settle(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            OpenProduct(app, "Cola");
+            AddToBasket(app);
+            Settle(app, () => Assert.Equal("2 £5.24", HeaderBasket(app)));
+
+            Do(app, () => app.Find(".header-controls button").Click());
+            Settle(app, () => Assert.Equal(2, app.FindAll(".boi-item").Count));
+            Assert.Equal(new[] { "Fries", "Cola" }, app.FindAll(".boi-item-heading").Select(h => h.TextContent));
+            Assert.Equal("Ketchup (+£0.30) ", app.Find(".boi-cl-item-text").TextContent);
+            Assert.Equal(new[] { "£ 3.25", "£ 1.99" }, app.FindAll(".boi-item-price").Select(p => p.TextContent));
+            Assert.Equal(new[] { "Service Charge £0.00", "Total Price £5.24" }, app.FindAll(".basket-total-price").Select(t => t.TextContent));
+
+            Do(app, () => app.FindAll(".boi-item .counter-plus")[1].Click());
+            Settle(app, () => Assert.Equal("Total Price £7.23", app.FindAll(".basket-total-price")[1].TextContent));
+            Assert.Equal("£ 3.98", app.FindAll(".boi-item-price")[1].TextContent);
+            Settle(app, () => Assert.Equal("3 £7.23", HeaderBasket(app)));
+
+            Do(app, () => app.FindAll(".boi-item .counter-minus")[1].Click());
+            Settle(app, () => Assert.Equal("Total Price £5.24", app.FindAll(".basket-total-price")[1].TextContent));
+            Do(app, () => app.FindAll(".boi-item .counter-minus")[1].Click());
+            Settle(app, () => Assert.Equal(new[] { "Fries" }, app.FindAll(".boi-item-heading").Select(h => h.TextContent)));
+            Settle(app, () => Assert.Equal("Total Price £3.25", app.FindAll(".basket-total-price")[1].TextContent));
+            Settle(app, () => Assert.Equal("1 £3.25", HeaderBasket(app)));
+            Assert.Equal(new[] { "Fries" }, (await StoredBag(site)).BagOrderItems.Select(l => l.ProductTitle));
+
+            Do(app, () => app.FindAll(".basket-controls button").First(b => b.TextContent.Contains("Review Your Order")).Click());
+            Settle(app, () => Assert.Equal("Sign In", app.Find("#modal-sign-in .modal-heading").TextContent));
+            Assert.Equal("http://demo.localhost/basket", site.Navigation.Uri);
+        }
+
+        [Fact]
+        public async Task The_basket_total_adds_the_channels_service_charge_worked_out_again_on_each_change()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var storage = site.Service<ILocalStorageService>();
+            await storage.SetData(DataName.SalesChannelID, 3);
+            await storage.SetData(DataName.BranchID, 1);
+            var bag = new BagUIModel { CurrencySymbol = "£" };
+            bag.AddItemToOrder(new BagOrderItemUIModel
+            {
+                ProductVariantID = 2,
+                ProductTitle = "Cheeseburger",
+                ProductPrice = 10m,
+                ProductQuantity = 2,
+                ProductOptions = new List<OptionItemUIModel> { new OptionItemUIModel { Name = "Bacon", Price = 1.5m, Quantity = 1, IsChecked = true } }
+            }, false);
+            await storage.SetData(DataName.Bag, bag);
+
+            var app = site.Open("/basket");
+            Settle(app, () => Assert.Equal(new[] { "Service Charge £2.30", "Total Price £25.30" }, app.FindAll(".basket-total-price").Select(t => t.TextContent)));
+
+            Do(app, () => app.Find(".boi-item .counter-plus").Click());
+            Settle(app, () => Assert.Equal(new[] { "Service Charge £3.45", "Total Price £37.95" }, app.FindAll(".basket-total-price").Select(t => t.TextContent)));
+        }
+    }
+}
