@@ -76,6 +76,8 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapCustomerAdminEndpoints();
             system.MapCampaignEndpoints();
             system.MapPaymentMethodEndpoints();
+            system.MapMenuEndpoints();
+            system.MapBagEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

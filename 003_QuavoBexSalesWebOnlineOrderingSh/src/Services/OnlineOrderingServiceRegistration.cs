@@ -50,6 +50,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<ILocationService, LocationService>();
             services.AddScoped<ISalesChannelService, SalesChannelService>();
             services.AddScoped<IPostcodeLookupService, PostcodeLookupService>();
+            services.AddScoped<IMenuService, MenuService>();
 
             services.AddScoped<BasicViewModel>();
             services.AddScoped<LocationsViewModel>();
@@ -58,6 +59,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<ProfilePageViewModel>();
             services.AddScoped<AddEditAddressPageViewModel>();
             services.AddScoped<IndexTabbedPageViewModel>();
+            services.AddScoped<ProductListViewModel>();
+            services.AddScoped<ProductDetailsPageViewModel>();
+            services.AddScoped<BagPageViewModel>();
             return services;
         }
     }

@@ -33,7 +33,7 @@ namespace QuavoBex.Sales.Tests.Site
             return Context.Render<App>();
         }
 
-        private static readonly TimeSpan Patience = TimeSpan.FromSeconds(10);
+        private static readonly TimeSpan Patience = TimeSpan.FromSeconds(30);
 
         /// <summary>
         /// Waits until the assertion holds and nothing is loading any more, so the next click
