@@ -61,6 +61,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapBranchEndpoints();
             system.MapCustomerEndpoints();
             system.MapPasswordEndpoints();
+            system.MapAccountEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
 

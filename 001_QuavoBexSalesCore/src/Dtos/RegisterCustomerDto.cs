@@ -16,6 +16,7 @@ namespace QuavoBex.Sales.Core.Dtos
         [Required(ErrorMessage = "Please enter your email address"), EmailAddress(ErrorMessage = "Please enter a valid email address")]
         public string EmailAddress { get; set; }
 
+        [Required(ErrorMessage = "Please enter your mobile number"), RegularExpression("^\\d+$", ErrorMessage = "Please enter the mobile number in digits only")]
         public string Number { get; set; }
 
         [Required(ErrorMessage = "Please enter a password"), MinLength(6, ErrorMessage = "The password needs at least 6 characters")]

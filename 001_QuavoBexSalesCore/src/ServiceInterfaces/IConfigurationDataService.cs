@@ -57,6 +57,13 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task<AuthResponse> CustomerSignIn(LoginDto loginDto);
         Task<PersonalDetailsUIModel> GetSignedInCustomer(AuthResponse authResponse);
         Task<PersonalDetailsUIModel> GetPersonalDetail(int customerId);
+        /// <summary>
+        /// Registers the customer with their password and phone number; false and the reason when
+        /// the email address or mobile number is already in use.
+        /// </summary>
+        Task<Tuple<bool, string>> RegisterCustomer(Customer customer);
+        Task<PersonalDetailsUIModel> UpdateCustomer(UpdateCustomerDto updateCustomer);
+        Task DeleteCustomer(int customerId);
         Task<List<CustomerAddress>> GetCustomerAddresses(int customerId);
         Task<CustomerAddress> PostCustomerAddress(CustomerAddress customerAddress);
         Task<List<PersonalDetailsPaymentItemUIModel>> GetCustomerPaymentMethodsUI(int customerId, int countryId);

@@ -43,6 +43,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             // MessageText still holds its template with {0} and {1}, so formatting it again on a
             // later init would find no placeholders left.
             MessageText = string.Format(MessageText, ChangePasswordModel.Mode.ToString().ToLower(), ChangePasswordModel.MobileOrEmailvalue);
+            StartTimer();
             IsBusy = false;
         }
 
@@ -161,8 +162,7 @@ namespace QuavoBex.Sales.Core.ViewModels
         /// </summary>
         private int timeoutInSeconds = 650;
         /// <summary>
-        /// Set when the view model is created and never reset, so the 180-second limit after code
-        /// validation counts from construction, not from validation.
+        /// When the countdown began: the code was sent, sent again, or accepted.
         /// </summary>
         private DateTime startDate = DateTime.Now;
         private Timers.Timer timer = new Timers.Timer(1000);
@@ -433,9 +433,9 @@ namespace QuavoBex.Sales.Core.ViewModels
                         isCodeInValidated = false;
                         isNotTimedOut = true;
                         isTimedOut = false;
-                        // Shortens the limit to 180 seconds for entering the new password, still
-                        // measured from startDate.
+                        // Gives 180 seconds from now for entering the new password.
                         timeoutInSeconds = 180;
+                        startDate = DateTime.Now;
                         timer.Start();
                     }
                     else
@@ -529,6 +529,11 @@ namespace QuavoBex.Sales.Core.ViewModels
         public async Task ResendCode()
         {
             await _accountService.ResetPawwsord(ChangePasswordModel.MobileOrEmailvalue);
+            // The new code has its full time again.
+            startDate = DateTime.Now;
+            isTimedOut = false;
+            isNotTimedOut = true;
+            StartTimer();
         }
 
         #endregion ReSetPassword

@@ -37,6 +37,12 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public Task<Tuple<bool, ushort, string>> ResendVerificationCode(VerificationData verificationData) => PostAsync<Tuple<bool, ushort, string>>(Url("Customers", nameof(ResendVerificationCode)), verificationData);
 
+        public Task<Tuple<bool, string>> RegisterCustomer(Customer customer) => PostAsync<Tuple<bool, string>>(Url("Customers", nameof(RegisterCustomer)), customer);
+
+        public Task<PersonalDetailsUIModel> UpdateCustomer(UpdateCustomerDto updateCustomer) => PostAsync<PersonalDetailsUIModel>(Url("Customers", nameof(UpdateCustomer)), updateCustomer);
+
+        public Task DeleteCustomer(int customerId) => DeleteAsync(Url("Customers", nameof(DeleteCustomer), new { customerId }));
+
         public Task<bool> CheckVerificationCode(VerificationData verificationData) => PostAsync<bool>(Url("Customers", nameof(CheckVerificationCode)), verificationData);
 
         public Task<Tuple<bool, string>> SendPasswordResetCode(VerificationData verificationData) => PostAsync<Tuple<bool, string>>(Url("Customers", nameof(SendPasswordResetCode)), verificationData);

@@ -9,7 +9,6 @@ using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.ViewModels;
-using QuavoBex.Sales.Web.Client.Common.DirectiveComponents;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Enums;
 using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
 
@@ -20,7 +19,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
     /// and footer, and receives the SharedDataService that MainLayout cascades.
     /// </summary>
     [Layout(typeof(MainLayout))]
-    public class AccountPageLayout : LayoutComponentBase
+    public class AccountPageLayout : LayoutComponentBase, IDisposable
     {
         /// <summary>
         /// Same scroll handler as MainLayout emits; each render of a layout adds another script
@@ -46,6 +45,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         [Inject] BasicViewModel vm { get; set; }
         [Inject] INavService _navService { get; set; }
         [Inject] private NavigationManager NavigationManager { get; set; }
+        [Inject] private OnlineOrderingPageRegistration _pageRegistration { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -170,10 +170,14 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
             var isSignedIn = await _accountService.IsSignedIn();
             if (!isSignedIn)
             {
+                // After signing in the customer comes back to the account page they opened.
+                var path = "/" + NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
+                var redirect = _pageRegistration.Map.Where(p => p.Value.Route as string == path).Select(p => new PageRedirect { PageViewModel = p.Key }).FirstOrDefault();
+
                 // Navigates to the menu first, then the nav service moves on to the sign-in page.
                 backBtnClicked();
 
-                await _navService.NavigateTo<SignInViewModel, PageRedirect>(null, true);
+                await _navService.NavigateTo<SignInViewModel, PageRedirect>(redirect, true);
             }
 
             StateHasChanged();
@@ -207,9 +211,10 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         }
 
         // Remember to unsubscribe to avoid memory leaks
-        private void Dispose()
+        public void Dispose()
         {
             NavigationManager.LocationChanged -= LocationChanged;
+            vm.PropertyHasChanged -= HandlePropertyChange;
         }
 
     }

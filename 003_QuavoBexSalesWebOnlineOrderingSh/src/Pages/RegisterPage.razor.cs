@@ -19,6 +19,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
     /// RegistrationViewModel, so the view model must outlive individual renders. The page holds
     /// almost no state of its own.
     /// </summary>
+    [Route("/register")]
+    [Route("/register/{RedirectViewModel}")]
     public class RegisterPage : Microsoft.AspNetCore.Components.ComponentBase
     {
         /// <summary>
@@ -399,6 +401,13 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
 
     [Inject]
     public RegistrationViewModel _RegistrationViewModel { get; set; }
+
+    /// <summary>
+    /// The name of the view model whose page comes after sign-up, as the navigation service puts it
+    /// in the address.
+    /// </summary>
+    [Parameter]
+    public string RedirectViewModel { get; set; }
 
     /// <summary>
     /// The cascading SharedDataService must be supplied by an ancestor component.

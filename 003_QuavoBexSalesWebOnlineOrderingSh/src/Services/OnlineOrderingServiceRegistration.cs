@@ -56,6 +56,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<InformationTextPageViewModel>();
             services.AddScoped<InformationPageViewModel>();
             services.AddScoped<ProfilePageViewModel>();
+            services.AddScoped<RegistrationViewModel>();
+            services.AddScoped<EditPersonalDetailsViewModel>();
+            services.AddScoped<ProfileDetailsViewModel>();
             services.AddScoped<IndexTabbedPageViewModel>();
             return services;
         }

@@ -122,6 +122,8 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var customer = BySms(data) ? store.FindCustomer(systemId, null, data.CustomerPhone) : store.FindCustomer(systemId, data.CustomerEmail, null);
                     if (customer != null)
                         customer.DetailsConfirmed = true;
+                    if (!store.VerifiedRecipients.Contains(recipient))
+                        store.VerifiedRecipients.Add(recipient);
                     return StubJson.Reply(true);
                 }
             });

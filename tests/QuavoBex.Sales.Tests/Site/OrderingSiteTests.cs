@@ -25,7 +25,7 @@ namespace QuavoBex.Sales.Tests.Site
         /// Waits until the assertion holds and nothing is loading any more, so the next click
         /// meets the screen as the customer would.
         /// </summary>
-        private static void WaitFor(IRenderedComponent<Web.OnlineOrdering.App> app, Action assertion) =>
+        internal static void WaitFor(IRenderedComponent<Web.OnlineOrdering.App> app, Action assertion) =>
             app.WaitForAssertion(() =>
             {
                 assertion();
@@ -36,7 +36,7 @@ namespace QuavoBex.Sales.Tests.Site
         /// Finds the element and acts on it in one step on the renderer's thread, so no render
         /// can replace its handler in between.
         /// </summary>
-        private static void Act(IRenderedComponent<Web.OnlineOrdering.App> app, Action action) =>
+        internal static void Act(IRenderedComponent<Web.OnlineOrdering.App> app, Action action) =>
             app.InvokeAsync(action).GetAwaiter().GetResult();
 
         private static IRenderedComponent<Web.OnlineOrdering.App> OpenLandingPage(SiteTestContext site)

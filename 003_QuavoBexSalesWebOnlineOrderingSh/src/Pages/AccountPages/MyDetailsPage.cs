@@ -26,7 +26,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages.AccountPages
             // fields on the first render, which can happen while data is still loading.
             _vm.Customer = new PersonalDetailsUIModel(); 
             int custId =
-        await _localStorageService.GetData<int>((DataName.CustomerId));
+        await _localStorageService.GetData<int>((DataName.CustomerID));
 
             // A stored id of zero or below means no signed-in customer, so they go to the landing
             // page and nothing is loaded.
