@@ -210,7 +210,8 @@ namespace QuavoBex.Sales.Core.ViewModels
             if (verified && string.Equals(address, AddressToVerify(), StringComparison.OrdinalIgnoreCase))
             {
                 _verifiedAddress = address;
-                OnPropertyChanged(nameof(IsDataVerified));
+                EmailAddressStateMsg = null;
+                PhoneNumberStateMsg = null;
             }
         }
 

@@ -110,6 +110,19 @@ namespace QuavoBex.Sales.Tests.Site
             WaitFor(app, () => Assert.False(string.IsNullOrEmpty(app.Find("#first-name").GetAttribute("value"))));
         }
 
+        /// <summary>
+        /// Signs the customer (password "OldPass1") in from the header and opens My Details.
+        /// </summary>
+        private static IRenderedComponent<App> OpenMyDetailsSignedIn(SiteTestContext site, Customer customer)
+        {
+            var app = Open(site, "/");
+            OpenSignIn(app);
+            SignIn(app, customer.EmailAddress, "OldPass1");
+            WaitForSignedIn(app, customer.FirstName + " Tester");
+            OpenMyDetails(site, app);
+            return app;
+        }
+
         private static void FillRegistration(IRenderedComponent<App> app, string email, string password, string confirmation)
         {
             WaitFor(app, () => app.Find("#password-2"));
@@ -128,6 +141,22 @@ namespace QuavoBex.Sales.Tests.Site
             Act(app, () => app.Find("#modal-forgot-password #field-3").Change(SentCode(email)));
             Act(app, () => Form(app, "#modal-forgot-password #field-3").Submit());
             WaitFor(app, () => Assert.Empty(app.FindAll(".blazored-modal")));
+        }
+
+        /// <summary>
+        /// Asks from the sign-in popup for a reset code to the email address; the code's popup
+        /// shows its countdown.
+        /// </summary>
+        private static IRenderedComponent<App> OpenResetCodeForm(SiteTestContext site, string email)
+        {
+            var app = Open(site, "/");
+            OpenSignIn(app);
+            Act(app, () => app.Find("a.tsw-link").Click());
+            WaitFor(app, () => Assert.Equal("Forgot password", ModalHeading(app)));
+            Act(app, () => app.Find("#field-3").Change(email));
+            Act(app, () => Form(app, "#field-3").Submit());
+            WaitFor(app, () => Assert.StartsWith("This code will expire in", app.Find("#modal-sign-in .text-small-warning").TextContent));
+            return app;
         }
 
         private static void SubmitRegistration(IRenderedComponent<App> app) => Act(app, () => Form(app, "#password-2").Submit());
@@ -240,13 +269,7 @@ namespace QuavoBex.Sales.Tests.Site
         {
             var customer = AddCustomer("Olive", "OldPass1");
             await using var site = new SiteTestContext(_fixture.Globals);
-            var app = Open(site, "/");
-            OpenSignIn(app);
-            Act(app, () => app.Find("a.tsw-link").Click());
-            WaitFor(app, () => Assert.Equal("Forgot password", ModalHeading(app)));
-            Act(app, () => app.Find("#field-3").Change(customer.EmailAddress));
-            Act(app, () => Form(app, "#field-3").Submit());
-            WaitFor(app, () => Assert.StartsWith("This code will expire in", app.Find("#modal-sign-in .text-small-warning").TextContent));
+            var app = OpenResetCodeForm(site, customer.EmailAddress);
             var code = SentCode(customer.EmailAddress);
 
             Act(app, () => app.Find("#field-3").Change(code == "AAAAA" ? "BBBBB" : "AAAAA"));
@@ -272,13 +295,7 @@ namespace QuavoBex.Sales.Tests.Site
         {
             var customer = AddCustomer("Ivy", "OldPass1");
             await using var site = new SiteTestContext(_fixture.Globals);
-            var app = Open(site, "/");
-            OpenSignIn(app);
-            Act(app, () => app.Find("a.tsw-link").Click());
-            WaitFor(app, () => Assert.Equal("Forgot password", ModalHeading(app)));
-            Act(app, () => app.Find("#field-3").Change(customer.EmailAddress));
-            Act(app, () => Form(app, "#field-3").Submit());
-            WaitFor(app, () => app.Find("#modal-sign-in .text-small-warning"));
+            var app = OpenResetCodeForm(site, customer.EmailAddress);
             lock (Store)
             {
                 Store.PasswordResetCodes.Single(c => c.CustomerID == customer.CustomerID).ExpiryDate = DateTime.UtcNow.AddSeconds(-1);
@@ -308,11 +325,7 @@ namespace QuavoBex.Sales.Tests.Site
         {
             var customer = AddCustomer("Edna", "OldPass1");
             await using var site = new SiteTestContext(_fixture.Globals);
-            var app = Open(site, "/");
-            OpenSignIn(app);
-            SignIn(app, customer.EmailAddress, "OldPass1");
-            WaitForSignedIn(app, "Edna Tester");
-            OpenMyDetails(site, app);
+            var app = OpenMyDetailsSignedIn(site, customer);
 
             ClickButton(app, "Edit password");
             WaitFor(app, () => Assert.Equal("Edit Password", ModalHeading(app)));
@@ -339,11 +352,7 @@ namespace QuavoBex.Sales.Tests.Site
         {
             var customer = AddCustomer("Mabel", "OldPass1");
             await using var site = new SiteTestContext(_fixture.Globals);
-            var app = Open(site, "/");
-            OpenSignIn(app);
-            SignIn(app, customer.EmailAddress, "OldPass1");
-            WaitForSignedIn(app, "Mabel Tester");
-            OpenMyDetails(site, app);
+            var app = OpenMyDetailsSignedIn(site, customer);
 
             Act(app, () => app.Find("#first-name").Change("May"));
             Act(app, () => app.Find("#tos-chb").Change(true));
