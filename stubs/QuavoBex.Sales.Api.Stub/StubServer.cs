@@ -66,6 +66,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapBranchEndpoints();
             system.MapCustomerEndpoints();
             system.MapPasswordEndpoints();
+            system.MapAccountEndpoints();
             system.MapLoyaltyEndpoints();
             system.MapVoucherEndpoints();
             system.MapBackOfficeEndpoints();

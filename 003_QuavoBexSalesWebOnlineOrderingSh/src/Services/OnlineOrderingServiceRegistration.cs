@@ -58,6 +58,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<InformationPageViewModel>();
             services.AddScoped<ProfilePageViewModel>();
             services.AddScoped<AddEditAddressPageViewModel>();
+            services.AddScoped<RegistrationViewModel>();
+            services.AddScoped<EditPersonalDetailsViewModel>();
+            services.AddScoped<ProfileDetailsViewModel>();
             services.AddScoped<IndexTabbedPageViewModel>();
             services.AddScoped<ProductListViewModel>();
             services.AddScoped<ProductDetailsPageViewModel>();
