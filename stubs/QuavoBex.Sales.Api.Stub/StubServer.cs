@@ -79,6 +79,8 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPaymentMethodEndpoints();
             system.MapMenuEndpoints();
             system.MapBagEndpoints();
+            system.MapCatalogueEndpoints();
+            system.MapAppEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

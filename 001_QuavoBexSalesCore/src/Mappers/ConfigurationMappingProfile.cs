@@ -167,7 +167,8 @@ namespace QuavoBex.Sales.Core.Mappers
         /// </summary>
         private Dictionary<int, string> ProductVariantSalesChannels(List<MenuItem> menuItems, int productVariantID, int systemID)
         {
-            var salesChannelsList = menuItems.Where(mi => mi.ProductVariantID == productVariantID && mi.SystemID == systemID).FirstOrDefault().MenuCategory.Menu.BranchMenus.Where(m => !m.Disabled && m.SystemID == systemID && m.MenuID == menuItems.ElementAt(0).MenuCategory.MenuID).Select(s => s.SalesChannel).Distinct().ToList();
+            var menuItem = menuItems.Where(mi => mi.ProductVariantID == productVariantID && mi.SystemID == systemID).FirstOrDefault();
+            var salesChannelsList = menuItem.MenuCategory.Menu.BranchMenus.Where(m => !m.Disabled && m.SystemID == systemID && m.MenuID == menuItem.MenuCategory.MenuID).Select(s => s.SalesChannel).Distinct().ToList();
 
             var dictionary = new Dictionary<int, string>();
 

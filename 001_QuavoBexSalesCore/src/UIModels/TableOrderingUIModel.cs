@@ -1,4 +1,5 @@
 using System;
+using Newtonsoft.Json;
 using QuavoBex.Sales.Core.Models;
 
 namespace QuavoBex.Sales.Core.UIModels
@@ -17,8 +18,9 @@ namespace QuavoBex.Sales.Core.UIModels
 
         /// <summary>
         /// Callback for a finished QR scan. It may be null if never set, so check it before
-        /// invoking.
+        /// invoking. It is code, not scanned data, so it is left out of the model's JSON.
         /// </summary>
+        [JsonIgnore]
         public Action OnScanCompletion { get; set; }
 
 

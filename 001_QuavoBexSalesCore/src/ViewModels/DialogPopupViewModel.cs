@@ -24,12 +24,14 @@ namespace QuavoBex.Sales.Core.ViewModels
         }
 
         /// <summary>
-        /// IsBusy stays set only while the dialog is assigned, since nothing here is awaited.
+        /// IsBusy stays set only while the dialog is assigned, since nothing here is awaited. The
+        /// branch to confirm comes as the dialog's confirm parameter.
         /// </summary>
         protected override async Task InitCode(DialogPopup dialogPopup)
         {
             IsBusy = true;
             DialogPopup = dialogPopup;
+            SelectedBranch = dialogPopup.ConfirmCommanParameter as LocationListPopupUIModel;
             IsBusy = false; 
         }
 

@@ -67,10 +67,8 @@ namespace QuavoBex.Sales.Core.ViewModels
         {
             try
             {
-                // Despite the names, currentlanguageId is the picked item and newlanguageId is the
-                // stored value.
-                var currentlanguageId = listItem.Key;
-                var newlanguageId = await _localStorageService.GetData<int>(DataName.LanguageID);
+                var newlanguageId = listItem.Key;
+                var currentlanguageId = await _localStorageService.GetData<int>(DataName.LanguageID);
                 // Picking the language already stored only closes the popup, with no message and
                 // no text reload.
                 if (currentlanguageId != newlanguageId)

@@ -38,13 +38,9 @@ namespace QuavoBex.Sales.Core.ViewModels
             await _navService.HidePopup(false);
         }
 
-        /// <summary>
-        /// The task is constructed but not started, so anything awaiting it waits until something
-        /// calls Start on it.
-        /// </summary>
         protected override Task<Dictionary<int, string>> SetIdNameList(Dictionary<int, string> idNameList)
         {
-            return new Task<Dictionary<int, string>>(() => { return this.IdNameList; });
+            return Task.Run<Dictionary<int, string>>(() => { return this.IdNameList; });
         }
 
         /// <summary>

@@ -132,9 +132,8 @@ namespace QuavoBex.Sales.Core.ViewModels
 
         protected override async Task ExecuteSelecListItem(KeyValuePair<int, string> branch)
         {
-            // Uses SelectedItem rather than the passed item; if no location matches, l is null and
-            // reading IsEnabled throws.
-            var l = Locations.FirstOrDefault(loc => loc.ItemID == SelectedItem.Key);
+            // If no location matches, l is null and reading IsEnabled throws.
+            var l = Locations.FirstOrDefault(loc => loc.ItemID == branch.Key);
             // Picking an unavailable location does nothing, and the popup stays open.
             if (l.IsEnabled)
             {

@@ -19,9 +19,12 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public PageRegistration()
         {
-            // Only these three view models have routes here; ViewModelPopupRoutes is left null.
+            // ViewModelPopupRoutes is left null. The kiosk starts at the app's root.
             ViewModelRoutes = new Dictionary<Type, string>
             {
+                { typeof(IndexPageViewModel), "" },
+                { typeof(SSKSalesChannelViewModel), "sales-channel" },
+                { typeof(SSKCategoriesViewModel), "categories" },
                 { typeof(InstagramPostsPageViewModel), "instagram-posts" },
                 { typeof(ReferaFriendSchemeVIewModel), "/ReferaFriendSchemeManagment" },
                 { typeof(AddEditReferaFriendSchemeVIewModel), "/AddEditReferScheme" }

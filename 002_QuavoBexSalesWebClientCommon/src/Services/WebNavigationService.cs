@@ -91,12 +91,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             str.Append(url ?? "");
             switch (_pageRegistration.System)
             {
-                // The kiosk and self-order system carries only "suid" forward. A missing value
-                // becomes an empty "suid=" rather than being left out.
                 case Systems.SSK:
-                    string suid = this.QueryUri("suid");
-                    str.Append("/?suid=" + suid);
-                    break;
                 case Systems.POS:
                 case Systems.Catering:
                 case Systems.InventoryPOS:
@@ -134,9 +129,6 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             switch (_pageRegistration.System)
             {
                 case Systems.SSK:
-                    string suid = this.QueryUri("suid");
-                    str.Append($"/{parameter}?suid={suid}");
-                    break;
                 case Systems.POS:
                 case Systems.Catering:
                 case Systems.InventoryPOS:

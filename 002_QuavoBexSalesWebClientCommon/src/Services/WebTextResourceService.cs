@@ -1,7 +1,7 @@
 using System.Net.Http;
 using System.Threading.Tasks;
 using QuavoBex.Sales.Core.Services.Interfaces;
-using QuavoBex.Sales.Web.Client.Common.ViewModels;
+using QuavoBex.Sales.Core.ViewModels;
 
 namespace QuavoBex.Sales.Web.Client.Common.Services
 {
@@ -9,7 +9,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
     /// Exposes the configuration data service it was given. GetTextResources currently loads
     /// nothing into the view model.
     /// </summary>
-    public class WebTextResourceService
+    public class WebTextResourceService : ITextResourceService
     {
         private IWebConfigurationDataService _webConfigurationDataService;
         public IWebConfigurationDataService WebConfigurationDataService
@@ -22,7 +22,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             _webConfigurationDataService = webConfigurationDataService;
         }
 
-        public async Task GetTextResources(SSKBaseViewModel sSKBaseView)
+        public async Task GetTextResources(BasicViewModel sSKBaseView)
         {
         }
     }

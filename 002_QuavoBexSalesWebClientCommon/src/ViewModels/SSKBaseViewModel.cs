@@ -65,9 +65,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 // Page registration uses the system ID just written to Globals, so these two steps
                 // must stay in this order.
                 _webNavService.SetPageRegistrationSystem(_globals.SystemID);
-                await _localStorageService.SetData(DataName.CurrentBranchID, int.Parse(BranchID));
-                await _localStorageService.SetData(DataName.CurrentCountryID, byte.Parse(countryID));
-                await _localStorageService.SetData(DataName.DefaultLangID, int.Parse(LangID));
+                await _localStorageService.SetData(DataName.BranchID, int.Parse(BranchID));
+                await _localStorageService.SetData(DataName.CountryID, byte.Parse(countryID));
+                await _localStorageService.SetData(DataName.LanguageID, int.Parse(LangID));
             }
             else
             {

@@ -24,6 +24,12 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 }
             },
             {
+                typeof(LandingPageViewModel), new PageDetails
+                {
+                    Route = "/"
+                }
+            },
+            {
                 typeof(ProductListViewModel), new PageDetails
                 {
                     Route = "menu"

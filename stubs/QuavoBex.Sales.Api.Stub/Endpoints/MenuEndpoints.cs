@@ -32,22 +32,8 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var groups = new List<ProductListGroup>();
                     foreach (var category in menuId == null ? new List<MenuCategory>() : Categories(store, systemId, menuId.Value))
                     {
-                        var currency = store.MenuCurrency(category.MenuID).CurrencySymbol;
-                        var group = new ProductListGroup(store.MenuItems.Where(i => i.MenuCategoryID == category.MenuCategoryID).OrderBy(i => i.Position).Select(item =>
-                        {
-                            var variant = store.ProductVariants.First(v => v.ProductVariantID == item.ProductVariantID);
-                            return new ProductListItemUIModel
-                            {
-                                ItemID = item.MenuItemID,
-                                ProductVariantID = variant.ProductVariantID,
-                                ProductName = variant.Name,
-                                ProductPrice = item.Price.ToString("0.00", CultureInfo.InvariantCulture),
-                                Currency = currency,
-                                Description = store.ProductDescriptions.FirstOrDefault(d => d.ProductID == variant.ProductID)?.Description,
-                                CategoryName = category.Name,
-                                CategoryId = category.MenuCategoryID
-                            };
-                        }));
+                        var group = new ProductListGroup(store.MenuItems.Where(i => i.MenuCategoryID == category.MenuCategoryID).OrderBy(i => i.Position)
+                            .Select(item => ListItem<ProductListItemUIModel>(store, item, category)));
                         if (group.Count > 0)
                             groups.Add(group);
                     }
@@ -88,6 +74,25 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         private static List<MenuCategory> Categories(StubStore store, int systemId, int menuId)
         {
             return store.MenuCategories.Where(c => c.SystemID == systemId && c.MenuID == menuId).OrderBy(c => c.Position).ToList();
+        }
+
+        /// <summary>
+        /// A menu item of the category as a product list shows it, priced in the menu's currency.
+        /// </summary>
+        internal static T ListItem<T>(StubStore store, MenuItem item, MenuCategory category) where T : ProductListItemUIModel, new()
+        {
+            var variant = store.ProductVariants.First(v => v.ProductVariantID == item.ProductVariantID);
+            return new T
+            {
+                ItemID = item.MenuItemID,
+                ProductVariantID = variant.ProductVariantID,
+                ProductName = variant.Name,
+                ProductPrice = item.Price.ToString("0.00", CultureInfo.InvariantCulture),
+                Currency = store.MenuCurrency(category.MenuID).CurrencySymbol,
+                Description = store.ProductDescriptions.FirstOrDefault(d => d.ProductID == variant.ProductID)?.Description,
+                CategoryName = category.Name,
+                CategoryId = category.MenuCategoryID
+            };
         }
 
         /// <summary>
