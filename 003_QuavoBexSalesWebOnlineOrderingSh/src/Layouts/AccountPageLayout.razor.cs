@@ -145,6 +145,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         protected override async Task OnInitializedAsync()
         {
             vm.IsBusy = true;
+            // The page asked for is read before anything is awaited, since a signed-out page may
+            // already send the visitor to the landing page.
+            var path = "/" + NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
             NavigationManager.LocationChanged += LocationChanged;
             var subdomain = await SharedData.GetSubDomainName(NavigationManager.Uri);
             // The location service is only refilled when the subdomain differs from the one
@@ -171,7 +174,6 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
             if (!isSignedIn)
             {
                 // After signing in the customer comes back to the account page they opened.
-                var path = "/" + NavigationManager.ToBaseRelativePath(NavigationManager.Uri);
                 var redirect = _pageRegistration.Map.Where(p => p.Value.Route as string == path).Select(p => new PageRedirect { PageViewModel = p.Key }).FirstOrDefault();
 
                 // Navigates to the menu first, then the nav service moves on to the sign-in page.

@@ -11,8 +11,14 @@ namespace QuavoBex.Sales.Tests.Site
     {
         private readonly Dictionary<(Storage, DataName), string> _values = new();
 
-        public Task<T> GetData<T>(DataName dataName, Storage storageType) =>
-            Task.FromResult(_values.TryGetValue((storageType, dataName), out var json) ? JsonConvert.DeserializeObject<T>(json) : default);
+        /// <summary>
+        /// Answers later, not at once, as the browser's storage does through script calls.
+        /// </summary>
+        public async Task<T> GetData<T>(DataName dataName, Storage storageType)
+        {
+            await Task.Yield();
+            return _values.TryGetValue((storageType, dataName), out var json) ? JsonConvert.DeserializeObject<T>(json) : default;
+        }
 
         public Task SetData(DataName dataName, object value, Storage storageType)
         {
