@@ -58,6 +58,7 @@ namespace QuavoBex.Sales.Api.Stub
             app.MapStripeEndpoints();
             app.MapCheckoutComEndpoints();
             app.MapPayPalEndpoints();
+            app.MapInstagramStandInEndpoints();
             var system = app.MapGroup("/api/System/{systemId:int}");
             system.MapSystemEndpoints();
             system.MapWebStorageEndpoints();
@@ -79,6 +80,12 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPaymentMethodEndpoints();
             system.MapMenuEndpoints();
             system.MapBagEndpoints();
+            system.MapFeedbackEndpoints();
+            system.MapContentEndpoints();
+            system.MapMessageTemplateEndpoints();
+            system.MapLoyaltyAdminEndpoints();
+            system.MapVoucherAdminEndpoints();
+            system.MapInstagramEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -26,6 +26,12 @@ namespace QuavoBex.Sales.Core.Classes
         public Uri OrdersApiBaseUrl { get; set; }
         public Uri LoggingApiBaseUrl { get; set; }
         public Uri SalesPostCodesApiBaseUrl { get; set; }
+
+        /// <summary>
+        /// Instagram's addresses for the authorise step and for the graph calls, each ending in "/".
+        /// </summary>
+        public Uri InstagramApiBaseUrl { get; set; }
+        public Uri InstagramGraphApiBaseUrl { get; set; }
         public bool LogErrors { get; set; }
         public LogLevel LogLevel { get; set; }
 

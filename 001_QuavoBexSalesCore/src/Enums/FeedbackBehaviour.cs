@@ -5,9 +5,7 @@ namespace QuavoBex.Sales.Core.Enums
 		/// <summary>
 		/// Starts at 1, so 0 is not a valid value.
 		/// </summary>
-		General = 1,
-		Order = 2,
-		GeneralFeedback = General,
-		OrderFeedback = Order
+		GeneralFeedback = 1,
+		OrderFeedback = 2
 	}
 }

@@ -51,6 +51,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         protected override async Task InitCode(int FeedbackID)
         {
             IsBusy = true;
+            this.FeedbackID = FeedbackID;
             ShowAlert = false;
             CanNotEdit = false;
             IsOrderFeedback = false;

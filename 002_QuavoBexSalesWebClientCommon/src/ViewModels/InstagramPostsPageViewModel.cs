@@ -141,7 +141,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 try
                 {
-                    InstagramUser = await _webConfigurationDataService.GetIntagramUser("https://graph.instagram.com/"+ InstagramAccountDetails.InstagramUserID + "?fields=id,username&access_token=" + InstagramAccountDetails.LongLivedToken);
+                    InstagramUser = await _webConfigurationDataService.GetIntagramUser(_globals.InstagramGraphApiBaseUrl.AbsoluteUri + InstagramAccountDetails.InstagramUserID + "?fields=id,username&access_token=" + InstagramAccountDetails.LongLivedToken);
                 }
                 catch (HttpRequestException)
                 {
@@ -169,7 +169,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             // Cleared first so the page holds no earlier results while the request is pending.
             InstagramMediaResponse = null;
-            var instagramMedia = await _webConfigurationDataService.GetInstagramMediaResponse("https://graph.instagram.com/me/media?fields=id,username,caption,media_type,media_url,permalink,thumbnail_url,timestamp&access_token=" +InstagramAccountDetails.LongLivedToken+"&limit=100");
+            var instagramMedia = await _webConfigurationDataService.GetInstagramMediaResponse(_globals.InstagramGraphApiBaseUrl.AbsoluteUri + "me/media?fields=id,username,caption,media_type,media_url,permalink,thumbnail_url,timestamp&access_token=" +InstagramAccountDetails.LongLivedToken+"&limit=100");
             InstagramMediaResponse = new InstagramMediaResponse
             {
                 Data = instagramMedia.Data.Where(x=>DateTime.Parse(x.timestamp) >= FromDate && DateTime.Parse(x.timestamp) <= ToDate).ToList(),
@@ -209,7 +209,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             // The current page address is sent as the redirect target, so Instagram returns here
             // with "code", which InitCode handles.
-            await _navService.NavigateToUri(new Uri("https://api.instagram.com/oauth/authorize?client_id=" + InstagramAccountDetails.InstagramAppID + "&redirect_uri="+ _navigationManager.Uri +"&scope=user_profile,user_media&response_type=code"));
+            await _navService.NavigateToUri(new Uri(_globals.InstagramApiBaseUrl.AbsoluteUri + "oauth/authorize?client_id=" + InstagramAccountDetails.InstagramAppID + "&redirect_uri="+ _navigationManager.Uri +"&scope=user_profile,user_media&response_type=code"));
         }
 
         public async Task DeleteInstagramAccountDetails()

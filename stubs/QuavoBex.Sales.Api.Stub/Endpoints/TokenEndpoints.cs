@@ -14,7 +14,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         /// payment gateways' stand-ins, which check their own keys, and the ordering hub, whose
         /// client sends no token.
         /// </summary>
-        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox", "/gateways", RalbeFenEndpoints.Prefix };
+        public static readonly List<PathString> OpenPaths = new List<PathString> { "/connect/token", "/outbox", "/gateways", RalbeFenEndpoints.Prefix, "/instagram" };
 
         public static void MapTokenEndpoints(this WebApplication app)
         {
