@@ -15,6 +15,8 @@ var globals = new Globals
     OrdersApiBaseUrl = backend,
     LoggingApiBaseUrl = backend,
     SalesPostCodesApiBaseUrl = backend,
+    InstagramApiBaseUrl = new Uri(backend, "instagram/"),
+    InstagramGraphApiBaseUrl = new Uri(backend, "instagram/graph/"),
     EncryptionKey = "back office example key"
 };
 var services = new ServiceCollection()
