@@ -79,6 +79,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapPaymentMethodEndpoints();
             system.MapMenuEndpoints();
             system.MapBagEndpoints();
+            system.MapOrderEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();

@@ -87,6 +87,24 @@ namespace QuavoBex.Sales.Core.ServiceInterfaces
         Task<Tuple<bool, string>> ChangePassword(ChangePasswordDto changePassword);
         Task<List<VoucherListUIModel>> GetCustomerVouchers(int customerId);
 
+        /// <summary>
+        /// The times the branch can have an order of the channel ready, from its wait time on.
+        /// </summary>
+        Task<List<CollectionTimeDto>> GetCollectionTimes(int branchId, int salesChannelId);
+        /// <summary>
+        /// Creates the order of the bag and its checkout session; the customer pays on the page at
+        /// the reply's Url, which returns to returnUrl followed by "/" and the order's id.
+        /// </summary>
+        Task<CheckoutUrlDto> PostBag(BagUIModel bag, string returnUrl);
+        /// <summary>
+        /// The order as a bag, its OrderState saying whether it has been paid and placed.
+        /// </summary>
+        Task<BagUIModel> CompleteOnlineOrder(int orderId);
+        /// <summary>
+        /// The customer's placed orders, newest first.
+        /// </summary>
+        Task<List<BagUIModel>> GetCustomerOrders(int customerId);
+
         Task<List<CustomerInfoItem>> LinkCustomerInfoItems(byte countryId, int languageId);
         /// <summary>
         /// The FAQ's questions and answers in order, as text resources keyed Q1, A1, Q2, …

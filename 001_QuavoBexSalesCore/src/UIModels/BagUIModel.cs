@@ -27,6 +27,7 @@ namespace QuavoBex.Sales.Core.UIModels
         public DateTime OrderDate { get; set; }
         public DateTime? CollectionDeliveryTime { get; set; }
         public string TableNumber { get; set; }
+        public int? DeliveryAddressID { get; set; }
         public string DeliveryAddress { get; set; }
         public string Notes { get; set; }
 
@@ -49,6 +50,12 @@ namespace QuavoBex.Sales.Core.UIModels
         public decimal DeliveryCharge { get; set; }
         public decimal BagCharge { get; set; }
         public decimal VoucherUsedValue { get; set; }
+
+        /// <summary>
+        /// The discount of a promotion the store offers everyone, kept apart from the customer's
+        /// own voucher.
+        /// </summary>
+        public decimal StorePromotionUsedValue { get; set; }
         public decimal LoyaltyPointPaymentAmount { get; set; }
         public decimal LoyaltyPointsEarned { get; set; }
         public decimal Tip { get; set; }
@@ -65,10 +72,10 @@ namespace QuavoBex.Sales.Core.UIModels
         public decimal VatTotal => BagOrderItems?.Sum(i => i.VatAmount) ?? decimal.Zero;
 
         /// <summary>
-        /// The subtotal with the charges and the tip added, and the voucher and loyalty-point
-        /// payment taken off.
+        /// The subtotal with the charges and the tip added, and the voucher, the store promotion and
+        /// the loyalty-point payment taken off.
         /// </summary>
-        public decimal Total => Subtotal + ServiceCharge + DeliveryCharge + BagCharge + Tip - VoucherUsedValue - LoyaltyPointPaymentAmount;
+        public decimal Total => Subtotal + ServiceCharge + DeliveryCharge + BagCharge + Tip - VoucherUsedValue - StorePromotionUsedValue - LoyaltyPointPaymentAmount;
 
         /// <summary>
         /// A line for the same variant with the same options gets the new quantity (a quantity

@@ -59,6 +59,14 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public Task<List<VoucherListUIModel>> GetCustomerVouchers(int customerId) => GetAsync<List<VoucherListUIModel>>(Url("Vouchers", nameof(GetCustomerVouchers), new { customerId }));
 
+        public Task<List<CollectionTimeDto>> GetCollectionTimes(int branchId, int salesChannelId) => GetAsync<List<CollectionTimeDto>>(OrdersUrl(nameof(GetCollectionTimes), new { branchId, salesChannelId }));
+
+        public Task<CheckoutUrlDto> PostBag(BagUIModel bag, string returnUrl) => PostAsync<CheckoutUrlDto>(OrdersUrl(nameof(PostBag), new { returnUrl }), bag);
+
+        public Task<BagUIModel> CompleteOnlineOrder(int orderId) => GetAsync<BagUIModel>(OrdersUrl(nameof(CompleteOnlineOrder), new { orderId }));
+
+        public Task<List<BagUIModel>> GetCustomerOrders(int customerId) => GetAsync<List<BagUIModel>>(OrdersUrl(nameof(GetCustomerOrders), new { customerId }));
+
         public Task<List<S_TextResources>> GetFaqs(int languageId) => GetAsync<List<S_TextResources>>(Url("CustomerInfo", nameof(GetFaqs), new { languageId }));
 
         public Task<List<Country>> SystenCountries() => GetAsync<List<Country>>(Url("Countries", nameof(SystenCountries)));

@@ -12,7 +12,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
     /// Layout for content shown inside a Blazored modal; re-renders when the shared view model
     /// reports a change and closes itself when the navigation service raises its hide-popup event.
     /// </summary>
-    public class ModalLayout : LayoutComponentBase
+    public class ModalLayout : LayoutComponentBase, IDisposable
     {
         [Inject]
         private INavService _navService { get; set; }
@@ -26,8 +26,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         public bool IsRendreing { get; set; } = false;
 
         /// <summary>
-        /// The handlers attached here are never detached, so each layout instance stays subscribed
-        /// to the injected services after it goes away.
+        /// The view model handler attached here is never detached, so each layout instance stays
+        /// subscribed to it after it goes away; the hide-popup handler leaves with the layout.
         /// </summary>
         protected override Task OnInitializedAsync()
         {
@@ -39,13 +39,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
                 OnPropertyChangeHandler();
                 return;
             };
-            _navService.HidePopupEvent += () =>
-            {
-                close();
-                return;
-            };
-            // Marks the popup as open for the navigation service; nothing in this class sets it
-            // back to false.
+            _navService.HidePopupEvent += close;
+            // Marks the popup as open for the navigation service; Dispose clears it once no
+            // modal's layout is left.
             _navService.IsPopUpInUse = true;
             StateHasChanged();
             IsRendreing = false;
@@ -74,6 +70,16 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
                 return;
             });
         }
+        /// <summary>
+        /// A modal that closes itself leaves the navigation service too: the popup stays in use
+        /// only while another modal's layout is still open.
+        /// </summary>
+        public void Dispose()
+        {
+            _navService.HidePopupEvent -= close;
+            _navService.IsPopUpInUse = _navService.HidePopupEvent != null;
+        }
+
         protected override void BuildRenderTree(RenderTreeBuilder __builder)
         {
 

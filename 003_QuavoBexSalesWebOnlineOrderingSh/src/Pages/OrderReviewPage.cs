@@ -20,6 +20,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
     /// Bag and its item list exist, and a read-only summary when Bag is null and an OrderID was
     /// given. In any other state nothing is rendered.
     /// </summary>
+    [Route("/orderReview")]
+    [Route("/orderReview/{OrderID}")]
     public class OrderReviewPage : global::Microsoft.AspNetCore.Components.ComponentBase
     {
         #pragma warning disable 1998
@@ -593,10 +595,10 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
             // The stored basket is loaded, its tip cleared and the basket written back before Init
             // runs. Each fresh visit to the review page therefore starts with no tip, both in
             // storage and in the counter and selector.
-            var bag = await _localStorageService.GetData<QuavoBex.Sales.Core.UIModels.BagUIModel>(QuavoBex.Sales.Core.ServiceInterfaces.DataName.CURRENT_SELECTED_SHOP_CART);
+            var bag = await _localStorageService.GetData<QuavoBex.Sales.Core.UIModels.BagUIModel>(QuavoBex.Sales.Core.ServiceInterfaces.DataName.Bag);
             bag.Tip = 0;
             var bagTotal = bag.Total; 
-            await _localStorageService.SetData(QuavoBex.Sales.Core.ServiceInterfaces.DataName.CURRENT_SELECTED_SHOP_CART, bag);
+            await _localStorageService.SetData(QuavoBex.Sales.Core.ServiceInterfaces.DataName.Bag, bag);
 
             await _checkoutPageViewModel.Init();
         }

@@ -65,6 +65,10 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             services.AddScoped<ProductListViewModel>();
             services.AddScoped<ProductDetailsPageViewModel>();
             services.AddScoped<BagPageViewModel>();
+            services.AddScoped<CheckoutPageViewModel>();
+            services.AddScoped<VoucherListPopupViewModel>();
+            services.AddScoped<MyOrdersPageViewModel>();
+            services.AddScoped<OrderDetailsPageViewModel>();
             return services;
         }
     }

@@ -5,7 +5,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
     /// <summary>
     /// POST Orders/ValidateBag with the bag as its body: the bag back with the service charge of
-    /// its sales channel worked out on its subtotal.
+    /// its sales channel worked out on its subtotal, and its delivery charge (StubStore.ValidateBag).
     /// </summary>
     public static class BagEndpoints
     {
@@ -16,8 +16,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 var bag = await StubJson.ReadAsync<BagUIModel>(request);
                 lock (store)
                 {
-                    var channel = store.SalesChannels.FirstOrDefault(c => c.SystemID == systemId && c.SalesChannelID == bag.SalesChannelID);
-                    bag.ServiceCharge = Math.Round(bag.Subtotal * (channel?.ServiceChargePercent ?? 0) / 100, 2);
+                    store.ValidateBag(systemId, bag);
                     return StubJson.Reply(bag);
                 }
             });

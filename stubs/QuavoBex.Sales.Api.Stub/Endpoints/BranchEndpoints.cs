@@ -101,7 +101,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         /// <summary>
         /// Great-circle distance between two points, in miles or kilometres.
         /// </summary>
-        private static double Haversine(double latitude1, double longitude1, double latitude2, double longitude2, bool inMiles)
+        internal static double Haversine(double latitude1, double longitude1, double latitude2, double longitude2, bool inMiles)
         {
             const double toRadians = Math.PI / 180;
             var dLatitude = (latitude2 - latitude1) * toRadians;

@@ -41,7 +41,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             });
         }
 
-        private static getAddressResponse Find(StubStore store, string postCode)
+        internal static getAddressResponse Find(StubStore store, string postCode)
         {
             var wanted = Normalise(postCode);
             return store.Postcodes.FirstOrDefault(p => Normalise(p.postcode) == wanted);

@@ -24,6 +24,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages.AccountPages
     /// Shows one order's items and its subtotal, service fee and total inside the account layout,
     /// with My Orders highlighted as the current page.
     /// </summary>
+    [Route("/account/myOrderDetails")]
     public class MyOrderDetailsPage : ComponentBase
 
     {

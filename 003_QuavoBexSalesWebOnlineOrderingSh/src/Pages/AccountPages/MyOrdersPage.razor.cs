@@ -20,6 +20,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages.AccountPages
     /// <summary>
     /// Lists the customer's past orders, one template per order.
     /// </summary>
+    [Route("/account/myOrders")]
     public class MyOrdersPage : ComponentBase
 
     {

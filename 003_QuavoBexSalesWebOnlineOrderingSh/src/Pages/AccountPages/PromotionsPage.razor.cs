@@ -23,6 +23,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages.AccountPages
     /// <summary>
     /// Shows the vouchers the customer can redeem at checkout, or a no-voucher message.
     /// </summary>
+    [Route("/account/promotions")]
     public class PromotionsPage : ComponentBase
 
     {
