@@ -86,6 +86,7 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapLoyaltyAdminEndpoints();
             system.MapVoucherAdminEndpoints();
             system.MapInstagramEndpoints();
+            system.MapOrderEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
