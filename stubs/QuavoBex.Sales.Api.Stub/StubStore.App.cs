@@ -24,11 +24,6 @@ namespace QuavoBex.Sales.Api.Stub
         /// The product variants customers keep on their wishlist.
         /// </summary>
         public List<CustomerWishlist> CustomerWishlists { get; set; } = new List<CustomerWishlist>();
-
-        /// <summary>
-        /// The products tagged on the system's Instagram posts, each with its post.
-        /// </summary>
-        public List<InstagramPostProduct> InstagramPostProducts { get; set; } = new List<InstagramPostProduct>();
     }
 
     public class ServiceChargeDiscountCode

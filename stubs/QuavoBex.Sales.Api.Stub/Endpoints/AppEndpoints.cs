@@ -41,12 +41,14 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             {
                 lock (store)
                 {
-                    var posts = store.InstagramPostProducts.Where(p => p.InstagramPost.SystemID == systemId).GroupBy(p => p.InstagramPost.PostID)
+                    var posts = store.InstagramPosts.Where(p => p.SystemID == systemId)
                         .Select(post => new InstagramItemUIModel
                         {
-                            ImageUrl = post.First().InstagramPost.ImageUrl,
-                            BtnsList = post.Select(p => new InstagramPlusBtnCtrlUIModel { relativeX = p.X, relativeY = p.Y, Text = p.Text, ProductID = p.ProductID }).ToList()
-                        }).ToList();
+                            ImageUrl = post.ImageUrl,
+                            BtnsList = store.InstagramPostProducts.Where(t => t.InstagramPostID == post.InstagramPostID)
+                                .Select(t => new InstagramPlusBtnCtrlUIModel { relativeX = t.X, relativeY = t.Y, Text = t.Text, ProductID = t.ProductID }).ToList()
+                        })
+                        .Where(post => post.BtnsList.Count > 0).ToList();
                     return StubJson.Reply(posts);
                 }
             });

@@ -1,3 +1,5 @@
+using QuavoBex.Sales.Core.Classes;
+using QuavoBex.Sales.Core.Models.OrderModels;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services;
 using QuavoBex.Sales.Core.Services.Interfaces;
@@ -22,7 +24,7 @@ namespace QuavoBex.Sales.Tests.Core
         }
 
         [Fact]
-        public async Task The_bag_takes_products_in_both_forms_counts_them_is_checked_and_cleared_and_an_expired_order_empties_it()
+        public async Task The_bag_takes_products_in_both_forms_counts_them_is_checked_and_cleared_and_a_completed_order_empties_it()
         {
             await using var app = new AppTestContext(_fixture);
             await app.Shop("demo", 1, 3);
@@ -36,14 +38,18 @@ namespace QuavoBex.Sales.Tests.Core
             Assert.Equal(new[] { "Classic Burger", "Cola" }, bag.BagOrderItems.Select(i => i.ProductTitle));
             Assert.Equal((103, 1, "GBP", -1), (bag.ProviderLocationID, bag.SystemID, bag.CurrencyCode, bag.OrderId));
 
-            // A table's order started today is still open; one started two days ago has expired.
-            bag.OrderId = 42;
+            // The bag of an order that waits for its payment stays; once the order is collected the
+            // bag is done with.
+            var order = new Order { OrderID = 5001, SystemID = 1, CustomerID = 1, OrderState = (byte)OrderStatusEnum.waiting, CreationTime = DateTime.Now };
+            lock (app.Stub)
+                app.Stub.Orders.Add(order);
+            bag.OrderId = 5001;
             await app.Storage.SetData(DataName.Bag, bag);
-            await app.Storage.SetData(DataName.OrderID, 42);
+            await app.Storage.SetData(DataName.OrderID, 5001);
             await app.Storage.SetData(DataName.TableNumber, "7");
             Assert.True((await bagService.ValidateBag()).HasItems);
-            bag.OrderDate = DateTime.Now.AddDays(-2);
-            await app.Storage.SetData(DataName.Bag, bag);
+            lock (app.Stub)
+                order.OrderState = (byte)OrderStatusEnum.collected;
             Assert.False((await bagService.ValidateBag()).HasItems);
             Assert.False((await app.Storage.GetData<BagUIModel>(DataName.Bag)).HasItems);
             Assert.Equal((0, null), (await app.Storage.GetData<int>(DataName.OrderID), await app.Storage.GetData<string>(DataName.TableNumber)));

@@ -105,12 +105,18 @@ namespace QuavoBex.Sales.Tests.Core
         {
             await using var app = new AppTestContext(_fixture);
             await app.Shop("demo", 1, 3);
+            lock (app.Stub)
+            {
+                app.Stub.InstagramPosts.Add(new InstagramPost { InstagramPostID = 1, SystemID = 1, PostID = 17900000000000001, ImageUrl = "https://cdn.example.com/instagram/cheeseburger.jpg" });
+                app.Stub.InstagramPostProducts.Add(new InstagramPostProduct { InstagramPostProductID = 1, InstagramPostID = 1, SystemID = 1, ProductID = 2, Text = "Cheeseburger", X = 0.35, Y = 0.4 });
+                app.Stub.InstagramPostProducts.Add(new InstagramPostProduct { InstagramPostProductID = 2, InstagramPostID = 1, SystemID = 1, ProductID = 4, Text = "Fries", X = 0.7, Y = 0.65 });
+            }
 
             var gallery = await app.Open<ShopOurInstagramPageViewModel>();
-            Assert.Equal(new[] { "classic-burger.jpg", "cola.jpg" }, gallery.InstagramItemUIModels.Select(p => p.ImageUrl.Split('/').Last()));
-            var tags = gallery.InstagramItemUIModels[0].BtnsList;
-            Assert.Equal(new[] { ("Classic Burger", 0.35, 0.4), ("Fries", 0.7, 0.65) }, tags.Select(b => (b.Text, b.relativeX, b.relativeY)));
-            gallery.ViewProductCmd.Execute(tags[1]);
+            var post = Assert.Single(gallery.InstagramItemUIModels);
+            Assert.Equal("https://cdn.example.com/instagram/cheeseburger.jpg", post.ImageUrl);
+            Assert.Equal(new[] { ("Cheeseburger", 0.35, 0.4), ("Fries", 0.7, 0.65) }, post.BtnsList.Select(b => (b.Text, b.relativeX, b.relativeY)));
+            gallery.ViewProductCmd.Execute(post.BtnsList[1]);
 
             await Until(() => app.Names().Contains("NavigateTo<ProductDetailsPageViewModel>"));
             Assert.Equal(4, app.Last("NavigateTo<ProductDetailsPageViewModel>").Args[0]);
