@@ -87,6 +87,8 @@ namespace QuavoBex.Sales.Api.Stub
             system.MapVoucherAdminEndpoints();
             system.MapInstagramEndpoints();
             system.MapOrderEndpoints();
+            system.MapCatalogueEndpoints();
+            system.MapAppEndpoints();
 
             await app.StartAsync();
             var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
