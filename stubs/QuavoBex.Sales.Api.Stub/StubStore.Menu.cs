@@ -18,9 +18,7 @@ namespace QuavoBex.Sales.Api.Stub
         /// </summary>
         public Currency MenuCurrency(int menuId)
         {
-            var countryId = Menus.First(m => m.MenuID == menuId).CountryID;
-            var currencyId = Countries.First(c => c.CountryID == countryId).CurrencyID;
-            return Currencies.First(c => c.CurrencyID == currencyId);
+            return CountryCurrency(Menus.First(m => m.MenuID == menuId).CountryID);
         }
     }
 

@@ -221,6 +221,15 @@ namespace QuavoBex.Sales.Api.Stub
         }
 
         /// <summary>
+        /// The currency of a country, or null.
+        /// </summary>
+        public Currency CountryCurrency(byte? countryId)
+        {
+            var currencyId = Countries.FirstOrDefault(c => c.CountryID == countryId)?.CurrencyID;
+            return Currencies.FirstOrDefault(c => c.CurrencyID == currencyId);
+        }
+
+        /// <summary>
         /// The system's customer of an id, or null.
         /// </summary>
         public Customer FindCustomer(int systemId, int customerId)

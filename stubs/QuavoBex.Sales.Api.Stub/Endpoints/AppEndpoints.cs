@@ -23,7 +23,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                         {
                             CountryID = c.CountryID,
                             CountryName = c.Name,
-                            Currency = store.Currencies.FirstOrDefault(cu => cu.CurrencyID == c.CurrencyID)
+                            Currency = store.CountryCurrency(c.CountryID)
                         }).ToList();
                     return StubJson.Reply(countries);
                 }

@@ -87,13 +87,12 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 {
                     // A payment of 1.00 in the system's currency, on the billing stand-in's page, which
                     // returns to itself: the back office only shows the page.
-                    var country = store.Countries.FirstOrDefault(c => c.CountryID == store.SystemCountry(systemId)?.CountryID);
                     var payment = new GatewayPayment
                     {
                         Id = StubStore.NewGatewayId("pi_"),
                         Gateway = account.PaymentGatewayTypeId.ToString().ToLowerInvariant(),
                         Amount = 100,
-                        Currency = store.Currencies.FirstOrDefault(c => c.CurrencyID == country?.CurrencyID)?.CurrencyCode?.ToLowerInvariant()
+                        Currency = store.CountryCurrency(store.SystemCountry(systemId)?.CountryID)?.CurrencyCode?.ToLowerInvariant()
                     };
                     store.GatewayPayments.Add(payment);
                     var session = store.OpenCheckoutSession("cs_test_", payment.Id, null, null);

@@ -75,7 +75,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         private static Country WithCurrency(StubStore store, Country country)
         {
             var reply = StubJson.Clone(country);
-            reply.Currency = store.Currencies.FirstOrDefault(c => c.CurrencyID == country.CurrencyID);
+            reply.Currency = store.CountryCurrency(country.CountryID);
             return reply;
         }
     }

@@ -22,8 +22,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     // Amounts are in the currency of the customer's country, or else of the system's.
                     var customer = store.FindCustomer(systemId, customerId);
                     var systemCountry = store.SystemCountry(systemId, customer?.CountryID) ?? store.SystemCountry(systemId);
-                    var currencyId = store.Countries.FirstOrDefault(c => c.CountryID == systemCountry?.CountryID)?.CurrencyID;
-                    var symbol = store.Currencies.FirstOrDefault(c => c.CurrencyID == currencyId)?.CurrencySymbol ?? "";
+                    var symbol = store.CountryCurrency(systemCountry?.CountryID)?.CurrencySymbol ?? "";
                     var now = DateTime.Now;
                     var vouchers = store.Vouchers
                         .Where(v => v.SystemID == systemId && v.VoucherActive && v.IsDeleted != true && (v.CustomerID == null || v.CustomerID == customerId))
