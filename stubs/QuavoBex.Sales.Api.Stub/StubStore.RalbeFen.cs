@@ -25,7 +25,7 @@ namespace QuavoBex.Sales.Api.Stub
         /// </summary>
         public int NextHubAddressId()
         {
-            return HubCustomers.SelectMany(c => c.Addresses).Select(a => a.AddressID).DefaultIfEmpty().Max() + 1;
+            return NextId(HubCustomers.SelectMany(c => c.Addresses), a => a.AddressID);
         }
     }
 

@@ -32,7 +32,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var email = sent.EmailAddress.Trim();
                     var customer = new Customer
                     {
-                        CustomerID = store.Customers.Select(c => c.CustomerID).DefaultIfEmpty().Max() + 1,
+                        CustomerID = StubStore.NextId(store.Customers, c => c.CustomerID),
                         SystemID = systemId,
                         CountryID = sent.CountryID != 0 ? sent.CountryID : store.SystemCountry(systemId)?.CountryID ?? 0,
                         FirstName = sent.FirstName?.Trim(),
@@ -49,7 +49,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     store.Customers.Add(customer);
                     store.CustomerPhoneNumbers.Add(new CustomerPhoneNumber
                     {
-                        PhoneNumberID = store.CustomerPhoneNumbers.Select(p => p.PhoneNumberID).DefaultIfEmpty().Max() + 1,
+                        PhoneNumberID = StubStore.NextId(store.CustomerPhoneNumbers, p => p.PhoneNumberID),
                         SystemID = systemId,
                         CustomerID = customer.CustomerID,
                         PhoneNumberTypeID = 1,

@@ -64,7 +64,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     {
                         store.CustomerWishlists.Add(new CustomerWishlist
                         {
-                            CustomerWishlistID = store.CustomerWishlists.Select(w => w.CustomerWishlistID).DefaultIfEmpty().Max() + 1,
+                            CustomerWishlistID = StubStore.NextId(store.CustomerWishlists, w => w.CustomerWishlistID),
                             SystemID = systemId,
                             CustomerID = customerId,
                             ProductVariantID = productVariantId

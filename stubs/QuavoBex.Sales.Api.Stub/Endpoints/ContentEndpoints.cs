@@ -75,7 +75,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     if (faq == null)
                     {
                         var id = StubStore.NextId(store.Faqs, f => f.FaqID);
-                        faq = new S_Faqs { FaqID = id, SystemID = systemId, QuestionKey = $"Q{id}", AnswerKey = $"A{id}", Postition = (short)(store.Faqs.Where(f => f.SystemID == systemId).Select(f => (int)f.Postition).DefaultIfEmpty().Max() + 1) };
+                        faq = new S_Faqs { FaqID = id, SystemID = systemId, QuestionKey = $"Q{id}", AnswerKey = $"A{id}", Postition = (short)StubStore.NextId(store.Faqs.Where(f => f.SystemID == systemId), f => f.Postition) };
                         store.Faqs.Add(faq);
                     }
                     SetText(store, systemId, faq.QuestionKey, sent.LanguageId.Value, sent.QuestionValue);

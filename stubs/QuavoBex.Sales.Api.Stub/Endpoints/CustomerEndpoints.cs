@@ -144,7 +144,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         {
             var address = new Address
             {
-                AddressID = store.Addresses.Select(a => a.AddressID).DefaultIfEmpty().Max() + 1,
+                AddressID = StubStore.NextId(store.Addresses, a => a.AddressID),
                 SystemID = customer.SystemID,
                 CountryID = countryId != 0 ? countryId : customer.CountryID
             };

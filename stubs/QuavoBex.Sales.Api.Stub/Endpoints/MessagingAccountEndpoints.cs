@@ -75,7 +75,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     if (sent == null || !isComplete(sent))
                         return StubJson.Reply(false);
                     dynamic account = sent;
-                    account.AccountID = table(store).Cast<dynamic>().Select(a => (int)a.AccountID).DefaultIfEmpty().Max() + 1;
+                    account.AccountID = StubStore.NextId(table(store).Cast<dynamic>(), a => (int)a.AccountID);
                     account.SystemID = systemId;
                     account.IsArchived = false;
                     table(store).Add(sent);

@@ -82,7 +82,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             }
             var stored = new CustomerPaymentMethod
             {
-                CustomerPaymentMethodID = store.CustomerPaymentMethods.Select(m => m.CustomerPaymentMethodID).DefaultIfEmpty().Max() + 1,
+                CustomerPaymentMethodID = StubStore.NextId(store.CustomerPaymentMethods, m => m.CustomerPaymentMethodID),
                 SystemID = customer.SystemID,
                 CustomerID = customer.CustomerID,
                 CountryID = sent.CountryID,

@@ -79,7 +79,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var customer = new HubCustomer { Customer = sent.Customer, PasswordHash = StubStore.HashPassword(Encoding.UTF8.GetString(sent.Customer.Password ?? Array.Empty<byte>())) };
                     customer.Customer.Password = null;
                     customer.Customer.Username = customer.Customer.Username.Trim();
-                    customer.Customer.CustomerID = store.HubCustomers.Select(c => c.Customer.CustomerID).DefaultIfEmpty().Max() + 1;
+                    customer.Customer.CustomerID = StubStore.NextId(store.HubCustomers, c => c.Customer.CustomerID);
                     if (sent.Address != null)
                     {
                         sent.Address.AddressID = store.NextHubAddressId();
