@@ -178,7 +178,15 @@ namespace QuavoBex.Sales.Api.Stub
                 CustomerTokens.RemoveAll(t => t.ExpiresUtc <= DateTime.UtcNow);
                 CustomerTokens.Add(token);
             }
-            return new AuthResponse { access_token = token.AccessToken, token_type = "Bearer", expires_in = (int)TokenLifetime.TotalSeconds };
+            return Bearer(token.AccessToken);
+        }
+
+        /// <summary>
+        /// The reply that hands out a bearer token, valid for TokenLifetime.
+        /// </summary>
+        public static AuthResponse Bearer(string accessToken)
+        {
+            return new AuthResponse { access_token = accessToken, token_type = "Bearer", expires_in = (int)TokenLifetime.TotalSeconds };
         }
 
         /// <summary>

@@ -28,8 +28,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var user = store.BackOfficeUsers.FirstOrDefault(u => string.Equals(u.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase));
                     if (user == null || !StubStore.PasswordMatches((string)login["password"], user.Password))
                         return StubJson.Reply(Tuple.Create(new AuthResult { Message = "The email or password is not correct." }, (AuthResponse)null));
-                    var token = new AuthResponse { access_token = store.BackOfficeToken(user), token_type = "Bearer", expires_in = (int)StubStore.TokenLifetime.TotalSeconds };
-                    return StubJson.Reply(Tuple.Create(new AuthResult { Success = true }, token));
+                    return StubJson.Reply(Tuple.Create(new AuthResult { Success = true }, StubStore.Bearer(store.BackOfficeToken(user))));
                 }
             });
 

@@ -1,6 +1,4 @@
 // Stand-in for the product's backend REST API: the client-credentials token endpoint and the bearer check on every other call.
-using QuavoBex.Sales.Core.Classes;
-
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
     /// <summary>
@@ -36,7 +34,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     return StubJson.Reply(new { error = "invalid_client" }, StatusCodes.Status401Unauthorized);
 
                 var token = store.IssueToken(form["client_id"], form["scope"]);
-                return StubJson.Reply(new AuthResponse { access_token = token.AccessToken, token_type = "Bearer", expires_in = (int)StubStore.TokenLifetime.TotalSeconds });
+                return StubJson.Reply(StubStore.Bearer(token.AccessToken));
             });
         }
 
