@@ -163,6 +163,14 @@ namespace QuavoBex.Sales.Api.Stub
         }
 
         /// <summary>
+        /// Records a message sent to a customer through the app. The caller holds the lock.
+        /// </summary>
+        public void Notify(int systemId, int customerId, string title, string body)
+        {
+            Notifications.Add(new CustomerNotification { NotificationID = NextId(Notifications, n => n.NotificationID), SystemID = systemId, CustomerID = customerId, Title = title, Body = body, SentUtc = DateTime.UtcNow });
+        }
+
+        /// <summary>
         /// Issues a random customer token, as CustomerSignIn gives it, and keeps it until it expires.
         /// </summary>
         public AuthResponse IssueCustomerToken(int customerId)

@@ -72,7 +72,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                             response.FailureCount++;
                             continue;
                         }
-                        store.Notifications.Add(new CustomerNotification { NotificationID = StubStore.NextId(store.Notifications, n => n.NotificationID), SystemID = systemId, CustomerID = customerId, Title = sent.NotificationTitle, Body = sent.NotificationBody, SentUtc = DateTime.UtcNow });
+                        store.Notify(systemId, customerId, sent.NotificationTitle, sent.NotificationBody);
                         response.SuccessCount++;
                     }
                     if (sent.SendToAnonymousCustomers)

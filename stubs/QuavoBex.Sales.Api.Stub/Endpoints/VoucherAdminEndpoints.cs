@@ -131,7 +131,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 if (customer != null && sent.SendEmail)
                     store.SendMessage(customer.EmailAddress, "email", "A voucher for you", $"{voucher.VoucherDisplayText}: use the code {voucher.Vouchercode} until {voucher.ValidTo:d MMMM yyyy}.");
                 if (customer != null && sent.SendNotification)
-                    store.Notifications.Add(new CustomerNotification { NotificationID = StubStore.NextId(store.Notifications, n => n.NotificationID), SystemID = systemId, CustomerID = customer.CustomerID, Title = "A voucher for you", Body = voucher.VoucherDisplayText, SentUtc = DateTime.UtcNow });
+                    store.Notify(systemId, customer.CustomerID, "A voucher for you", voucher.VoucherDisplayText);
                 return StubJson.Reply(true);
             }
         }
