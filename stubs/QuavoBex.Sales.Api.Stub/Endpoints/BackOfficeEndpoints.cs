@@ -107,6 +107,14 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             return Results.Text(message, "text/plain", null, StatusCodes.Status400BadRequest);
         }
 
+        /// <summary>
+        /// A reply of success and a message, as a key-value pair.
+        /// </summary>
+        internal static IResult Answer(bool success, string message)
+        {
+            return StubJson.Reply(new KeyValuePair<bool, string>(success, message));
+        }
+
         private static SettingsDto Dto(Setting setting)
         {
             return new SettingsDto

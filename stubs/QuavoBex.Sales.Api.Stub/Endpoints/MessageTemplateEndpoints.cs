@@ -1,6 +1,7 @@
 // Stand-in for the product's backend REST API: message templates, the images uploaded for them and the settings the back office writes.
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Models;
+using static QuavoBex.Sales.Api.Stub.Endpoints.BackOfficeEndpoints;
 
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
@@ -121,11 +122,6 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 (stored.Subject, stored.Body) = (sent.Subject, sent.Body);
                 return Answer(true, "");
             }
-        }
-
-        private static IResult Answer(bool success, string message)
-        {
-            return StubJson.Reply(new KeyValuePair<bool, string>(success, message));
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the product's backend REST API: the payment gateway accounts, and the billing stand-in's test checkout, which stays unpaid.
 using QuavoBex.Sales.Core.Dtos;
 using QuavoBex.Sales.Core.Models;
+using static QuavoBex.Sales.Api.Stub.Endpoints.BackOfficeEndpoints;
 
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
@@ -37,14 +38,14 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             {
                 var sent = await StubJson.ReadAsync<PaymentGatewayAccount>(request);
                 if (string.IsNullOrWhiteSpace(sent?.PublishableKey))
-                    return StubJson.Reply(new KeyValuePair<bool, string>(false, "A publishable key is required."));
+                    return Answer(false, "A publishable key is required.");
                 lock (store)
                 {
                     sent.SystemID = systemId;
                     sent.IsArchived = false;
                     sent.PaymentGatewayAccountID = StubStore.NextId(store.PaymentGatewayAccounts, a => a.PaymentGatewayAccountID);
                     store.PaymentGatewayAccounts.Add(sent);
-                    return StubJson.Reply(new KeyValuePair<bool, string>(true, sent.PaymentGatewayAccountID.ToString()));
+                    return Answer(true, sent.PaymentGatewayAccountID.ToString());
                 }
             });
 
@@ -52,15 +53,15 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             {
                 var sent = await StubJson.ReadAsync<PaymentGatewayAccount>(request);
                 if (string.IsNullOrWhiteSpace(sent?.PublishableKey))
-                    return StubJson.Reply(new KeyValuePair<bool, string>(false, "A publishable key is required."));
+                    return Answer(false, "A publishable key is required.");
                 lock (store)
                 {
                     var stored = Find(store, systemId, sent.PaymentGatewayAccountID);
                     if (stored == null)
-                        return StubJson.Reply(new KeyValuePair<bool, string>(false, "No such account."));
+                        return Answer(false, "No such account.");
                     stored.PaymentGatewayTypeId = sent.PaymentGatewayTypeId;
                     stored.PublishableKey = sent.PublishableKey;
-                    return StubJson.Reply(new KeyValuePair<bool, string>(true, stored.PaymentGatewayAccountID.ToString()));
+                    return Answer(true, stored.PaymentGatewayAccountID.ToString());
                 }
             });
 
@@ -70,9 +71,9 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 {
                     var stored = Find(store, systemId, paymentGatewayAccountID);
                     if (stored == null)
-                        return StubJson.Reply(new KeyValuePair<bool, string>(false, "No such account."));
+                        return Answer(false, "No such account.");
                     stored.IsArchived = true;
-                    return StubJson.Reply(new KeyValuePair<bool, string>(true, "Archived."));
+                    return Answer(true, "Archived.");
                 }
             });
 
