@@ -27,7 +27,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 lock (store)
                 {
                     var bySms = BySms(data);
-                    var customer = bySms ? store.FindCustomer(systemId, null, data?.CustomerPhone) : store.FindCustomer(systemId, data.CustomerEmail, null);
+                    var customer = FindCustomer(store, systemId, data);
                     if (customer == null)
                         return StubJson.Reply(Tuple.Create(false, bySms ? "We could not find an account with that mobile number." : "We could not find an account with that email address."));
 
@@ -119,7 +119,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var latest = store.VerificationCodes.FirstOrDefault(c => c.Recipient == recipient && c.ExpiresUtc > DateTime.UtcNow);
                     if (recipient.Length == 0 || latest == null || !string.Equals(latest.Code, data.Code?.Trim(), StringComparison.OrdinalIgnoreCase))
                         return StubJson.Reply(false);
-                    var customer = BySms(data) ? store.FindCustomer(systemId, null, data.CustomerPhone) : store.FindCustomer(systemId, data.CustomerEmail, null);
+                    var customer = FindCustomer(store, systemId, data);
                     if (customer != null)
                         customer.DetailsConfirmed = true;
                     if (!store.VerifiedRecipients.Contains(recipient))
@@ -136,6 +136,15 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         private static bool BySms(VerificationData data)
         {
             return string.IsNullOrWhiteSpace(data?.CustomerEmail) || (data.VerifyMethod == RegistrationConfirmationMethod.Sms && !string.IsNullOrWhiteSpace(data.CustomerPhone));
+        }
+
+        /// <summary>
+        /// The system's customer with the data's phone number when the code goes by SMS, else with
+        /// its email address; or null.
+        /// </summary>
+        private static Customer FindCustomer(StubStore store, int systemId, VerificationData data)
+        {
+            return BySms(data) ? store.FindCustomer(systemId, null, data?.CustomerPhone) : store.FindCustomer(systemId, data.CustomerEmail, null);
         }
 
         /// <summary>
