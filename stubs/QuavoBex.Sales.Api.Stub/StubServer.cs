@@ -11,7 +11,7 @@ namespace QuavoBex.Sales.Api.Stub
     /// The running stand-in backend: its base URL and its in-memory store. Start it on
     /// "http://127.0.0.1:0" to get a free loopback port.
     /// </summary>
-    public sealed class StubServer : IAsyncDisposable, IDisposable
+    public sealed class StubServer : IAsyncDisposable
     {
         public const string DefaultUrl = "http://127.0.0.1:5080";
 
@@ -100,14 +100,10 @@ namespace QuavoBex.Sales.Api.Stub
         /// </summary>
         public Task WaitForShutdownAsync() => _app.WaitForShutdownAsync();
 
-        public Task StopAsync() => _app.StopAsync();
-
         public async ValueTask DisposeAsync()
         {
             await _app.StopAsync();
             await _app.DisposeAsync();
         }
-
-        public void Dispose() => DisposeAsync().AsTask().GetAwaiter().GetResult();
     }
 }

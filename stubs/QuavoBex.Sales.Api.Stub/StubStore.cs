@@ -38,7 +38,6 @@ namespace QuavoBex.Sales.Api.Stub
         public List<MenuActiveTime> MenuActiveTimes { get; set; } = new List<MenuActiveTime>();
         public List<Menu> Menus { get; set; } = new List<Menu>();
         public List<MenuCategory> MenuCategories { get; set; } = new List<MenuCategory>();
-        public List<Size> Sizes { get; set; } = new List<Size>();
         public List<Product> Products { get; set; } = new List<Product>();
         public List<ProductVariant> ProductVariants { get; set; } = new List<ProductVariant>();
         public List<MenuItem> MenuItems { get; set; } = new List<MenuItem>();
