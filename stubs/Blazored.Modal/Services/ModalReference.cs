@@ -8,15 +8,12 @@ public sealed class ModalReference : IModalReference
     private readonly TaskCompletionSource<ModalResult> _result =
         new(TaskCreationOptions.RunContinuationsAsynchronously);
 
-    internal ModalReference(ModalService owner, Type componentType, string title, ModalParameters parameters)
+    internal ModalReference(ModalService owner, Type componentType, ModalParameters parameters)
     {
         _owner = owner;
         ComponentType = componentType;
-        Title = title;
         Parameters = parameters?.ToDictionary() ?? new Dictionary<string, object>();
     }
-
-    public string Title { get; }
 
     public Type ComponentType { get; }
 

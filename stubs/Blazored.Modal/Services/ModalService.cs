@@ -26,7 +26,7 @@ internal sealed class ModalService : IModalService
             throw new ArgumentException($"{component.FullName} must implement {nameof(IComponent)}.", nameof(component));
         }
 
-        var reference = new ModalReference(this, component, title, parameters);
+        var reference = new ModalReference(this, component, parameters);
         lock (_gate)
         {
             _openModals.Add(reference);
