@@ -88,7 +88,10 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
             return mapper.Map<List<LocationListItemUIModel>>(branches);
         }
 
-        private static List<BranchMenu> ChannelMenus(StubStore store, int systemId, int branchId, int salesChannelId)
+        /// <summary>
+        /// The branch's menus for the channel that are not disabled.
+        /// </summary>
+        internal static List<BranchMenu> ChannelMenus(StubStore store, int systemId, int branchId, int salesChannelId)
         {
             return store.BranchMenus.Where(bm => bm.SystemID == systemId && bm.BranchID == branchId && bm.SalesChannelID == salesChannelId && !bm.Disabled).ToList();
         }

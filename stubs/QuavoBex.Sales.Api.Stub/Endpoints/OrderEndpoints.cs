@@ -26,7 +26,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                 lock (store)
                 {
                     var branch = store.Branches.FirstOrDefault(b => b.SystemID == systemId && b.BranchID == branchId);
-                    var menu = store.BranchMenus.FirstOrDefault(m => m.SystemID == systemId && m.BranchID == branchId && m.SalesChannelID == salesChannelId && !m.Disabled);
+                    var menu = BranchEndpoints.ChannelMenus(store, systemId, branchId, salesChannelId).FirstOrDefault();
                     var delivery = store.SalesChannels.Any(c => c.SalesChannelID == salesChannelId && c.SalesChannelTypeID == SalesChannelType.HOME_DELIVERY);
                     var times = new List<CollectionTimeDto>();
                     var now = DateTime.Now;
