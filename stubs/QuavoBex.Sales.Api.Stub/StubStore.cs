@@ -38,7 +38,6 @@ namespace QuavoBex.Sales.Api.Stub
         public List<MenuActiveTime> MenuActiveTimes { get; set; } = new List<MenuActiveTime>();
         public List<Menu> Menus { get; set; } = new List<Menu>();
         public List<MenuCategory> MenuCategories { get; set; } = new List<MenuCategory>();
-        public List<Size> Sizes { get; set; } = new List<Size>();
         public List<Product> Products { get; set; } = new List<Product>();
         public List<ProductVariant> ProductVariants { get; set; } = new List<ProductVariant>();
         public List<MenuItem> MenuItems { get; set; } = new List<MenuItem>();
@@ -163,6 +162,14 @@ namespace QuavoBex.Sales.Api.Stub
         }
 
         /// <summary>
+        /// Records a message sent to a customer through the app. The caller holds the lock.
+        /// </summary>
+        public void Notify(int systemId, int customerId, string title, string body)
+        {
+            Notifications.Add(new CustomerNotification { NotificationID = NextId(Notifications, n => n.NotificationID), SystemID = systemId, CustomerID = customerId, Title = title, Body = body, SentUtc = DateTime.UtcNow });
+        }
+
+        /// <summary>
         /// Issues a random customer token, as CustomerSignIn gives it, and keeps it until it expires.
         /// </summary>
         public AuthResponse IssueCustomerToken(int customerId)
@@ -178,7 +185,15 @@ namespace QuavoBex.Sales.Api.Stub
                 CustomerTokens.RemoveAll(t => t.ExpiresUtc <= DateTime.UtcNow);
                 CustomerTokens.Add(token);
             }
-            return new AuthResponse { access_token = token.AccessToken, token_type = "Bearer", expires_in = (int)TokenLifetime.TotalSeconds };
+            return Bearer(token.AccessToken);
+        }
+
+        /// <summary>
+        /// The reply that hands out a bearer token, valid for TokenLifetime.
+        /// </summary>
+        public static AuthResponse Bearer(string accessToken)
+        {
+            return new AuthResponse { access_token = accessToken, token_type = "Bearer", expires_in = (int)TokenLifetime.TotalSeconds };
         }
 
         /// <summary>
@@ -218,6 +233,15 @@ namespace QuavoBex.Sales.Api.Stub
         public SystemsCountries SystemCountry(int systemId, byte? countryId = null)
         {
             return SystemsCountries.Where(sc => sc.SystemID == systemId && (countryId == null || sc.CountryID == countryId)).OrderBy(sc => sc.CountryID).FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The currency of a country, or null.
+        /// </summary>
+        public Currency CountryCurrency(byte? countryId)
+        {
+            var currencyId = Countries.FirstOrDefault(c => c.CountryID == countryId)?.CurrencyID;
+            return Currencies.FirstOrDefault(c => c.CurrencyID == currencyId);
         }
 
         /// <summary>

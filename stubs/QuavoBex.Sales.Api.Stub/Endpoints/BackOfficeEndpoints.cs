@@ -28,8 +28,7 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     var user = store.BackOfficeUsers.FirstOrDefault(u => string.Equals(u.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase));
                     if (user == null || !StubStore.PasswordMatches((string)login["password"], user.Password))
                         return StubJson.Reply(Tuple.Create(new AuthResult { Message = "The email or password is not correct." }, (AuthResponse)null));
-                    var token = new AuthResponse { access_token = store.BackOfficeToken(user), token_type = "Bearer", expires_in = (int)StubStore.TokenLifetime.TotalSeconds };
-                    return StubJson.Reply(Tuple.Create(new AuthResult { Success = true }, token));
+                    return StubJson.Reply(Tuple.Create(new AuthResult { Success = true }, StubStore.Bearer(store.BackOfficeToken(user))));
                 }
             });
 
@@ -106,6 +105,14 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
         internal static IResult Refuse(string message)
         {
             return Results.Text(message, "text/plain", null, StatusCodes.Status400BadRequest);
+        }
+
+        /// <summary>
+        /// A reply of success and a message, as a key-value pair.
+        /// </summary>
+        internal static IResult Answer(bool success, string message)
+        {
+            return StubJson.Reply(new KeyValuePair<bool, string>(success, message));
         }
 
         private static SettingsDto Dto(Setting setting)
