@@ -1,10 +1,8 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop.Infrastructure;
 using QuavoBex.Sales.Api.Stub;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Dtos;
-using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Examples.BackOffice;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
@@ -18,7 +16,7 @@ namespace QuavoBex.Sales.Tests.BackOffice
     /// browser: Blazored's local storage keeps its items in BrowserStorage. View models are built
     /// from these services and started the way the back office starts them.
     /// </summary>
-    public sealed class BackOfficeContext : IAsyncDisposable
+    public sealed class BackOfficeContext : ServicesContext
     {
         /// <summary>
         /// The seeded admin of the demo system (user 2, system 1).
@@ -46,8 +44,6 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Context.Services.AddBackOffice(Globals);
         }
 
-        public BunitContext Context { get; } = new BunitContext();
-
         public Globals Globals { get; }
 
         /// <summary>
@@ -60,27 +56,6 @@ namespace QuavoBex.Sales.Tests.BackOffice
         /// </summary>
         public Dictionary<string, string> BrowserStorage { get; } = new Dictionary<string, string>();
 
-        public T Service<T>() => Context.Services.GetRequiredService<T>();
-
-        /// <summary>
-        /// A view model built from the back office's services, not started.
-        /// </summary>
-        public T ViewModel<T>() => ActivatorUtilities.CreateInstance<T>(Context.Services);
-
-        public async Task<T> Open<T>() where T : BaseViewModel
-        {
-            var viewModel = ViewModel<T>();
-            await viewModel.Init();
-            return viewModel;
-        }
-
-        public async Task<T> Open<T, TParameter>(TParameter parameter) where T : BaseViewModel<TParameter>
-        {
-            var viewModel = ViewModel<T>();
-            await viewModel.Init(parameter);
-            return viewModel;
-        }
-
         /// <summary>
         /// Signs in through the sign-in view model, as the back office's login page does.
         /// </summary>
@@ -90,8 +65,6 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Assert.True(await auth.Login(new LoginDto { Email = email, Password = password }));
             return auth;
         }
-
-        public ValueTask DisposeAsync() => Context.DisposeAsync();
 
         /// <summary>
         /// Answers localStorage.getItem from the dictionary.

@@ -2,6 +2,7 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Api.Stub;
+using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services;
 using QuavoBex.Sales.Core.Services.Interfaces;
@@ -30,15 +31,12 @@ namespace QuavoBex.Sales.Tests.Core
     /// The app's screens are another program: navigation and dialog calls are recorded on their way
     /// to the site's navigation service, so a test sees where a view model sends the customer.
     /// </summary>
-    public sealed class AppTestContext : IAsyncDisposable
+    public sealed class AppTestContext : SiteTestContext
     {
-        public AppTestContext(StubFixture fixture, int systemId = 1)
+        public AppTestContext(StubFixture fixture, int systemId = 1) : base(InSystem(fixture.Globals, systemId))
         {
             Stub = fixture.Stub.Store;
-            var globals = fixture.Globals;
-            globals.SystemID = systemId;
-            Site = new SiteTestContext(globals);
-            var services = Site.Context.Services;
+            var services = Context.Services;
             var navigation = services.Last(d => d.ServiceType == typeof(INavService)).ImplementationFactory;
             services.AddScoped(sp => Recorder.Create<INavService>(navigation(sp), Calls));
             services.AddScoped(sp => Recorder.Create<IDialogService>(sp.GetRequiredService<OnlineOrderingNavigationService>(), Calls));
@@ -47,8 +45,6 @@ namespace QuavoBex.Sales.Tests.Core
             services.AddScoped<ITextResourceService>(sp => new WebTextResourceService((IWebConfigurationDataService)sp.GetRequiredService<IConfigurationDataService>()));
         }
 
-        public SiteTestContext Site { get; }
-
         public StubStore Stub { get; }
 
         /// <summary>
@@ -56,25 +52,7 @@ namespace QuavoBex.Sales.Tests.Core
         /// </summary>
         public List<Call> Calls { get; } = new List<Call>();
 
-        public T Service<T>() => Site.Service<T>();
-
         public ILocalStorageService Storage => Service<ILocalStorageService>();
-
-        public T ViewModel<T>() => ActivatorUtilities.CreateInstance<T>(Site.Context.Services);
-
-        public async Task<T> Open<T>() where T : BaseViewModel
-        {
-            var viewModel = ViewModel<T>();
-            await viewModel.Init();
-            return viewModel;
-        }
-
-        public async Task<T> Open<T, TParameter>(TParameter parameter) where T : BaseViewModel<TParameter>
-        {
-            var viewModel = ViewModel<T>();
-            await viewModel.Init(parameter);
-            return viewModel;
-        }
 
         public async Task<T> OpenList<T, TParameter>(TParameter parameter) where T : BasePopupListViewModel<TParameter>
         {
@@ -117,7 +95,14 @@ namespace QuavoBex.Sales.Tests.Core
                 return Calls.Last(c => c.Name == name);
         }
 
-        public ValueTask DisposeAsync() => Site.DisposeAsync();
+        /// <summary>
+        /// The fixture's settings for the app of that system.
+        /// </summary>
+        private static Globals InSystem(Globals globals, int systemId)
+        {
+            globals.SystemID = systemId;
+            return globals;
+        }
     }
 
     /// <summary>

@@ -45,11 +45,11 @@ namespace QuavoBex.Sales.Tests.Core
             await using var demo = new AppTestContext(_fixture);
             await demo.Shop("demo", 1, 3);
             await demo.Storage.SetData(DataName.SalesChannelID, 2);
-            demo.Site.Navigation.NavigateTo("http://localhost/menu");
+            demo.Navigation.NavigateTo("http://localhost/menu");
 
             await demo.Open<CategoriesPageViewModel>();
             Assert.Equal(new[] { "NavigateTo<LandingPageViewModel>" }, demo.Names());
-            Assert.Equal("http://localhost/", demo.Site.Navigation.Uri);
+            Assert.Equal("http://localhost/", demo.Navigation.Uri);
 
             await using var harbour = new AppTestContext(_fixture, 2);
             await harbour.Shop("harbour", 6, 4);

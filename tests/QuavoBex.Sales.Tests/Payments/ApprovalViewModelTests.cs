@@ -1,5 +1,4 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.Models.OrderModels;
 using QuavoBex.Sales.Core.Services;
@@ -26,8 +25,6 @@ namespace QuavoBex.Sales.Tests.Payments
             Gateways.PointAt(fixture.Stub);
         }
 
-        private static T Create<T>(SiteTestContext site) => ActivatorUtilities.CreateInstance<T>(site.Context.Services);
-
         private string OrdersApi(string path) => new Uri(_fixture.Globals.OrdersApiBaseUrl, path).AbsoluteUri;
 
         [Fact]
@@ -37,7 +34,7 @@ namespace QuavoBex.Sales.Tests.Payments
             var order = await ((PaypalPaymentService)new PaymentClient(PaymentGatewayType.PayPal).PaymentService).ApprovePayment(Gateways.SecretKey, PayPalGatewayTests.ClientId, 9.99m, "gbp");
             var posted = 0;
             site.Service<IBagService>().OnPostBag = () => posted++;
-            var approval = Create<PaypalApprovalPageViewModel>(site);
+            var approval = site.ViewModel<PaypalApprovalPageViewModel>();
             await approval.Init(order["approve"]);
 
             approval.CmdOnNavigationComplete.Execute(approval.ApprovalUrl);
@@ -56,7 +53,7 @@ namespace QuavoBex.Sales.Tests.Payments
             var order = new Order { AuthorizePaymentResponse = await stripe.AuthorizePayment(Gateways.SecretKey, 1250, "gbp", null, card.PaymentMethodID, returnUrl: OrdersApi("/api/System/1/Orders/SuccessPayment")) };
             var completed = new List<Order>();
             site.Service<IBagService>().CompleteOrderPayment = completed.Add;
-            var approval = Create<StripeApprovalViewModel>(site);
+            var approval = site.ViewModel<StripeApprovalViewModel>();
             await approval.Init(order);
 
             var back = await Gateways.ReturnLink(approval.ApprovalUrl);
@@ -65,7 +62,7 @@ namespace QuavoBex.Sales.Tests.Payments
             approval.CmdOnNavigationComplete.Execute(back);
 
             Assert.Same(order, Assert.Single(completed));
-            await Assert.ThrowsAsync<Exception>(() => Create<StripeApprovalViewModel>(site).Init(new Order()));
+            await Assert.ThrowsAsync<Exception>(() => site.ViewModel<StripeApprovalViewModel>().Init(new Order()));
         }
 
         [Fact]
@@ -79,14 +76,14 @@ namespace QuavoBex.Sales.Tests.Payments
             var checkedOut = 0;
             site.Service<IBagService>().SuccessCheckout = () => checkedOut++;
 
-            var unpaid = Create<PrebuildCheckoutPageViewModel>(site);
+            var unpaid = site.ViewModel<PrebuildCheckoutPageViewModel>();
             await unpaid.Init(await stripe.CreateCheckoutUrl(Gateways.SecretKey, 1999, "gbp", success, failure, "john@example.com"));
             var back = await Gateways.ReturnLink(unpaid.ApprovalUrl);
             await app.InvokeAsync(() => unpaid.CmdOnNavigationComplete.Execute(back));
             app.WaitForAssertion(() => Assert.Contains("Payment is not completed!", app.Find("#modal-generic-action").TextContent), TimeSpan.FromSeconds(10));
             Assert.Equal(0, checkedOut);
 
-            var paid = Create<PrebuildCheckoutPageViewModel>(site);
+            var paid = site.ViewModel<PrebuildCheckoutPageViewModel>();
             await paid.Init(await stripe.CreateCheckoutUrl(Gateways.SecretKey, 2500, "gbp", success, failure, "john@example.com"));
             _fixture.Stub.Store.MarkPaid(new Uri(paid.ApprovalUrl).Segments.Last());
             back = await Gateways.ReturnLink(paid.ApprovalUrl);

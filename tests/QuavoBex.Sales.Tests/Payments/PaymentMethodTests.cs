@@ -1,5 +1,4 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
@@ -32,7 +31,7 @@ namespace QuavoBex.Sales.Tests.Payments
         /// </summary>
         private static async Task<AddEditPaymentMethodViewModel> Open(SiteTestContext site, IRenderedComponent<Web.OnlineOrdering.App> app, int? customerPaymentMethodId)
         {
-            var viewModel = ActivatorUtilities.CreateInstance<AddEditPaymentMethodViewModel>(site.Context.Services);
+            var viewModel = site.ViewModel<AddEditPaymentMethodViewModel>();
             await app.InvokeAsync(() => viewModel.Init(customerPaymentMethodId));
             return viewModel;
         }

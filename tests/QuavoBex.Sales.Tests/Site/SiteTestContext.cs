@@ -12,10 +12,8 @@ namespace QuavoBex.Sales.Tests.Site
     /// The ordering site as its start joins it (the registration method and App), opened at the
     /// demo tenant's address with the backend at the given URLs.
     /// </summary>
-    public sealed class SiteTestContext : IAsyncDisposable
+    public class SiteTestContext : ServicesContext
     {
-        public BunitContext Context { get; } = new BunitContext();
-
         public SiteTestContext(Globals globals)
         {
             Context.JSInterop.Mode = JSRuntimeMode.Loose;
@@ -24,8 +22,6 @@ namespace QuavoBex.Sales.Tests.Site
         }
 
         public NavigationManager Navigation => Context.Services.GetRequiredService<NavigationManager>();
-
-        public T Service<T>() => Context.Services.GetRequiredService<T>();
 
         public IRenderedComponent<App> Open(string path)
         {
@@ -52,7 +48,5 @@ namespace QuavoBex.Sales.Tests.Site
         /// </summary>
         public static void Act(IRenderedComponent<App> app, Action action) =>
             app.InvokeAsync(action).GetAwaiter().GetResult();
-
-        public ValueTask DisposeAsync() => Context.DisposeAsync();
     }
 }

@@ -1,0 +1,38 @@
+using Bunit;
+using Microsoft.Extensions.DependencyInjection;
+using QuavoBex.Sales.Core.ViewModels;
+
+namespace QuavoBex.Sales.Tests
+{
+    /// <summary>
+    /// A program's services in a bUnit context, and its view models built from them and started
+    /// the way the program starts them.
+    /// </summary>
+    public abstract class ServicesContext : IAsyncDisposable
+    {
+        public BunitContext Context { get; } = new BunitContext();
+
+        public T Service<T>() => Context.Services.GetRequiredService<T>();
+
+        /// <summary>
+        /// A view model built from the program's services, not started.
+        /// </summary>
+        public T ViewModel<T>() => ActivatorUtilities.CreateInstance<T>(Context.Services);
+
+        public async Task<T> Open<T>() where T : BaseViewModel
+        {
+            var viewModel = ViewModel<T>();
+            await viewModel.Init();
+            return viewModel;
+        }
+
+        public async Task<T> Open<T, TParameter>(TParameter parameter) where T : BaseViewModel<TParameter>
+        {
+            var viewModel = ViewModel<T>();
+            await viewModel.Init(parameter);
+            return viewModel;
+        }
+
+        public ValueTask DisposeAsync() => Context.DisposeAsync();
+    }
+}
