@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using AutoMapper;
 using QuavoBex.Sales.Core.Classes;
 using QuavoBex.Sales.Core.Models;
@@ -27,25 +25,13 @@ namespace QuavoBex.Sales.Tests.Core
             _fixture = fixture;
         }
 
-        /// <summary>
-        /// A loopback address where nothing listens.
-        /// </summary>
-        private static Uri Unreachable()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return new Uri($"http://127.0.0.1:{port}/");
-        }
-
         [Fact]
         public async Task The_offline_page_keeps_the_app_locked_until_the_backend_shakes_hands_then_goes_back()
         {
             await using var app = new AppTestContext(_fixture);
             var globals = app.Service<Globals>();
             var backend = globals.SalesConfigurationApiBaseUrl;
-            globals.SalesConfigurationApiBaseUrl = Unreachable();
+            globals.SalesConfigurationApiBaseUrl = StubFixture.Unreachable();
             var tabs = app.Service<IndexTabbedPageViewModel>();
             var navigation = app.Service<INavService>();
 

@@ -1,5 +1,3 @@
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using Newtonsoft.Json;
 using QuavoBex.Core.RalbeFen.Models;
@@ -94,11 +92,7 @@ namespace QuavoBex.Sales.Tests.Hub
                 Assert.Equal(3, sent.customer.Customer.CustomerID);
             }
 
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var closedPort = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Assert.Equal(-1, await new OrderServices($"http://{IPAddress.Loopback}:{closedPort}").SendOrder(hubEvent));
+            Assert.Equal(-1, await new OrderServices(StubFixture.Unreachable().GetLeftPart(UriPartial.Authority)).SendOrder(hubEvent));
         }
     }
 }

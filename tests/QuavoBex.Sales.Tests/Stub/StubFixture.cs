@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using QuavoBex.Sales.Api.Stub;
 using QuavoBex.Sales.Core.Classes;
 using Xunit;
@@ -22,6 +24,18 @@ namespace QuavoBex.Sales.Tests.Stub
             LoggingApiBaseUrl = Stub.BaseUrl,
             SalesPostCodesApiBaseUrl = Stub.BaseUrl
         };
+
+        /// <summary>
+        /// A loopback address where nothing listens.
+        /// </summary>
+        public static Uri Unreachable()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return new Uri($"http://127.0.0.1:{port}/");
+        }
 
         public async Task InitializeAsync() => Stub = await StubServer.StartAsync("http://127.0.0.1:0");
 
