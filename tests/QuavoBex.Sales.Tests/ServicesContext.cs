@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Core.ViewModels;
+using Xunit;
 
 namespace QuavoBex.Sales.Tests
 {
@@ -31,6 +32,16 @@ namespace QuavoBex.Sales.Tests
             var viewModel = ViewModel<T>();
             await viewModel.Init(parameter);
             return viewModel;
+        }
+
+        /// <summary>
+        /// Waits for what a command started without awaiting to come true.
+        /// </summary>
+        public static async Task Until(Func<bool> condition)
+        {
+            for (var i = 0; i < 200 && !condition(); i++)
+                await Task.Delay(50);
+            Assert.True(condition());
         }
 
         public ValueTask DisposeAsync() => Context.DisposeAsync();

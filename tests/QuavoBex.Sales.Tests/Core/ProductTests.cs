@@ -5,7 +5,7 @@ using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Tests.Stub;
 using Xunit;
-using static QuavoBex.Sales.Tests.Payments.Gateways;
+using static QuavoBex.Sales.Tests.ServicesContext;
 
 namespace QuavoBex.Sales.Tests.Core
 {

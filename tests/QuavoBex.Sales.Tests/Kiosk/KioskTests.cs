@@ -5,7 +5,6 @@ using QuavoBex.Sales.Core.Services;
 using QuavoBex.Sales.Core.Services.Interfaces;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Tests.BackOffice;
-using QuavoBex.Sales.Tests.Payments;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.Client.Common;
 using QuavoBex.Sales.Web.Client.Common.Services;
@@ -63,7 +62,7 @@ namespace QuavoBex.Sales.Tests.Kiosk
             Assert.Equal(new[] { "Coffee", "Cakes" }, categories.ShopCategories.Select(c => c.ItemBtnMainText));
             Assert.Equal(new[] { "Latte", "Brownie" }, categories.bestSeller.Select(p => p.ProductName));
             categories.AddToCartClicked.Execute(20);
-            await Gateways.Until(() => categories.ItemCount == 1);
+            await ServicesContext.Until(() => categories.ItemCount == 1);
             await categories.IncreaseQuantityCommand(20);
             var bag = await storage.GetData<BagUIModel>(DataName.Bag);
             Assert.Equal(("Latte", 2, 6.20m), (bag.BagOrderItems.Single().ProductTitle, bag.BagOrderItems.Single().ProductQuantity, bag.Subtotal));

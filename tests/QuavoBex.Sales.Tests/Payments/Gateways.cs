@@ -48,15 +48,5 @@ namespace QuavoBex.Sales.Tests.Payments
             var html = await Browser.GetStringAsync(pageUrl);
             return WebUtility.HtmlDecode(Regex.Match(html, "id=\"return\" href=\"([^\"]*)\"").Groups[1].Value);
         }
-
-        /// <summary>
-        /// Waits for what a command started without awaiting to come true.
-        /// </summary>
-        public static async Task Until(Func<bool> condition)
-        {
-            for (var i = 0; i < 200 && !condition(); i++)
-                await Task.Delay(50);
-            Assert.True(condition());
-        }
     }
 }

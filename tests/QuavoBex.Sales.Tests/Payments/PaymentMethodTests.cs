@@ -58,7 +58,7 @@ namespace QuavoBex.Sales.Tests.Payments
             var add = await Open(site, app, null);
             add.AddressModel.PostCode = "SE10 9BJ";
             await app.InvokeAsync(() => add.SetAddressCommand.Execute(null));
-            await Gateways.Until(() => add.AddressModel.AddressDetailsOne == "10 Greenwich Church Street");
+            await ServicesContext.Until(() => add.AddressModel.AddressDetailsOne == "10 Greenwich Church Street");
             add.AddressModel.LocationName = "Billing";
             add.SelectedCountry = add.Countries.Single();
             (add.CardNumber, add.ExpiryMonth, add.ExpiryYear, add.CardCvc, add.NameOnCard) = ("4242424242424241", 12, 30, "123", "J Smith");
@@ -68,7 +68,7 @@ namespace QuavoBex.Sales.Tests.Payments
 
             add.CardNumber = "4242 4242 4242 4242";
             await app.InvokeAsync(() => add.AddCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard() != null);
+            await ServicesContext.Until(() => SavedCard() != null);
             var added = SavedCard();
             Assert.Equal(("visa", "4242", 2030L, "J Smith"), (added.CardBrand, added.CardLast4, added.CardExpYear, added.NameOnCard));
             Assert.StartsWith("cus_", added.PaymentGatewayCustomer.PaymentGatewayCustomerID);
@@ -79,11 +79,11 @@ namespace QuavoBex.Sales.Tests.Payments
             edit.NameOnCard = "John Smith";
             edit.SelectedAddress = edit.SavedAddresses.Single(a => a.AddressID == 7);
             await app.InvokeAsync(() => edit.AddCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard().NameOnCard == "John Smith");
+            await ServicesContext.Until(() => SavedCard().NameOnCard == "John Smith");
             Assert.Equal(7, SavedCard().AddressID);
 
             await app.InvokeAsync(() => edit.DeleteCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard() == null);
+            await ServicesContext.Until(() => SavedCard() == null);
             Assert.Null(_fixture.Stub.Store.GatewayCards.Single(c => c.Id == added.PaymentMethodID).CustomerId);
         }
     }
