@@ -1,5 +1,4 @@
 using Bunit;
-using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.Services.Interfaces;
@@ -32,7 +31,7 @@ namespace QuavoBex.Sales.Tests.Payments
         /// </summary>
         private static async Task<AddEditPaymentMethodViewModel> Open(SiteTestContext site, IRenderedComponent<Web.OnlineOrdering.App> app, int? customerPaymentMethodId)
         {
-            var viewModel = ActivatorUtilities.CreateInstance<AddEditPaymentMethodViewModel>(site.Context.Services);
+            var viewModel = site.ViewModel<AddEditPaymentMethodViewModel>();
             await app.InvokeAsync(() => viewModel.Init(customerPaymentMethodId));
             return viewModel;
         }
@@ -59,7 +58,7 @@ namespace QuavoBex.Sales.Tests.Payments
             var add = await Open(site, app, null);
             add.AddressModel.PostCode = "SE10 9BJ";
             await app.InvokeAsync(() => add.SetAddressCommand.Execute(null));
-            await Gateways.Until(() => add.AddressModel.AddressDetailsOne == "10 Greenwich Church Street");
+            await ServicesContext.Until(() => add.AddressModel.AddressDetailsOne == "10 Greenwich Church Street");
             add.AddressModel.LocationName = "Billing";
             add.SelectedCountry = add.Countries.Single();
             (add.CardNumber, add.ExpiryMonth, add.ExpiryYear, add.CardCvc, add.NameOnCard) = ("4242424242424241", 12, 30, "123", "J Smith");
@@ -69,7 +68,7 @@ namespace QuavoBex.Sales.Tests.Payments
 
             add.CardNumber = "4242 4242 4242 4242";
             await app.InvokeAsync(() => add.AddCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard() != null);
+            await ServicesContext.Until(() => SavedCard() != null);
             var added = SavedCard();
             Assert.Equal(("visa", "4242", 2030L, "J Smith"), (added.CardBrand, added.CardLast4, added.CardExpYear, added.NameOnCard));
             Assert.StartsWith("cus_", added.PaymentGatewayCustomer.PaymentGatewayCustomerID);
@@ -80,11 +79,11 @@ namespace QuavoBex.Sales.Tests.Payments
             edit.NameOnCard = "John Smith";
             edit.SelectedAddress = edit.SavedAddresses.Single(a => a.AddressID == 7);
             await app.InvokeAsync(() => edit.AddCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard().NameOnCard == "John Smith");
+            await ServicesContext.Until(() => SavedCard().NameOnCard == "John Smith");
             Assert.Equal(7, SavedCard().AddressID);
 
             await app.InvokeAsync(() => edit.DeleteCardCommand.Execute(null));
-            await Gateways.Until(() => SavedCard() == null);
+            await ServicesContext.Until(() => SavedCard() == null);
             Assert.Null(_fixture.Stub.Store.GatewayCards.Single(c => c.Id == added.PaymentMethodID).CustomerId);
         }
     }
