@@ -1,10 +1,11 @@
-// Stand-in for the product's backend REST API: the logging API, which stores errors and events.
+// Stand-in for the product's backend REST API: the logging API, which stores errors and events and lists them.
 using QuavoBex.Sales.Core.Models;
 
 namespace QuavoBex.Sales.Api.Stub.Endpoints
 {
     /// <summary>
-    /// POST /api/Error and /api/Event store the entry sent (numbered on arrival).
+    /// POST /api/Error and /api/Event store the entry sent (numbered on arrival); GET of the same
+    /// paths lists them.
     /// </summary>
     public static class LoggingEndpoints
     {
@@ -22,6 +23,13 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     return StubJson.Reply(error);
                 }
             });
+            app.MapGet("/api/Error", (StubStore store) =>
+            {
+                lock (store)
+                {
+                    return StubJson.Reply(store.Errors);
+                }
+            });
 
             app.MapPost("/api/Event", async (HttpRequest request, StubStore store) =>
             {
@@ -33,6 +41,13 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                     loggedEvent.EventID = store.Events.Count + 1;
                     store.Events.Add(loggedEvent);
                     return StubJson.Reply(loggedEvent);
+                }
+            });
+            app.MapGet("/api/Event", (StubStore store) =>
+            {
+                lock (store)
+                {
+                    return StubJson.Reply(store.Events);
                 }
             });
         }
