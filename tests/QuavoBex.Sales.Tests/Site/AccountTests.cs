@@ -16,6 +16,7 @@ namespace QuavoBex.Sales.Tests.Site
     /// The customer's account on the ordering site: signing in and out, registering, passwords
     /// and their details, against the backend stand-in.
     /// </summary>
+    [Collection("Site")]
     public class AccountTests : IClassFixture<StubFixture>
     {
         private readonly StubFixture _fixture;

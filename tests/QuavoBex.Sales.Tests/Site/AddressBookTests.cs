@@ -11,6 +11,7 @@ namespace QuavoBex.Sales.Tests.Site
     /// <summary>
     /// The signed-in customer's address book at /account/addressBook, against the backend stand-in.
     /// </summary>
+    [Collection("Site")]
     public class AddressBookTests : IClassFixture<StubFixture>
     {
         private readonly StubFixture _fixture;

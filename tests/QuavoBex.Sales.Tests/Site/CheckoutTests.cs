@@ -21,6 +21,7 @@ namespace QuavoBex.Sales.Tests.Site
     /// Jane's checkout, paying on the billing stand-in's page, her orders and her promotions,
     /// against the backend stand-in.
     /// </summary>
+    [Collection("Site")]
     public class CheckoutTests : IClassFixture<StubFixture>
     {
         private readonly StubFixture _fixture;

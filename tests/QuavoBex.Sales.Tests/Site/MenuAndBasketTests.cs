@@ -13,6 +13,7 @@ namespace QuavoBex.Sales.Tests.Site
     /// The menu, a product's options and the basket, as a customer meets them after choosing
     /// collection from the Greenwich branch, against the backend stand-in.
     /// </summary>
+    [Collection("Site")]
     public class MenuAndBasketTests : IClassFixture<StubFixture>
     {
         private readonly StubFixture _fixture;

@@ -11,6 +11,7 @@ namespace QuavoBex.Sales.Tests.Site
     /// <summary>
     /// The ordering site's first screens, against the backend stand-in.
     /// </summary>
+    [Collection("Site")]
     public class OrderingSiteTests : IClassFixture<StubFixture>
     {
         private readonly StubFixture _fixture;

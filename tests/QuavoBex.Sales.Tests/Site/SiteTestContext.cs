@@ -9,6 +9,15 @@ using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services;
 namespace QuavoBex.Sales.Tests.Site
 {
     /// <summary>
+    /// The site's test classes run one after another: the site keeps process-wide state (its
+    /// page title, the menu service's branch and channel), as one visitor's browser does.
+    /// </summary>
+    [CollectionDefinition("Site")]
+    public class SiteCollection
+    {
+    }
+
+    /// <summary>
     /// The ordering site as its start joins it (the registration method and App), opened at the
     /// demo tenant's address with the backend at the given URLs.
     /// </summary>
