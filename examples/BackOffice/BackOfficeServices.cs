@@ -18,6 +18,7 @@ namespace QuavoBex.Sales.Examples.BackOffice
         public static IServiceCollection AddBackOffice(this IServiceCollection services, Globals globals)
         {
             services.AddSingleton(globals);
+            services.AddScoped(s => new HttpClient());
             Blazored.LocalStorage.ServiceCollectionExtensions.AddBlazoredLocalStorage(services);
             services.AddBlazoredToast();
             services.AddScoped<ISecurityProvider, SecurityProvider>();

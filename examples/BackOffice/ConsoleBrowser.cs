@@ -5,7 +5,8 @@ namespace QuavoBex.Sales.Examples.BackOffice
 {
     /// <summary>
     /// The browser's local storage for a program without a browser: answers Blazored's
-    /// localStorage calls from memory. Other script functions answer nothing.
+    /// localStorage calls from memory. Other script functions answer nothing: null, or the
+    /// default of a value type.
     /// </summary>
     public sealed class ConsoleJSRuntime : IJSRuntime
     {
@@ -31,7 +32,7 @@ namespace QuavoBex.Sales.Examples.BackOffice
                     _items.Clear();
                     break;
             }
-            return ValueTask.FromResult((TValue)result);
+            return ValueTask.FromResult(result == null ? default : (TValue)result);
         }
     }
 

@@ -21,6 +21,6 @@ namespace QuavoBex.Sales.Core.Models
         HasConsented,
         OptedInForCampaigns,
         SendtoAnonymousCustomers,
-        Birthdate = Birthday,
+        Birthdate,
     }
 }

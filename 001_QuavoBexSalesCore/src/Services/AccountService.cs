@@ -172,6 +172,7 @@ namespace QuavoBex.Sales.Core.Services
             if (customerID > 0)
             {
                 await StoreCustomer(await ConfigurationDataService.GetPersonalDetail(customerID));
+                OnSignIn?.Invoke();
             }
         }
 

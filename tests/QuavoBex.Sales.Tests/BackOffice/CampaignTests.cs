@@ -23,6 +23,8 @@ namespace QuavoBex.Sales.Tests.BackOffice
             await using var backOffice = new BackOfficeContext(_fixture);
             await backOffice.SignIn();
             var add = await backOffice.Open<CampaignAddEditViewModel, int>(0);
+            Assert.Contains(CampaignFilterType.Birthday, add.GetCampaignFilterTypes().Keys);
+            Assert.Contains(CampaignFilterType.Birthdate, add.GetCampaignFilterTypes().Keys);
             add.OnCountryChange("1");
             add.AddFilter();
             (add.Campaign.CampaignFilters[0].FilterType, add.Campaign.CampaignFilters[0].FilterComparer, add.Campaign.CampaignFilters[0].FilterValueDeciaml) = (CampaignFilterType.TotalSpend, CampaignFilterComparitor.GreaterThan, 50);

@@ -1,7 +1,6 @@
 using System.Net;
 using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
-using Microsoft.Extensions.DependencyInjection;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.Client.Common.Services;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
@@ -26,8 +25,6 @@ namespace QuavoBex.Sales.Tests.BackOffice
         public async Task An_account_is_linked_its_posts_tagged_with_products_untagged_and_unlinked()
         {
             await using var backOffice = new BackOfficeContext(_fixture);
-            // The page takes the host's HttpClient, which a Blazor host registers itself.
-            backOffice.Context.Services.AddSingleton(new HttpClient());
             backOffice.Globals.InstagramApiBaseUrl = new Uri(_fixture.Stub.BaseUrl, "instagram/");
             backOffice.Globals.InstagramGraphApiBaseUrl = new Uri(_fixture.Stub.BaseUrl, "instagram/graph/");
             await backOffice.SignIn();

@@ -360,6 +360,7 @@ namespace QuavoBex.Sales.Tests.Site
             Act(app, () => Form(app, "#first-name").Submit());
             WaitFor(app, () => Assert.Equal("My Details", ModalHeading(app)));
             CloseMessage(app);
+            WaitForSignedIn(app, "May Tester");
             await app.InvokeAsync(() => site.Navigation.NavigateTo("/"));
             OpenMyDetails(site, app);
             Assert.Equal("May", app.Find("#first-name").GetAttribute("value"));
