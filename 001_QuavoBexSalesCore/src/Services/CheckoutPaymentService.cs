@@ -80,8 +80,9 @@ namespace QuavoBex.Sales.Core.Services
         }
 
         /// <summary>
-        /// Same zero-amount verification as AddCutomerPaymentMethod but with no customer id, so the
-        /// gateway customer id is read back from the response.
+        /// Same zero-amount verification as AddCutomerPaymentMethod but with the customer's email
+        /// instead of a customer id, so the gateway creates the customer and its id is read back
+        /// from the response.
         /// </summary>
         public async Task<CustomerPaymentMethod> CreateCustomer(string secretKey, string token, Customer customer)
         {
@@ -91,7 +92,11 @@ namespace QuavoBex.Sales.Core.Services
             PaymentRequest<TokenSource> paymentRequest = new PaymentRequest<TokenSource>(source, "USD", 0)
             {
                 Capture = true,
-                ThreeDS = false
+                ThreeDS = false,
+                Customer = new CustomerRequest()
+                {
+                    Email = customer.EmailAddress
+                }
             };
             PaymentResponse response = await api.Payments.RequestAsync(paymentRequest);
             if (response.Payment.Status != "Card Verified")

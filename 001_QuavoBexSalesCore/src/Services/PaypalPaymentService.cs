@@ -3,6 +3,7 @@ using PayPalCheckoutSdk.Orders;
 using PayPalHttp;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -40,13 +41,13 @@ namespace QuavoBex.Sales.Core.Services
                 {
                     new PurchaseUnitRequest()
                     {
-                        // The amount is rounded to two decimals and formatted with the current
-                        // culture. For example, 12.345 becomes "12.34" under banker's rounding,
-                        // and may use a comma separator in some cultures.
+                        // The amount is rounded to two decimals and written with a decimal
+                        // point whatever the current culture. For example, 12.345 becomes "12.34"
+                        // under banker's rounding.
                         AmountWithBreakdown = new AmountWithBreakdown()
                         {
                             CurrencyCode =  currencyCode?.ToUpper(),
-                            Value = Math.Round(amount, 2).ToString()
+                            Value = Math.Round(amount, 2).ToString(CultureInfo.InvariantCulture)
                         }
                     }
                 }

@@ -26,12 +26,14 @@ namespace QuavoBex.Sales.Tests.Payments
         public async Task A_verified_card_is_stored_for_a_customer_and_an_authorised_amount_stays_pending_until_paid()
         {
             var token = await _checkout.CreatePaymentMethod(Gateways.PublishableKey, "4242424242424242", 11, 29, "100");
-            var customer = await _checkout.CreateCustomer(Gateways.SecretKey, token.PaymentMethodID, new Customer());
+            var customer = await _checkout.CreateCustomer(Gateways.SecretKey, token.PaymentMethodID, new Customer { EmailAddress = "jane@example.com" });
             var another = await _checkout.CreatePaymentMethod(Gateways.PublishableKey, "378282246310005", 11, 29, "1000");
             var source = await _checkout.AddCutomerPaymentMethod(Gateways.SecretKey, customer.PaymentGatewayCustomer.PaymentGatewayCustomerID, another.PaymentMethodID);
 
             Assert.Equal(("visa", "4242", 2029L), (token.CardBrand, token.CardLast4, token.CardExpYear));
             Assert.StartsWith("src_", customer.PaymentMethodID);
+            lock (_fixture.Stub.Store)
+                Assert.Equal("jane@example.com", _fixture.Stub.Store.GatewayCustomers.Single(c => c.Id == customer.PaymentGatewayCustomer.PaymentGatewayCustomerID).Email);
             Assert.StartsWith("src_", source);
             await Assert.ThrowsAsync<HttpRequestException>(() => _checkout.CreateCustomer(Gateways.SecretKey, token.PaymentMethodID, new Customer()));
 

@@ -1,3 +1,4 @@
+using System.Globalization;
 using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.Services;
 using QuavoBex.Sales.Tests.Stub;
@@ -38,6 +39,18 @@ namespace QuavoBex.Sales.Tests.Payments
             Assert.NotEqual(authorization.Id, capture);
             await Assert.ThrowsAsync<HttpRequestException>(() => _paypal.CapturePayment(Gateways.SecretKey, authorization.Id, ClientId));
             await Assert.ThrowsAsync<HttpRequestException>(() => _paypal.ApprovePayment(Gateways.SecretKey, "", 12.50m, "gbp"));
+        }
+
+        [Fact]
+        public async Task An_amount_is_sent_with_a_decimal_point_under_a_culture_that_writes_a_comma()
+        {
+            // Set for this test's own flow only: an async method's culture does not flow back.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+
+            var order = await _paypal.ApprovePayment(Gateways.SecretKey, ClientId, 12.50m, "gbp");
+
+            lock (_fixture.Stub.Store)
+                Assert.Equal(1250, _fixture.Stub.Store.GatewayPayments.Single(p => p.Id == order["token"]).Amount);
         }
     }
 }
