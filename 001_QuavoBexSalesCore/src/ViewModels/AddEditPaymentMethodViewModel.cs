@@ -87,9 +87,8 @@ namespace QuavoBex.Sales.Core.ViewModels
                 IsPrimary = _customerPaymentMethod.IsPrimary;
                 NameOnCard = _customerPaymentMethod.NameOnCard;
                 // This finds the card's billing address among the saved addresses. If no address
-                // matches, the result is null, and the SelectedAddress setter then reads AddressID
-                // from null.
-                SelectedAddress = SavedAddresses.FirstOrDefault(x => x.AddressID == _customerPaymentMethod.AddressID);
+                // matches, the "New Address" entry is selected, so a billing address is entered.
+                SelectedAddress = SavedAddresses.FirstOrDefault(x => x.AddressID == _customerPaymentMethod.AddressID) ?? SavedAddresses.First();
                 // The returned task is not awaited, so the address fields may still be filling in
                 // after InitCode finishes.
                 ExecuteSelectSavedAddress();
@@ -538,10 +537,11 @@ namespace QuavoBex.Sales.Core.ViewModels
                     var postcode = AddressModel.PostCode;
                     if (resultAddress != null)
                     {
-                        // A new model replaces the old one, so LocationName and SelectedCountry in
-                        // the model are not carried over from before.
+                        // A new model replaces the old one: the typed address reference is carried
+                        // over, SelectedCountry in the model is not.
                         AddressModel = new PersonalDetailsLocationItemUIModel()
                         {
+                            LocationName = AddressModel.LocationName,
                             PostCode = postcode,
                             AddressDetailsOne = resultAddress.line_1,
                             AddressDetailsTwo = resultAddress.line_2,
@@ -566,6 +566,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             string postcode = AddressModel.PostCode;
             AddressModel = new PersonalDetailsLocationItemUIModel()
             {
+                LocationName = AddressModel.LocationName,
                 PostCode = postcode,
                 AddressDetailsOne = address.line_1,
                 AddressDetailsTwo = address.line_2,
@@ -665,9 +666,9 @@ namespace QuavoBex.Sales.Core.ViewModels
                             // the user.
                             throw;
                         }
-                        catch (Exception)
+                        catch (Exception ex)
                         {
-                            throw new Exception($"Failed to create an address!");
+                            throw new Exception($"Failed to create an address!", ex);
                         }
                     }
                     else

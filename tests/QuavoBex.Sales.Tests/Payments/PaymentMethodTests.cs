@@ -81,6 +81,9 @@ namespace QuavoBex.Sales.Tests.Payments
             await app.InvokeAsync(() => edit.AddCardCommand.Execute(null));
             await ServicesContext.Until(() => SavedCard().NameOnCard == "John Smith");
             Assert.Equal(7, SavedCard().AddressID);
+            // A billing address that is no longer among the customer's opens as a new address.
+            SavedCard().AddressID = 99;
+            Assert.Equal(-1, (await Open(site, app, added.CustomerPaymentMethodID)).SelectedAddress.AddressID);
 
             await app.InvokeAsync(() => edit.DeleteCardCommand.Execute(null));
             await ServicesContext.Until(() => SavedCard() == null);
