@@ -62,8 +62,8 @@ namespace QuavoBex.Sales.Core.ViewModels
             // location is then chosen and written back to storage.
             if (branchId == null || branchId == 0 || string.IsNullOrEmpty(branchName))
             {
-                // If the location list is empty, branchId stays null and branchId.Value below
-                // throws.
+                // If the location list is empty, branchId stays null; the menu is then asked for
+                // branch 0, and the base check below sends the user back to the start.
                 var branch = (await _configurationDataService.LocationListItems(_salesChannelID, selectedCountryID)).FirstOrDefault();
                 branchId = branch?.ItemID;
                 branchName = branch?.LocationTitle;
@@ -74,7 +74,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             // The previously stored menu ID is handed over so the configuration service can take
             // it into account when resolving the menu for this channel and branch.
             var oldMenu= await _localStorageService.GetData<int>(DataName.MenuID);
-            var menuId = await _configurationDataService.GetMenuID(_salesChannelID, branchId.Value, oldMenu);
+            var menuId = await _configurationDataService.GetMenuID(_salesChannelID, branchId ?? 0, oldMenu);
             await _localStorageService.SetData(DataName.MenuID, menuId);
 
             // The base check runs only after the menu ID is stored, and leaving here skips all

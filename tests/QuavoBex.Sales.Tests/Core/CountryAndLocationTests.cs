@@ -40,7 +40,7 @@ namespace QuavoBex.Sales.Tests.Core
         }
 
         [Fact]
-        public async Task A_menu_of_one_category_goes_straight_to_its_products_and_a_branch_without_a_menu_leaves_for_the_landing_page()
+        public async Task A_menu_of_one_category_goes_straight_to_its_products_and_a_branch_without_a_menu_or_a_country_without_branches_leaves_for_the_landing_page()
         {
             await using var demo = new AppTestContext(_fixture);
             await demo.Shop("demo", 1, 3);
@@ -55,6 +55,13 @@ namespace QuavoBex.Sales.Tests.Core
             await harbour.Shop("harbour", 6, 4);
             await harbour.Open<CategoriesPageViewModel>();
             Assert.Equal(new[] { "NavigateTo<ProductListViewModel>", "RemoveLastView" }, harbour.Names());
+
+            // The Harbour Cafe has no branch in Ireland.
+            harbour.Calls.Clear();
+            await harbour.Storage.SetData(DataName.CountryID, (byte)2);
+            await harbour.Storage.SetData(DataName.BranchID, 0);
+            await harbour.Open<CategoriesPageViewModel>();
+            Assert.Equal(new[] { "NavigateTo<LandingPageViewModel>" }, harbour.Names());
         }
 
         [Fact]
