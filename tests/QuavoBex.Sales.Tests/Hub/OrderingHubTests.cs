@@ -35,12 +35,12 @@ namespace QuavoBex.Sales.Tests.Hub
             // CustomerExists answers the hub's IsUniqueEmail.
             Assert.True(await customers.CustomerExists(email, client));
             var registered = JsonConvert.DeserializeObject<ResponseRegisterUser>(await customers.RegisterUser(
-                new HubRiseCutomer { ClientUD = client, FirstName = "Ann", LastName = "Lee", Username = email, Password = Encoding.UTF8.GetBytes("Secret1!") },
+                new HubRiseCutomer { ClientUD = client, FirstName = "Zoë", LastName = "Lee", Username = email, Password = Encoding.UTF8.GetBytes("Secret1!") },
                 new HubRiseCutomerAddress { AddressName = "Home", AddressLine1 = "1 High St", Postcode = "N1 9GU", TownOrCity = "London" }));
             Assert.False(await customers.CustomerExists(email, client));
             Assert.False((await SignIn("Secret2!")).isValidUser);
             var signedIn = await SignIn("Secret1!");
-            Assert.Equal(registered.CustomerID, signedIn.User.CustomerID);
+            Assert.Equal((registered.CustomerID, "Zoë"), (signedIn.User.CustomerID, signedIn.User.FirstName));
             Assert.Equal(registered.CustomerID, await customers.GetCustomerId(client, email));
             Assert.Equal(registered.AddressID, Assert.Single(await customers.GetCustomerAddresses(client, email)).AddressID);
 

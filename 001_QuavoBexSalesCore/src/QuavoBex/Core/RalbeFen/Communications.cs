@@ -81,7 +81,7 @@ namespace QuavoBex.Core.RalbeFen
                     }
                 }
 
-                var client = new WebClient();
+                using var client = new WebClient();
 
                 string Result;
                 if (headers?.Count > 0)
@@ -104,9 +104,9 @@ namespace QuavoBex.Core.RalbeFen
                     var URL = url + (string.IsNullOrEmpty(methodAndOrParamerters) ? "" : "/" + methodAndOrParamerters);
 
                     var ResultByte = await client.UploadDataTaskAsync(URL, type.ToString(), Encoding.Default.GetBytes(body));
-                    // The reply is decoded as ASCII and every backslash is removed, which strips
+                    // The reply is decoded as UTF-8 and every backslash is removed, which strips
                     // escape characters from JSON that was returned as a quoted string.
-                    Result = Encoding.ASCII.GetString(ResultByte).Replace("\\", "").Replace("\\", "");
+                    Result = Encoding.UTF8.GetString(ResultByte).Replace("\\", "").Replace("\\", "");
                 }
 
                 return Result;

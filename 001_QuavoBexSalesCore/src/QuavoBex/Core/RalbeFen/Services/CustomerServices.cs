@@ -162,10 +162,10 @@ namespace QuavoBex.Core.RalbeFen.Services
                 });
 
             results = results.Replace("\"{", "{").Replace("}\"", "}");
-            // Drops the first and last character, meant to be the quotes around the payload, so a
-            // response shorter than two characters makes Remove throw.
-            results = results.Remove(0, 1);
-            results = results.Remove(results.Length - 1, 1);
+            // Drops the quotes still left around the payload, if any: the replace above has
+            // already unwrapped a payload quoted once.
+            results = results.TrimStart('"');
+            results = results.TrimEnd('"');
             if (branchId != null)
             {
                 // With a branchId the text is round-tripped through UserLoginData, which keeps
