@@ -54,8 +54,9 @@ namespace QuavoBex.Sales.Core.ViewModels
 
                     await _navService.GoBack(true);
                 }
-                catch (OfflineException)
+                catch (Exception)
                 {
+                    // Offline or any other failed handshake, such as a server error: try again.
                 }
 
             } while (!_navService.CanGoBack);

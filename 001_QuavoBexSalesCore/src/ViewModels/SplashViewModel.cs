@@ -36,9 +36,10 @@ namespace QuavoBex.Sales.Core.ViewModels
             try
             {
                 // A missing or unparsable setting leaves the flag false, so the landing page is
-                // shown unless the country check below says otherwise.
-                bool.TryParse(await _configurationDataService.GetSettingsValueBySystemId(SettingNameEnum.HideLandingPage.ToString()), out _hideLandingPage);
+                // shown unless the country check below says otherwise. The country is read first,
+                // so a failed settings request still finds it.
                 _countryID = await _localStorageService.GetData<byte>(DataName.CountryID);
+                bool.TryParse(await _configurationDataService.GetSettingsValueBySystemId(SettingNameEnum.HideLandingPage.ToString()), out _hideLandingPage);
                 if (_hideLandingPage == false)
                 {
                     // A stored nonzero country ID means a country was already chosen, so the
@@ -46,8 +47,11 @@ namespace QuavoBex.Sales.Core.ViewModels
                     _hideLandingPage = _countryID != 0;
                 }
             }
-            catch (Exception)
-            {           }
+            catch (Exception exc)
+            {
+                _loggingApiService.TrackError($"{nameof(SplashViewModel)} init exception: {exc.Message}", exc);
+                _hideLandingPage = _countryID != 0;
+            }
         }
 
         private Command _videoFinishedPlayingCmd;

@@ -40,7 +40,18 @@ namespace QuavoBex.Sales.Tests.Core
             Assert.Equal((false, false, false), (offline.CanExecuteGoBack, navigation.CanGoBack, tabs.TabsEnabled));
             Assert.DoesNotContain("GoBack", app.Names());
 
+            // A backend that refuses the app's credentials keeps it locked too, until it takes them again.
+            var client = app.Stub.Clients.Single(c => c.ClientId == "quavobex_online_ordering");
+            lock (app.Stub)
+            {
+                app.Stub.Clients.Remove(client);
+                app.Stub.RevokeTokens();
+            }
             globals.SalesConfigurationApiBaseUrl = backend;
+            await Task.Delay(TimeSpan.FromSeconds(6));
+            Assert.Equal((false, false, false), (offline.CanExecuteGoBack, navigation.CanGoBack, tabs.TabsEnabled));
+            lock (app.Stub)
+                app.Stub.Clients.Add(client);
             await Until(() => app.Names().Contains("GoBack"));
             Assert.Equal((true, true, true), (offline.CanExecuteGoBack, navigation.CanGoBack, tabs.TabsEnabled));
         }
