@@ -46,11 +46,11 @@ namespace QuavoBex.Sales.Core.Models
         /// <summary>
         /// Nullable, so a country may have no currency and Currency can be null.
         /// </summary>
-        [ForeignKey("CurrencyID")]
+        [ForeignKey("Currency")]
         public int? CurrencyID { get; set; }
         public virtual Currency Currency { get; set; }
 
-        [ForeignKey("FlagID")]
+        [ForeignKey("Flag")]
         public int FlagID { get; set; }
         public virtual Global_FlagImages Flag { get; set; }
     }

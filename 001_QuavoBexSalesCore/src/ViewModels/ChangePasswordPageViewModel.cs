@@ -397,6 +397,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                     (_ReSendCode =
                         new Command(async () =>
                         {
+                            timer.Stop();
                             await _navService.GoBack(callPreviousPagesInit: false);
                         })
                     );
@@ -501,8 +502,9 @@ namespace QuavoBex.Sales.Core.ViewModels
                     NewPassword = PasswordField1
                 }))
                 {
-                    // Goes back twice to leave this page and the one before it, then confirms the
-                    // change.
+                    // Stops the countdown, goes back twice to leave this page and the one before
+                    // it, then confirms the change.
+                    timer.Stop();
                     await _navService.GoBack(callPreviousPagesInit: false);
                     await _navService.GoBack(callPreviousPagesInit: false);
                     await _dialogService.ShowMessageBox("Password has been changed", "Info");
