@@ -74,6 +74,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     // Happy hours counts as on only when both time bounds are stored; one bound on
                     // its own reads as off.
                     HappyHours = VouchersMgmt.ValidFromTime is not null && VouchersMgmt.ValidToTime is not null;
+                    // The stored times of day are shown on today's date in the time pickers.
+                    FromTime = DateTime.Today + VouchersMgmt.ValidFromTime;
+                    ToTime = DateTime.Today + VouchersMgmt.ValidToTime;
                     // A voucher with no customer is a store-wide promotion. One with a customer
                     // belongs to that single customer.
                     StorePromotion = VouchersMgmt.CustomerID is null;
@@ -127,21 +130,22 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     VouchersMgmt.VoucherType = nameof(VoucherValueType.Percentage);
                 // The system always comes from the session globals, never from the form.
                 VouchersMgmt.SystemID = _globals.SystemID;
-                VouchersMgmt.IssueReason = "";
-                VouchersMgmt.CreatedDate = DateTime.Now;
+                // An edit keeps the voucher's issue reason, creation date and code.
+                VouchersMgmt.IssueReason = VoucherID > 0 ? VouchersMgmt.IssueReason : "";
+                VouchersMgmt.CreatedDate = VoucherID > 0 ? VouchersMgmt.CreatedDate : DateTime.Now;
                 VouchersMgmt.ModifiedDate = DateTime.Now;
                 VouchersMgmt.IsDeleted = false;
                 VouchersMgmt.VoucherActive = true;
-                // A new code is generated on every save, including updates, so editing a voucher
-                // replaces its code.
-                VouchersMgmt.Vouchercode = Guid.NewGuid().ToString();
+                // A new voucher gets a newly generated code; an edit keeps the code already issued.
+                VouchersMgmt.Vouchercode = VoucherID > 0 ? VouchersMgmt.Vouchercode : Guid.NewGuid().ToString();
                 if(string.IsNullOrWhiteSpace( VouchersMgmt.VoucherDisplayText))
                 {
                     // When the display text is blank, the generated code is shown instead.
                     VouchersMgmt.VoucherDisplayText = VouchersMgmt.Vouchercode;
                 }
                 // The customer is matched by exact, case-sensitive email against the last search
-                // results. An email typed without picking from the list finds no match.
+                // results. An email typed without picking from the list finds no match, and then a
+                // voucher being edited keeps the customer it already has.
                 var customer = CustomersList.FirstOrDefault(x => x.EmailAddress == AddEditVoucherDto.EmailAddress);
                 // Store-wide promotions always get the Percentage type here, whatever
                 // IsFixedAmount chose for VoucherType above.
@@ -152,7 +156,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     VouchersMgmt.CustomerID = customer.CustomerID;
                     VouchersMgmt.Type = nameof(VoucherTypeEnum.Individual);
                 }
-                else if(StorePromotion is false && (customer is null || VouchersMgmt.CustomerID <= 0))
+                else if(StorePromotion is false && customer is null && !(VouchersMgmt.CustomerID > 0))
                 {
                     AlertContent = "please select customer from the list";
                     AlertClass = "alert-danger";
@@ -184,6 +188,12 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     // Only the time of day is kept; the date part of the picker value is dropped.
                     VouchersMgmt.ValidFromTime = FromTime?.TimeOfDay;
                     VouchersMgmt.ValidToTime = ToTime?.TimeOfDay;
+                }
+                else
+                {
+                    // Happy hours turned off clears any stored time window.
+                    VouchersMgmt.ValidFromTime = null;
+                    VouchersMgmt.ValidToTime = null;
                 }
                 
 

@@ -94,6 +94,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                         }
                     }
                 }
+                // An item id of 0, or one that is not found, opens a new item in this language.
+                CustomerInfoItem ??= new CustomerInfoItem { SystemID = _globals.SystemID, LanguageID = LanguageId, BodyResource = new S_TextResources(), TitleResource = new S_TextResources(), LinkResource = new S_TextResources() };
             }
 
             EditContext = new EditContext(CustomerInfoItem);

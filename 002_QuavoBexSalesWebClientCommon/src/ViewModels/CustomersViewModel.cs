@@ -27,6 +27,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         private IJSRuntime _jSRuntime;
         private List<CampaignFilter> lastUsedCampaignFilters;
         private BaseQueryStringParameters lastUsedQueryStringParameters;
+        private byte? lastUsedCountryId;
         private bool _isAllSelected = false;
 
         public CustomersViewModel(INavService navService, IDialogService dialogService, ILoggingApiService loggingApiService, IConfigurationDataService configurationDataService, ILocalStorageService localStorageService, Globals globals, IJSRuntime jSRuntime, NavigationManager navigationManager) :
@@ -136,15 +137,15 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
 
         /// <summary>
-        /// Pages through the last successful search rather than the filters being edited, so edits
-        /// made since do not change the paged results. This throws if no search has succeeded yet,
-        /// because the saved parameters are still null.
+        /// Pages through the last successful search rather than the filters and country being
+        /// edited, so edits made since do not change the paged results. This throws if no search
+        /// has succeeded yet, because the saved parameters are still null.
         /// </summary>
         public async Task OnChangePage(int page)
         {
             IsBusy = true;
             lastUsedQueryStringParameters.PageNumber = page;
-            Customers = await _webConfigurationDataService.GetCustomersByCampaignFilters(lastUsedCampaignFilters, CountryId, lastUsedQueryStringParameters);
+            Customers = await _webConfigurationDataService.GetCustomersByCampaignFilters(lastUsedCampaignFilters, lastUsedCountryId.Value, lastUsedQueryStringParameters);
             IsBusy = false;
         }
 
@@ -228,9 +229,10 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 IsBusy = true;
                 wrongChoose = false;
-                // Copies the list and the paging values so later edits in the form do not affect
-                // paging or export of these results.
-                lastUsedCampaignFilters = new List<CampaignFilter>(CampaignFilters);
+                // Copies the filters, the country and the paging values so later edits in the form do
+                // not affect paging or export of these results.
+                lastUsedCampaignFilters = Newtonsoft.Json.JsonConvert.DeserializeObject<List<CampaignFilter>>(Newtonsoft.Json.JsonConvert.SerializeObject(CampaignFilters));
+                lastUsedCountryId = CountryId;
                 lastUsedQueryStringParameters = new BaseQueryStringParameters { PageNumber = QueryStringParameters.PageNumber, PageSize = QueryStringParameters.PageSize };
                 Customers = await _webConfigurationDataService.GetCustomersByCampaignFilters(lastUsedCampaignFilters, CountryId, lastUsedQueryStringParameters);
                 IsBusy = false;
@@ -265,10 +267,10 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         public async Task ExportExcel()
         {
             IsDownloading = true;
-            // Exports the last searched filters with the current CountryId, which may differ from
-            // the country that was searched. The date in the file name uses the invariant culture,
-            // for example Customers2024-01-31.xlsx.
-            byte[] data = await _webConfigurationDataService.ExportCustomerExcel(lastUsedCampaignFilters, CountryId);
+            // Exports the last searched filters and country (before any search, the chosen country).
+            // The date in the file name uses the invariant culture, for example
+            // Customers2024-01-31.xlsx.
+            byte[] data = await _webConfigurationDataService.ExportCustomerExcel(lastUsedCampaignFilters, lastUsedCountryId ?? CountryId);
             var fileName = "Customers" + DateTime.Now.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) + ".xlsx";
             // Relies on a page script function named saveAsFile taking a file name and base64
             // content.

@@ -85,6 +85,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             catch (System.Exception)
             {
                 base.IsBusy = false;
+                PageExceptionMessage = "Failed to load the page.";
             }
         }
     }

@@ -83,6 +83,26 @@ namespace QuavoBex.Sales.Tests.BackOffice
         }
 
         [Fact]
+        public async Task An_info_item_is_added_from_a_languages_list()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn();
+            var add = await backOffice.Open<CustomerInfoAddEditViewModel, Tuple<int, int>>(Tuple.Create(2, 0));
+            var item = add.CustomerInfoItem;
+            (item.CountryID, item.Type) = (1, CustomerInfoType.PrivacyPolicy);
+            (item.LinkResource.Value, item.TitleResource.Value, item.BodyResource.Value) = ("Confidentialité", "Politique de confidentialité", "Nous ne partageons pas vos données.");
+            await add.Submit();
+
+            var list = await backOffice.Open<CustomerInfoViewModel>();
+            list.OnCountryChanged("1");
+            list.OnLanguageChanged("2");
+            await list.GetCustomerInfo();
+            var added = Assert.Single(list.CustomerInfoItems);
+            Assert.Equal("Politique de confidentialité", added.TitleResource.Value);
+            await list.Delete(added.CustomerInfoItemID);
+        }
+
+        [Fact]
         public async Task A_template_is_added_with_an_image_edited_kept_to_its_type_and_deleted()
         {
             await using var backOffice = new BackOfficeContext(_fixture);

@@ -2,6 +2,7 @@ using Bunit;
 using Microsoft.AspNetCore.Components;
 using MiniExcelLibs;
 using QuavoBex.Sales.Core.Models;
+using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
@@ -48,6 +49,33 @@ namespace QuavoBex.Sales.Tests.BackOffice
             await Filter(customers, CampaignFilterType.Gender, text: "2");
             await customers.Search();
             Assert.Equal(new[] { "Amira" }, Names(customers));
+        }
+
+        [Fact]
+        public async Task Paging_and_the_export_keep_to_the_country_and_filters_of_the_search_shown()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn(BackOfficeContext.SuperAdminEmail, BackOfficeContext.SuperAdminPassword);
+            (await backOffice.Open<SelectSystemViewModel>()).OnSelectSystem(2);
+            foreach (var (name, country, number) in new[] { ("Aoife", 1, "871000001"), ("Brian", 1, "871000002"), ("Ciara", 2, "871000003") })
+            {
+                var customer = new Customer { FirstName = name, EmailAddress = $"{name.ToLowerInvariant()}@harbour.example", Password = "Password1!", CountryID = (byte)country, CustomerPhoneNumbers = { new CustomerPhoneNumber { Code = "+353", Number = number } } };
+                Assert.True((await backOffice.Service<IConfigurationDataService>().RegisterCustomer(customer)).Item1);
+            }
+            var customers = await backOffice.Open<CustomersViewModel>();
+            customers.OnCountryChange("1");
+            customers.QueryStringParameters.PageSize = 1;
+            await Filter(customers, CampaignFilterType.Email, text: "@harbour.example");
+            await customers.Search();
+            Assert.Equal(new[] { "Aoife" }, Names(customers));
+
+            customers.OnCountryChange("2");
+            customers.CampaignFilters[0].FilterValueString = "aoife@";
+            await customers.OnChangePage(2);
+            Assert.Equal(new[] { "Brian" }, Names(customers));
+            await customers.ExportExcel();
+            using var workbook = new MemoryStream(Convert.FromBase64String((string)backOffice.Context.JSInterop.Invocations["saveAsFile"].Single().Arguments[1]));
+            Assert.Equal(new[] { "aoife@harbour.example", "brian@harbour.example" }, MiniExcel.Query<ExcelCustomer>(workbook, excelType: ExcelType.XLSX).Select(r => r.EmailAddress));
         }
 
         [Fact]

@@ -63,11 +63,61 @@ namespace QuavoBex.Sales.Tests.BackOffice
             {
                 var stored = backOffice.Stub.Vouchers.Single(v => v.VoucherID == saved.VoucherID);
                 Assert.Equal((edit.VouchersMgmt.Vouchercode, TimeSpan.FromHours(17)), (stored.Vouchercode, stored.ValidFromTime));
-                Assert.NotEqual(saved.Vouchercode, stored.Vouchercode);
+                Assert.Equal(saved.Vouchercode, stored.Vouchercode);
             }
 
             Assert.True(await edit.DeleteVoucher());
             Assert.Equal(count, (await backOffice.Open<VouchersViewModel>()).VouchersMgmtList.Count);
+        }
+
+        [Fact]
+        public async Task An_edit_keeps_the_vouchers_code_customer_and_happy_hours_until_they_are_turned_off()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn();
+            var add = await backOffice.Open<AddEditVouchersViewModel>();
+            add.StorePromotion = false;
+            (add.VouchersMgmt.VoucherValue, add.VouchersMgmt.ValidTo) = (3, DateTime.Now.AddDays(7));
+            await add.GetCustomerByName("amira");
+            (add.AddEditVoucherDto.EmailAddress, add.HappyHours, add.FromTime, add.ToTime) = ("amira@example.com", true, DateTime.Today.AddHours(15), DateTime.Today.AddHours(17));
+            await add.SaveVoucher();
+            Assert.True(add.isVoucherSavedOrUpdated);
+            VouchersMgmt saved;
+            lock (backOffice.Stub)
+                saved = backOffice.Stub.Vouchers.Single(v => v.Vouchercode == add.VouchersMgmt.Vouchercode);
+
+            var edit = backOffice.ViewModel<AddEditVouchersViewModel>();
+            edit.VoucherID = saved.VoucherID;
+            await edit.Init();
+            Assert.Equal(new DateTime?[] { DateTime.Today.AddHours(15), DateTime.Today.AddHours(17) }, new[] { edit.FromTime, edit.ToTime });
+            edit.VouchersMgmt.VoucherValue = 4;
+            await edit.SaveVoucher();
+            Assert.True(edit.isVoucherSavedOrUpdated);
+            lock (backOffice.Stub)
+            {
+                var stored = backOffice.Stub.Vouchers.Single(v => v.VoucherID == saved.VoucherID);
+                Assert.Equal((saved.Vouchercode, saved.CreatedDate, 3, 4m, TimeSpan.FromHours(15)), (stored.Vouchercode, stored.CreatedDate, stored.CustomerID.Value, stored.VoucherValue, stored.ValidFromTime.Value));
+            }
+
+            edit.HappyHours = false;
+            await edit.SaveVoucher();
+            lock (backOffice.Stub)
+            {
+                var stored = backOffice.Stub.Vouchers.Single(v => v.VoucherID == saved.VoucherID);
+                Assert.Equal<(TimeSpan?, TimeSpan?)>((null, null), (stored.ValidFromTime, stored.ValidToTime));
+            }
+        }
+
+        [Fact]
+        public async Task Orders_of_a_voucher_that_fail_to_load_say_so()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn();
+            var list = await backOffice.Open<VouchersViewModel>();
+            await list.GetVoucherDetails(2);
+            backOffice.Globals.SalesConfigurationApiBaseUrl = StubFixture.Unreachable();
+            await list.GetVoucherDetails(1);
+            Assert.Equal("Failed to load the page.", list.PageExceptionMessage);
         }
 
         [Fact]
