@@ -20,24 +20,25 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public void SetTimer(double second, bool? Repeat = false)
         {
+            // A timer set again replaces the one set before.
+            _timer?.Dispose();
             // second is given in seconds and the timer takes milliseconds; for example, 2.5
             // becomes 2500.
             second *= 1000;
             _timer = new System.Timers.Timer(second);
             _timer.Elapsed += NotifyTimerElapsed;
             _timer.Enabled = true;
-            if (Repeat.GetValueOrDefault())
-            {
-                _timer.AutoReset = true;
-            }
+            _timer.AutoReset = Repeat.GetValueOrDefault();
         }
 
         public void NotifyTimerElapsed(Object source, ElapsedEventArgs e)
         {
             OnElapsed?.Invoke();
-            // The timer is disposed after its first tick, so AutoReset set by Repeat never gives a
-            // second tick.
-            _timer.Dispose();
+            // A one-off timer is disposed after its tick; a repeating one keeps ticking. The timer
+            // that ticked is disposed, not whichever one the field holds now.
+            var timer = (System.Timers.Timer)source;
+            if (!timer.AutoReset)
+                timer.Dispose();
         }
 
         public void RepeatTImer(Action action, int seconds, System.Threading.CancellationToken token)

@@ -66,9 +66,10 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             {
                 _navigationManager.NavigateTo("", false);
             }
-            // Reloads the last path segment of the current address with its trailing slash
-            // removed, so only that segment is kept and the query string is dropped.
-            if (callPreviousPagesInit == true)
+            // Once the browser has stepped back, reloads the last path segment of the current
+            // address with its trailing slash removed, so only that segment is kept and the query
+            // string is dropped.
+            else if (callPreviousPagesInit == true)
             {
                 var previousUrl = _navigationManager.ToAbsoluteUri(_navigationManager.Uri).Segments.LastOrDefault()?.TrimEnd('/');
                 _navigationManager.NavigateTo(previousUrl, false);

@@ -71,7 +71,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     // first.
                     accessToken = result.Item2.access_token;
                     string payload = Base64UrlEncoder.Decode(tokenParts[1]);
-                    JsonElement payloadJson = JsonDocument.Parse(payload).RootElement;
+                    using var payloadDocument = JsonDocument.Parse(payload);
+                    JsonElement payloadJson = payloadDocument.RootElement;
 
 
                     if (payloadJson.TryGetProperty("role", out var role) && role.ValueKind == JsonValueKind.String)
@@ -175,7 +176,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     throw new Exception("Invalid JWT token format.");
 
                 string payload = Base64UrlEncoder.Decode(tokenParts[1]);
-                JsonElement payloadJson = JsonDocument.Parse(payload).RootElement;
+                using var payloadDocument = JsonDocument.Parse(payload);
+                JsonElement payloadJson = payloadDocument.RootElement;
 
                 // Check user role
                 if (payloadJson.TryGetProperty("role", out var role) &&

@@ -93,7 +93,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             catch (Exception ex)
             {
                 IsBusy = false;
-                PageExceptionMessage = "Failed to load the page.";
+                _loggingApiService.TrackError("error occurred while trying to save the branch settings reason " + ex.StackTrace, ex);
+                PageExceptionMessage = "Failed to save the branch.";
             }
         }
         public void OnAccountChange(string id)

@@ -68,6 +68,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             if (id > 0)
             {
                 Campaign = await _webConfigurationDataService.GetCampaign(id);
+                // The flag starts ticked when the stored campaign already has the anonymous filter.
+                SendToAnonymousCustomers = Campaign?.CampaignFilters?.Any(x => x.FilterType == CampaignFilterType.SendtoAnonymousCustomers) == true;
             }
             else
             {
@@ -108,7 +110,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
 
             // The anonymous filter is added at most once, so pressing submit again after a failed
-            // check does not add duplicates of it.
+            // check does not add duplicates of it; with the flag unticked it is taken out again.
             if (SendToAnonymousCustomers)
             {
                 if (Campaign.CampaignFilters == null)
@@ -122,6 +124,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 else if (!Campaign.CampaignFilters.Any(x => x.FilterType == CampaignFilterType.SendtoAnonymousCustomers))
                     Campaign.CampaignFilters.Add(new CampaignFilter { SystemID = _globals.SystemID, FilterType = CampaignFilterType.SendtoAnonymousCustomers });
             }
+            else
+                Campaign.CampaignFilters?.RemoveAll(x => x.FilterType == CampaignFilterType.SendtoAnonymousCustomers);
 
             // Each check runs only if every earlier one passed, so the user sees one group of
             // problems at a time.
@@ -237,18 +241,24 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 // The campaign returned by the service replaces the local one, so a newly posted
                 // campaign gets its assigned ID and later submits update it.
-                if (Campaign.CampaignID > 0)
+                try
                 {
-                    Campaign = await _webConfigurationDataService.UpdateCampaign(Campaign);
+                    if (Campaign.CampaignID > 0)
+                    {
+                        Campaign = await _webConfigurationDataService.UpdateCampaign(Campaign);
+                    }
+                    else
+                    {
+                        Campaign = await _webConfigurationDataService.PostCampaign(Campaign);
+                    }
                 }
-                else
+                finally
                 {
-                    Campaign = await _webConfigurationDataService.PostCampaign(Campaign);
+                    // An exception from the service still clears IsBusy before it reaches the caller.
+                    IsBusy = false;
                 }
             }
 
-            // IsBusy is reset only when the method completes; an exception from the service leaves
-            // it true.
             IsBusy = false;
         }
 

@@ -125,6 +125,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 PageSize = QueryStringParameters.PageSize
             };
             Customers = await _webConfigurationDataService.GetCustomersByCountry(countryID, lastUsedQueryStringParameters);
+            AnonymousCustomersCount = await _webConfigurationDataService.GetAnonymousCustomersCountBySystemID();
             IsBusy = false;
             InvokeStateChanged?.Invoke();
 

@@ -42,7 +42,7 @@ namespace QuavoBex.Sales.Tests.BackOffice
 
             branches.BranchOpeningTimeDto.IsHeadquaters = true;
             await branches.UpdateBranchOpeningTime();
-            Assert.Equal("Failed to load the page.", branches.PageExceptionMessage);
+            Assert.Equal("Failed to save the branch.", branches.PageExceptionMessage);
             await branches.GetBranchOpeningTimeByBranchId(1);
             Assert.True(branches.DisplayMainBranchCB);
         }

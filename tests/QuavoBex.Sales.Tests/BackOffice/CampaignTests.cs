@@ -81,6 +81,36 @@ namespace QuavoBex.Sales.Tests.BackOffice
         }
 
         [Fact]
+        public async Task Anonymous_customers_are_targeted_only_while_ticked()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn();
+            var add = await backOffice.Open<CampaignAddEditViewModel, int>(0);
+            add.OnCountryChange("1");
+            add.SendToAnonymousCustomers = true;
+            await add.Submit();
+            Assert.Equal(new[] { "At least 1 message" }, add.InvalidFields);
+            add.SendToAnonymousCustomers = false;
+            add.AddFilter();
+            (add.Campaign.CampaignFilters.Last().FilterType, add.Campaign.CampaignFilters.Last().FilterValueString) = (CampaignFilterType.Gender, "2");
+            add.AddMessage();
+            (add.Campaign.CampaignMessages[0].Subject, add.Campaign.CampaignMessages[0].Body) = ("Ladies' night", "Cocktails at half price on Thursday.");
+            await add.Submit();
+            Assert.Empty(add.InvalidFields);
+            var id = add.Campaign.CampaignID;
+            Assert.Equal(new[] { CampaignFilterType.Gender }, (await backOffice.Open<CampaignAddEditViewModel, int>(id)).Campaign.CampaignFilters.Select(f => f.FilterType));
+
+            var edit = await backOffice.Open<CampaignAddEditViewModel, int>(id);
+            edit.SendToAnonymousCustomers = true;
+            await edit.Submit();
+            var again = await backOffice.Open<CampaignAddEditViewModel, int>(id);
+            Assert.True(again.SendToAnonymousCustomers);
+            await again.Submit();
+            Assert.Equal(new[] { CampaignFilterType.Gender, CampaignFilterType.SendtoAnonymousCustomers }, (await backOffice.Open<CampaignAddEditViewModel, int>(id)).Campaign.CampaignFilters.Select(f => f.FilterType));
+            await (await backOffice.Open<CampaignsViewModel>()).Delete(id);
+        }
+
+        [Fact]
         public async Task A_notification_to_the_selected_customers_is_recorded_and_counted()
         {
             await using var backOffice = new BackOfficeContext(_fixture);
