@@ -44,9 +44,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
 			if (LoyaltySchemeID > 0)
 			{
-				// The loaded scheme is passed straight to EditContext, so a null result makes that
-				// constructor throw.
-				loyaltySchemes = await _webConfigurationDataService.GetLoyaltySchemeById(LoyaltySchemeID);
+				// A scheme that is not found gives an empty form under the same ID, so saving it
+				// fails instead of adding a new scheme.
+				loyaltySchemes = await _webConfigurationDataService.GetLoyaltySchemeById(LoyaltySchemeID) ?? new LoyaltyScheme { LoyaltySchemeID = LoyaltySchemeID };
 
 				EditContext = new EditContext(loyaltySchemes);
 			}

@@ -59,7 +59,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
                 Branches = new List<Branch>();
                 // If the service returns null, Branches becomes null and the Any() call below
-                // throws, which the catch turns into a page with no branches and no alert.
+                // throws, which the catch turns into a page with no branches and an alert.
                 Branches = (await _webConfigurationDataService.GetBranchNamesBySystemId())?.OrderBy(x => x?.Name)?.ToList();
 
                 SalesChannels = new List<SalesChannel>();
@@ -82,6 +82,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             catch (Exception ex)
             {
                 string x = ex.Message;
+                AlertContent = "Oops! Something went wrong.";
+                AlertClass = "alert-danger";
+                ShowAlert = true;
                 IsBusy = false;
             }
         }
@@ -126,6 +129,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
             catch (Exception ex)
             {
+                AlertContent = "could'nt saved the retention please try again later";
+                AlertClass = "alert-danger";
+                ShowAlert = true;
                 IsBusy = false;
             }
         }
@@ -154,11 +160,17 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 ShowAlert = true;
                 return false;
             }
+            if (RetentionScheme.RetentionDays == null)
+            {
+                AlertContent = "Please enter retention days";
+                AlertClass = "alert-danger";
+                ShowAlert = true;
+                return false;
+            }
             bool check = false;
             if (RetentionSchemeID > 0)
             {
-                // RetentionDays is cast to int, so a null nullable value throws here;
-                // SaveRetentionScheme's catch swallows it with no alert.
+                // RetentionDays is cast to int; a null value was refused above.
                 check = await _webConfigurationDataService.CheckRetentionSchemeDays((int)RetentionScheme.RetentionDays, RetentionSchemeID);
             }
             else

@@ -46,6 +46,13 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Assert.Equal("Oops! Something went wrong.", list.AlertContent);
             var stored = (await backOffice.Open<LoyaltySchemeViewModel>()).loyaltySchemes.Single(s => s.LoyaltySchemeID == club.LoyaltySchemeID);
             Assert.Equal(((byte?)10, (bool?)true), (stored.NumberOfStampsForFreeItem, stored.IsArchived));
+
+            var missing = await backOffice.Open<AddEditLoyaltySchemeViewModel, int>(999);
+            Assert.False(missing.IsBusy);
+            missing.loyaltySchemes.Name = "Lost scheme";
+            await missing.Submit();
+            Assert.Equal("Oops! Something went wrong.", missing.AlertContent);
+            Assert.DoesNotContain((await backOffice.Open<LoyaltySchemeViewModel>()).loyaltySchemes, s => s.Name == "Lost scheme");
         }
 
         [Fact]
@@ -85,6 +92,26 @@ namespace QuavoBex.Sales.Tests.BackOffice
 
             Assert.True(await edit.DeleteRetention());
             Assert.Equal(new[] { "We miss you" }, (await backOffice.Open<RentenationSchemeViewModel>()).RetentionSchemeList.Select(s => s.RetentionName));
+        }
+
+        [Fact]
+        public async Task A_retention_scheme_that_does_not_load_has_no_days_or_does_not_save_says_so()
+        {
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn();
+            var missing = backOffice.ViewModel<AddEditRetentionSchemeViewModel>();
+            missing.RetentionSchemeID = 999;
+            await missing.Init();
+            Assert.Equal("Oops! Something went wrong.", missing.AlertContent);
+
+            var add = await backOffice.Open<AddEditRetentionSchemeViewModel>();
+            add.RetentionScheme.RetentionName = "Lapsed";
+            await add.SaveRetentionScheme();
+            Assert.Equal("Please enter retention days", add.AlertContent);
+            add.RetentionScheme.RetentionDays = 45;
+            backOffice.Globals.SalesConfigurationApiBaseUrl = StubFixture.Unreachable();
+            await add.SaveRetentionScheme();
+            Assert.Equal("could'nt saved the retention please try again later", add.AlertContent);
         }
 
         [Fact]
