@@ -69,8 +69,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 }
                 else
                 {
-                    // Without a branch key bid stays unset, so the later int.Parse(bid) calls
-                    // throw if branches are loaded.
+                    // Without a branch key bid stays unset, so the branch lists below stay empty.
                     ShowContent = false;
                 }
             }
@@ -89,7 +88,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     var branches = await _webConfigurationDataService.BranchNamesByCountry(SelectedCountryID);
                     // Keeps only the branch whose id matches bid, giving a list of at most one
                     // branch.
-                    Branches = branches.FindAll(e => e.BranchID == int.Parse(bid));
+                    Branches = branches.FindAll(e => bid != null && e.BranchID == int.Parse(bid));
                 }
                 else
                 {
@@ -99,8 +98,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
             }
 
-            // A positive Item2 opens that branch's prices directly. This requires Branches to
-            // contain it, or the name lookup in GetDerliverySettings throws.
+            // A positive Item2 opens that branch's prices directly; the branch name is stored only
+            // when Branches contains it.
             if (tuple.Item2 > 0)
             {
                 await OnBranchChange(tuple.Item2.ToString());
@@ -122,7 +121,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 if (ManageBranch)
                 {
                     var branches = await _webConfigurationDataService.BranchNamesByCountry(SelectedCountryID);
-                    Branches = branches.FindAll(e => e.BranchID == int.Parse(bid));
+                    Branches = branches.FindAll(e => bid != null && e.BranchID == int.Parse(bid));
                 }
                 else
                 {
@@ -151,10 +150,11 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             // it safely.
             mDeliveries = prices ?? new List<MDeliveryRadiusPricing>();
 
-            // Throws if Branches is null or lacks SelectedBranchID; the name is stored in local
-            // storage for use elsewhere.
-            name = Branches.FirstOrDefault(x => x.BranchID == SelectedBranchID).Name;
-            await _localStorageService.SetData(DataName.BranchName, name);
+            // When Branches is null or lacks SelectedBranchID the stored name is kept; otherwise
+            // the name is stored in local storage for use elsewhere.
+            name = Branches?.FirstOrDefault(x => x.BranchID == SelectedBranchID)?.Name;
+            if (name != null)
+                await _localStorageService.SetData(DataName.BranchName, name);
 
             IsBusy = false;
 

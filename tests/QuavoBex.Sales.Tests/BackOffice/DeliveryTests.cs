@@ -1,3 +1,4 @@
+using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.Client.Common.ViewModels;
 using Xunit;
@@ -60,6 +61,27 @@ namespace QuavoBex.Sales.Tests.BackOffice
             await settings.Delete(added);
             await delivery.OnBranchChange("1");
             Assert.Equal(new[] { 2.50m }, delivery.mDeliveries.Where(p => p.FromDistance > 1).Select(p => p.DeliveryCharge));
+        }
+
+        [Fact]
+        public async Task The_screen_opens_without_a_branch_key_and_with_a_branch_of_a_two_country_system()
+        {
+            await using (var manager = await SohoManager())
+            {
+                var keyless = await manager.Open<DeliverySettingsViewModel, Tuple<string, int?>>(Tuple.Create((string)null, (int?)null));
+                Assert.Equal((false, false), (keyless.ShowContent, keyless.IsBusy));
+                Assert.Empty(keyless.Branches);
+            }
+
+            await using var backOffice = new BackOfficeContext(_fixture);
+            await backOffice.SignIn(BackOfficeContext.SuperAdminEmail, BackOfficeContext.SuperAdminPassword);
+            (await backOffice.Open<SelectSystemViewModel>()).OnSelectSystem(2);
+            var delivery = await backOffice.Open<DeliverySettingsViewModel, Tuple<string, int?>>(Tuple.Create((string)null, (int?)null));
+            await delivery.OnCountryChange("1");
+            await delivery.OnBranchChange("4");
+            var reopened = await backOffice.Open<DeliverySettingsViewModel, Tuple<string, int?>>(Tuple.Create((string)null, (int?)4));
+            Assert.Equal((2, 4, false), (reopened.Countries.Count, reopened.SelectedBranchID, reopened.IsBusy));
+            Assert.Equal("Harbour", await backOffice.Service<ILocalStorageService>().GetData<string>(DataName.BranchName));
         }
 
         [Fact]
