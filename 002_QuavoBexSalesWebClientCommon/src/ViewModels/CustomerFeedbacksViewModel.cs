@@ -79,7 +79,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             Branches = branches.OrderBy(e => e.Name).ToList();
 
             // The EditContext wraps this FeedbackFilter instance; ClearFilter swaps in a new
-            // filter object, so this context stays on the old one.
+            // filter object and a new context around it.
             EditContext = new EditContext(FeedbackFilter);
 
             IsBusy = false;
@@ -150,6 +150,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 AvgRating = 0,
                 Status = "-1"
             };
+            EditContext = new EditContext(FeedbackFilter);
         }
     }
 }

@@ -158,13 +158,17 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             if (FBType.FeedbackBehaiourID == null || FBType.FeedbackBehaiourID == 0)
                 InvalidFields.Add("Feedback Behaiour is required!");
 
+            // ErrorOrderFeedback is set when order feedback is chosen while such a type exists.
+            if (ErrorOrderFeedback)
+                InvalidFields.Add("Order feedback type already exists!");
+
             if (string.IsNullOrEmpty(FBType.FeedbackType))
                 InvalidFields.Add("Feedback Type is required!");
 
             if (!string.IsNullOrEmpty(FBType.EmailTo))
             {
                 var emailList = FBType.EmailTo.Split(';').ToList();
-                var regx = new Regex(@"^([\w_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+                var regx = new Regex(@"^([\w_\-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
 
                 foreach (var email in emailList)
                 {
@@ -204,7 +208,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     //To Save questions
                     fBQuetions.Where(f => f.QuestionairreID == 0).ToList().ForEach(s => { s.Createddatetime = DateTime.Now; s.Deleted = false; s.SystemID = _globals.SystemID; s.CreatedBy = CustomerID; s.FeedbackTypeID = FBType.FeedbackTypeID; });
                     fBQuetions.Where(f => f.QuestionairreID > 0).ToList().ForEach(s => { s.Modifieddatetime = DateTime.Now; s.Deleted = false; s.SystemID = _globals.SystemID; s.ModifiedBy = CustomerID; });
-                    FBType.FeedbackQuestionairres = fBQuetions;
+                    FBType.FeedbackQuestionairres = IsOrderFeedback ? fBQuetions : new List<FeedbackQuestionairre>();
 
                     // For an update, a null result means the save failed.
                     if (await _webConfigurationDataService.UpdateFeedbackType(FBType) != null) 
@@ -234,7 +238,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     // Questions for a new type carry no FeedbackTypeID, because the type has no id
                     // until it is saved.
                     fBQuetions.ForEach(s => { s.Createddatetime = DateTime.Now; s.Deleted = false; s.SystemID = _globals.SystemID; s.CreatedBy = CustomerID; });
-                    FBType.FeedbackQuestionairres = fBQuetions;
+                    FBType.FeedbackQuestionairres = IsOrderFeedback ? fBQuetions : new List<FeedbackQuestionairre>();
 
                     //Add New FeedbackType
                     if (await _webConfigurationDataService.AddNewFeedbackType(FBType)) 

@@ -122,10 +122,11 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Assert.True(types.ErrorOrderFeedback);
             (types.FBType.FeedbackType, types.FBType.EmailTo) = ("After delivery", "orders@example.com;not-an-address");
             await types.Submit();
-            Assert.Equal(new[] { "not-an-address is Invalid email address!" }, types.InvalidFields);
+            Assert.Equal(new[] { "Order feedback type already exists!", "not-an-address is Invalid email address!" }, types.InvalidFields);
             types.FBType.EmailTo = "orders@example.com";
             await types.Submit();
-            Assert.Equal("Oops! Something went wrong.", types.AlertContent);
+            Assert.Equal(new[] { "Order feedback type already exists!" }, types.InvalidFields);
+            Assert.Null(types.AlertContent);
             Assert.Equal(2, (await backOffice.Open<FeedbackTypesViewModel>()).feedbackTypes.Count);
         }
     }
