@@ -147,8 +147,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         public async Task IncreaseQuantityCommand(int prodVariant)
         {
             Bag = await _localStorageService.GetData<BagUIModel>(Core.ServiceInterfaces.DataName.Bag); ;
-            // An empty stored bag takes the add path, then is read again so the update below saves
-            // the bag that already holds the new item.
+            // An empty stored bag takes the add path, which sets ItemCount itself, then is read
+            // again so the update below saves the bag that already holds the new item.
             if (Bag?.BagItemCount == 0)
             {
                 await ExecuteAddToCartClickedCommand(prodVariant);
@@ -159,9 +159,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 // Throws when the variant is not in a non-empty bag, because FirstOrDefault
                 // returns null.
                 Bag.BagOrderItems.FirstOrDefault(b => b.ProductVariantID == prodVariant).ProductQuantity = Bag.BagOrderItems.FirstOrDefault(b => b.ProductVariantID == prodVariant).ProductQuantity + 1;
+                ItemCount++;
             }
             await _bagService.UpdateBagLocalStorage(Bag);
-            ItemCount++;
         }
         /// <summary>
         /// Quantity above 1 is lowered by one; at 1 or less the line is removed and ItemCount drops

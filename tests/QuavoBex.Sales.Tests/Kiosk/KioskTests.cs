@@ -71,6 +71,8 @@ namespace QuavoBex.Sales.Tests.Kiosk
             Assert.Equal(1d, (await storage.GetData<BagUIModel>(DataName.Bag)).BagItemCount);
             await categories.DecreaseQuantityCommand(20);
             Assert.False((await storage.GetData<BagUIModel>(DataName.Bag)).HasItems);
+            await categories.IncreaseQuantityCommand(20);
+            Assert.Equal((1, 1d), (categories.ItemCount, (await storage.GetData<BagUIModel>(DataName.Bag)).BagItemCount));
         }
     }
 }
