@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -178,8 +179,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
 
         /// <summary>
-        /// Rebuilds every post's product list from the saved tags, dropping tags whose product is
-        /// no longer in Products.
+        /// Rebuilds every post's product list and IsPostHasProduct flag from the saved tags,
+        /// dropping tags whose product is no longer in Products.
         /// </summary>
         private void ProcessInstagramMedia()
         {
@@ -202,6 +203,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                         });
                     }
                 }
+                instagramPost.IsPostHasProduct = instagramPost.Products.Any();
             }
         }
         
@@ -305,8 +307,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         public void AddPosition(InstagramPostProduct product, string positionValue)
         {
             var positions = positionValue.Split(",");
-            double.TryParse(positions.FirstOrDefault(), out var x);
-            double.TryParse(positions.LastOrDefault(), out var y);
+            double.TryParse(positions.FirstOrDefault(), NumberStyles.Float, CultureInfo.InvariantCulture, out var x);
+            double.TryParse(positions.LastOrDefault(), NumberStyles.Float, CultureInfo.InvariantCulture, out var y);
             // A value that fails to parse yields 0, which leaves the current position unchanged;
             // positions need both coordinates above zero.
             if (x > 0 && y > 0)

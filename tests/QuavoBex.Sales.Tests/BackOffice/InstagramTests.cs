@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Net;
 using Bunit.TestDoubles;
 using Microsoft.AspNetCore.Components;
@@ -52,7 +53,10 @@ namespace QuavoBex.Sales.Tests.BackOffice
             var fries = page.InstagramMediaResponse.Data[0];
             page.AddProductToInstagramPost(fries);
             fries.Products[0].ProductID = page.Products.Single(p => p.Name == "Fries").ProductID;
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
             page.AddPosition(fries.Products[0], page.ImagePositionList[4].Item2);
+            CultureInfo.CurrentCulture = culture;
             page.AddProductToInstagramPost(fries);
             fries.Products[1].ProductID = page.Products.Single(p => p.Name == "Cola").ProductID;
             await page.Save();
@@ -60,8 +64,10 @@ namespace QuavoBex.Sales.Tests.BackOffice
             Assert.Equal(new[] { true, false, false }, page.InstagramMediaResponse.Data.Select(p => p.IsPostHasProduct));
 
             await page.RemoveProductFromInstagramPost(fries, fries.Products[1]);
-            var again = await backOffice.Open<InstagramPostsPageViewModel>();
+            var again = backOffice.ViewModel<InstagramPostsPageViewModel>();
             (again.FromDate, again.ToDate) = (page.FromDate, page.ToDate);
+            await again.Init();
+            Assert.Equal(new[] { true, false, false }, again.InstagramMediaResponse.Data.Select(p => p.IsPostHasProduct));
             await again.SearchInstagramPosts();
             Assert.Equal(new[] { fries.Products[0].ProductID }, again.InstagramMediaResponse.Data[0].Products.Select(p => p.ProductID));
 
