@@ -267,6 +267,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
                 if (await _webConfigurationDataService.AddEditBranchUnitLinking(linkingData))
                 {
+                    // The saved links are read again, so a later save on this screen sends their
+                    // LinkIDs.
+                    AirshipData.BranchUnitLinks = (await _webConfigurationDataService.GetIntegrationDataBySystemID()).FirstOrDefault(i => i.IntegrationDataID == AirshipData.IntegrationDataID)?.BranchUnitLinks;
                     AlertContent = "Linking branchs with units Updated Successfully";
                     ShowAlert = true;
                     AlertClass = "alert-success";

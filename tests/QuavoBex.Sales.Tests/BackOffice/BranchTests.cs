@@ -119,6 +119,9 @@ namespace QuavoBex.Sales.Tests.BackOffice
             integration.OnDropDownChanged(9002, 2);
             await integration.AddEditLinkingData();
             Assert.Equal("alert-success", integration.AlertClass);
+            integration.OnDropDownChanged(9001, 1);
+            await integration.AddEditLinkingData();
+            Assert.DoesNotContain(integration.linkingData, l => l.LinkID == 0);
 
             var reopened = await backOffice.Open<AddEditIntegrationDataViewModel>();
             Assert.Equal("Update linking data", reopened.LinkingButtonName);
