@@ -69,9 +69,12 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             if (minQuantity == 0 && isRequired)
                 minQuantity = 1;
 
-            // Selections always start empty; InitValues is not read here, so any preselection has
-            // to come through the items' own IsChecked flags.
-            InputResult.value = new List<OptionItemUIModel>();
+            // Selections start with the items already checked and those given in InitValues, which
+            // are ticked as a click ticks them; like a click, this leaves out an item with options
+            // of its own.
+            InputResult.value = ValuesList.Where(item => (item.IsChecked || InitValues.Any(init => init.ProductVariantStr == item.ProductVariantStr))
+                && (item.ChildOption?.OptionItems?.Count ?? 0) == 0).ToList();
+            InputResult.value.ForEach(item => { item.IsChecked = true; item.Quantity = 1; });
 
             await base.OnInitializedAsync();
         }
@@ -242,8 +245,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 builder.OpenElement(46, "div");
                 builder.AddAttribute(47, "id", "w-node-_4962abad-d6a4-4a3b-3ba2-10a7bcf759d1-08593f6d");
                 builder.AddAttribute(48, "class", "w-layout-cell pds-item-cell");
-                // The add-on price is printed only when ZeroPrice is true.
-                if (value.ZeroPrice)
+                // The add-on price is printed only when it is not a zero price.
+                if (!value.ZeroPrice)
                 {
                     builder.OpenElement(49, "div");
                     builder.AddAttribute(50, "class", "pds-item-price");

@@ -67,7 +67,10 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             if (minQuantity == 0 && isRequired)
                 minQuantity = 1;
 
-            InputResult.value = new List<OptionItemUIModel>();
+            // Selections start with the items that already have a quantity, and the limits are
+            // checked against them.
+            InputResult.value = ValuesList.Where(item => item.Quantity > 0).ToList();
+            validateInput();
 
             await base.OnInitializedAsync();
         }
@@ -258,7 +261,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 builder.OpenElement(37, "div");
                 builder.AddAttribute(38, "id", "w-node-_4962abad-d6a4-4a3b-3ba2-10a7bcf759f7-08593f6d");
                 builder.AddAttribute(39, "class", "w-layout-cell pds-item-cell");
-                if (value.ZeroPrice)
+                if (!value.ZeroPrice)
                 {
                     builder.OpenElement(40, "div");
                     builder.AddAttribute(41, "class", "pds-item-price");

@@ -19,7 +19,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
         [Parameter] public string infoLabel { get; set; }
         [Parameter] public bool isRequired { get; set; } = false;
         [Parameter] public List<OptionItemUIModel> ValuesList { get; set; }
-        [Parameter] public OptionItemUIModel InitValue { get; set; } = new OptionItemUIModel();
+        [Parameter] public OptionItemUIModel InitValue { get; set; }
         bool isDirty { get; set; }
         bool isTouched { get; set; }
         public bool ShowState { get; set; } = true;
@@ -112,10 +112,10 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 builder.OpenElement(42, "div");
                 builder.AddAttribute(43, "id", "w-node-_4962abad-d6a4-4a3b-3ba2-10a7bcf7598e-08593f6d");
                 builder.AddAttribute(44, "class", "w-layout-cell pds-item-cell");
-                // The price is drawn only when ZeroPrice is true, formatted to two decimals after
+                // The price is drawn only when ZeroPrice is false, formatted to two decimals after
                 // the currency. For example, a price of 1.5 shows as "+" followed by the currency
                 // and "1.50".
-                if (value.ZeroPrice)
+                if (!value.ZeroPrice)
                 {
                     builder.OpenElement(45, "div");
                     builder.AddAttribute(46, "class", "pds-item-price");

@@ -30,12 +30,12 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.DataTemplates
         private ModalParameters Modalparameters { get; set; }
 
         private bool observersAdded = false;
-        protected override Task OnInitializedAsync()
+        protected override Task OnParametersSetAsync()
         {
-            // Built once from the initial MenuItem, so a later change of MenuItem keeps the first
-            // product's ID for the modal.
+            // Built again whenever the parameters are set, so a tile given another MenuItem opens
+            // that product.
             Modalparameters = new ModalParameters().Add("ProductID", MenuItem.ItemID);
-            return base.OnInitializedAsync();
+            return base.OnParametersSetAsync();
         }
 
         private int renderCounter { get; set; } = 0;

@@ -28,8 +28,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals
         #region Backing Fields
 
         /// <summary>
-        /// Kept between calls, so a result from an earlier validation stays until a group check
-        /// sets it again.
+        /// The result of the last validation; each validation starts it valid again, so a result
+        /// from an earlier one does not stay.
         /// </summary>
         bool formValid = true;
 
@@ -94,6 +94,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals
 
         private async Task<bool> OptionValidation()
         {
+            formValid = true;
 
             // Stops at the first failing group, so only that group gets a message and a scroll.
             // Groups after it are not checked on this pass.
@@ -135,9 +136,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals
                     }
                     else
                     {
-                        // The group's existing message is kept and shown as it is. Nothing new is
-                        // written for a forced group with no selection.
-                        productOption.SelectOptionRequiredErrorMsg = productOption.SelectOptionRequiredErrorMsg;
+                        // The group's message is written again, as a confirmed choice may have
+                        // cleared it.
+                        productOption.SelectOptionRequiredErrorMsg = $"{productOption.Title} is required";
                         formValid = false;
                         await JSRuntime.InvokeVoidAsync("ScrollTo", new[] { productOption.Title });
                         break;

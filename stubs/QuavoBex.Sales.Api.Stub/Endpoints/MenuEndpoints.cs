@@ -123,9 +123,8 @@ namespace QuavoBex.Sales.Api.Stub.Endpoints
                         Currency = currency,
                         Position = option.Position,
                         ParentTitle = group.Title,
-                        // The site draws an option's price only where this is set, so it is set
-                        // for the options that cost something.
-                        ZeroPrice = option.Price > 0,
+                        // Set for the options that cost nothing, whose price the site leaves out.
+                        ZeroPrice = option.Price == 0,
                         ChildOptionID = childGroup?.OptionGroupID ?? 0,
                         ChildOption = childGroup == null ? null : OptionGroup(store, childGroup, currency)
                     };

@@ -1,9 +1,12 @@
 using AngleSharp.Dom;
+using Blazored.Modal;
 using Bunit;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.UIModels;
 using QuavoBex.Sales.Tests.Stub;
 using QuavoBex.Sales.Web.OnlineOrdering;
+using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components;
+using QuavoBex.Sales.Web.OnlineOrderingSharedUI.DataTemplates;
 using Xunit;
 using static QuavoBex.Sales.Tests.Site.SiteTestContext;
 
@@ -139,6 +142,71 @@ namespace QuavoBex.Sales.Tests.Site
             var line = (await StoredBag(site)).BagOrderItems.Single();
             Assert.Equal(new[] { "Well done", "Cheddar", "Sauce pot", "BBQ sauce" }, line.ProductOptions.Select(o => o.Name));
             Assert.Equal(10.35m, line.ProductTotal);
+        }
+
+        [Fact]
+        public async Task An_option_that_costs_something_shows_its_price_and_a_free_one_none()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Classic Burger");
+            Assert.Equal(new[] { "", "", "+£1.00", "+£1.50", "+£0.50", "+£0.40" }, OptionPrices(app));
+
+            Act(app, () => app.Find("#modal-product-details .modal-close").Click());
+            WaitFor(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            OpenProduct(app, "Fries");
+            Assert.Equal(new[] { "+£0.30", "+£0.50", "+£0.50" }, OptionPrices(app));
+        }
+
+        private static IEnumerable<string> OptionPrices(IRenderedComponent<App> app) =>
+            app.FindAll("#modal-product-details .pds-item").Select(i => i.QuerySelector(".pds-item-price")?.TextContent ?? "");
+
+        [Fact]
+        public async Task A_product_whose_optional_choices_fell_short_is_added_once_they_are_given_up()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMenu(site);
+            OpenProduct(app, "Onion Rings");
+            Act(app, () => Option(app, "Ketchup").Change(true));
+            AddToBasket(app);
+            WaitFor(app, () => Assert.Equal("Min Number of selection 2 items", app.Find("#modal-product-details .form-error-message").TextContent));
+
+            Act(app, () => Option(app, "Ketchup").Change(false));
+            AddToBasket(app);
+            WaitFor(app, () => Assert.Empty(app.FindAll("#modal-product-details")));
+            Assert.Equal(new[] { "Onion Rings" }, (await StoredBag(site)).BagOrderItems.Select(l => l.ProductTitle));
+        }
+
+        [Fact]
+        public async Task Option_groups_count_the_choices_they_start_with_and_a_required_one_wants_a_choice()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var extras = new List<OptionItemUIModel> { new() { ProductVariantID = 12, Name = "Cheddar", IsChecked = true }, new() { ProductVariantID = 13, Name = "Bacon" }, new() { ProductVariantID = 14, Name = "Jalapenos" } };
+            var checkBoxes = site.Context.Render<ProducDetails_CheckBoxGroup>(p => p.Add(g => g.ValuesList, extras).Add(g => g.maxQuantity, (short)2));
+            checkBoxes.FindAll("input")[1].Change(true);
+            checkBoxes.FindAll("input")[2].Change(true);
+            Assert.Equal(new[] { true, true, false }, checkBoxes.FindAll("input").Select(i => i.HasAttribute("checked")));
+
+            var dips = new List<OptionItemUIModel> { new() { ProductVariantID = 16, Name = "Ketchup", Quantity = 2 }, new() { ProductVariantID = 17, Name = "Garlic mayo" } };
+            var counters = site.Context.Render<ProducDetails_CounterItemsGroup>(p => p.Add(g => g.ValuesList, dips).Add(g => g.maxQuantity, (short)2));
+            counters.FindAll(".counter-plus")[1].Click();
+            Assert.Equal(new[] { "2", "0" }, counters.FindAll(".counter-value").Select(v => v.TextContent));
+
+            var cooking = new List<OptionItemUIModel> { new() { ProductVariantID = 10, Name = "Medium" } };
+            var radios = site.Context.Render<ProducDetails_RadioBtnsGroup>(p => p.Add(g => g.ValuesList, cooking).Add(g => g.isRequired, true));
+            radios.Find(".product-details-section").Blur();
+            radios.WaitForAssertion(() => Assert.Contains("in-valid", radios.Find(".product-details-section").ClassList));
+        }
+
+        [Fact]
+        public async Task A_menu_tile_given_another_product_opens_that_product()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var menu = site.Context.Render<CascadingBlazoredModal>(p => p.AddChildContent<MenuItemsListDataTemplate>(t => t.Add(i => i.MenuItem, new ProductListItemUIModel { ItemID = 1, ProductName = "Classic Burger" })));
+            menu.FindComponent<MenuItemsListDataTemplate>().Render(t => t.Add(i => i.MenuItem, new ProductListItemUIModel { ItemID = 4, ProductName = "Fries" }));
+
+            menu.Find(".mps-grid-item").Click();
+            menu.WaitForAssertion(() => Assert.Equal("Fries", menu.Find("#modal-product-details .modal-heading").TextContent));
         }
 
         [Fact]
