@@ -182,6 +182,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
                 await _navService.NavigateTo<SignInViewModel, PageRedirect>(redirect, true);
             }
 
+            vm.IsBusy = false;
             StateHasChanged();
         }
         /// <summary>

@@ -141,6 +141,7 @@ public class EmailSmsVerificationModal : ComponentBase
         else
         {
             builder.OpenElement(56, "button");
+            builder.AddAttribute(63, "type", "button");
             builder.AddAttribute(57, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => _EmailSmsVerivicationPopupViewModel.CmdResendCode.Execute(null)));
             builder.AddAttribute(58, "class", "btn-primary form-big mt-2rem _w-160 w-inline-block");
             builder.AddMarkupContent(59, "<div class=\"btn-text\">Resend</div>");

@@ -126,8 +126,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
             builder.OpenElement(36, "div");
             builder.AddAttribute(37, "class", "search-form-block search-form-desktop w-form");
             builder.OpenElement(38, "form");
-            // The desktop form submits through its onsubmit handler. The mobile form instead uses
-            // a plain type="button" click, so both paths end in the same search call.
+            // Both forms submit through their onsubmit handler, so Enter in either field searches.
+            // The mobile form's button is a plain type="button" click that makes the same call.
             builder.AddAttribute(39, "onsubmit", EventCallback.Factory.Create<EventArgs>(this, Sumbit));
             builder.AddAttribute(40, "id", "wf-form-Postcode-Form");
             builder.AddAttribute(41, "name", "wf-form-Postcode-Form");
@@ -174,6 +174,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
             builder.OpenElement(66, "div");
             builder.AddAttribute(67, "class", "search-form-block search-form-mobile w-form");
             builder.OpenElement(68, "form");
+            builder.AddAttribute(117, "onsubmit", EventCallback.Factory.Create<EventArgs>(this, Sumbit));
             builder.AddAttribute(69, "id", "email-form");
             builder.AddAttribute(70, "name", "email-form");
             builder.AddAttribute(71, "data-name", "Email Form");

@@ -80,16 +80,13 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 
             };
 
+            // The modal runs the callback when the customer closes it.
             var parameters = new ModalParameters()
-                .Add("DialogPopupModel", data);
+                .Add("DialogPopupModel", data)
+                .Add("AfterHideCallback", afterHideCallback);
 
 
-            // Show is not awaited for a result, so the callback below runs as soon as the modal is
-            // displayed rather than when it closes.
             _modalService.Show<GenericMessageModal>("", parameters);
-
-
-            afterHideCallback?.Invoke();
         }
 
         public async Task ShowMessage(string message, string title)
@@ -125,7 +122,9 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
         public async Task<bool> ShowMessage(string message, string title, string buttonConfirmText, string buttonCancelText,
            Action<bool> afterHideCallback)
         {
-
+            // Both buttons hide the dialog; only the confirm button marks it confirmed, so closing
+            // it any other way counts as cancelled.
+            var confirmed = false;
             var parameters = new ModalParameters()
                 .Add("DialogPopupModel",
                new DialogPopup()
@@ -133,13 +132,16 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                    Message = message,
                    Title = title,
                    ConfirmButtonText = buttonConfirmText,
-                   CancelButtonText = buttonCancelText
+                   CancelButtonText = buttonCancelText,
+                   ConfirmCommand = new Command(async () => { confirmed = true; await HidePopup(); }),
+                   CancelCommand = new Command(async () => await HidePopup())
                });
 
 
-            _modalService.Show<GenericMessageModal>("", parameters);
+            await _modalService.Show<GenericMessageModal>("", parameters).Result;
 
-            return true;
+            afterHideCallback?.Invoke(confirmed);
+            return confirmed;
         }
 
         public async Task ShowMessageBox(string message, string title)
@@ -440,14 +442,13 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
 
         public async Task CallLastPageInitOnly()
         {
-            // Only the last path segment is kept, with its trailing slash removed. For example,
-            // ".../menu/5/" gives "5", which then resolves relative to the base URI.
+            // The whole current address is navigated to again, as GoBack does, so a route of
+            // several segments such as ".../account/myDetails" stays on its page.
             var uri = _navigationManager.ToAbsoluteUri(_navigationManager.Uri);
-            var lastSegment = uri.Segments.LastOrDefault()?.TrimEnd('/');
 
             // The arguments are forceLoad false and replace false: the app is not reloaded, and a
             // history entry is added.
-            _navigationManager.NavigateTo(lastSegment, false, false);
+            _navigationManager.NavigateTo(uri.AbsoluteUri, false, false);
         }
 
         public void ClearPage<T>()

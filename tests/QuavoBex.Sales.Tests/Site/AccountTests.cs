@@ -6,6 +6,7 @@ using QuavoBex.Sales.Core.Models;
 using QuavoBex.Sales.Core.ServiceInterfaces;
 using QuavoBex.Sales.Core.ViewModels;
 using QuavoBex.Sales.Tests.Stub;
+using QuavoBex.Sales.Web.OnlineOrderingSharedUI.Modals;
 using Xunit;
 using static QuavoBex.Sales.Tests.Site.SiteTestContext;
 using App = QuavoBex.Sales.Web.OnlineOrdering.App;
@@ -239,6 +240,29 @@ namespace QuavoBex.Sales.Tests.Site
         }
 
         [Fact]
+        public async Task Resend_once_the_code_has_run_out_sends_a_new_code_and_checks_none()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = Open(site, "/register");
+            var email = $"fern{Interlocked.Increment(ref _customerCount)}@example.com";
+            FillRegistration(app, email, "Secret12", "Secret12");
+            Act(app, () => app.Find("span.tsw-link").Click());
+            WaitFor(app, () => Assert.Equal("Verify your email", ModalHeading(app)));
+            await app.InvokeAsync(() => app.FindComponent<EmailSmsVerificationModal>().Instance._EmailSmsVerivicationPopupViewModel.EnableVerifyButton = false);
+            Act(app, () => app.Find("#modal-forgot-password #field-3").Change(SentCode(email)));
+
+            ClickButton(app, "Resend");
+
+            WaitFor(app, () => Assert.Equal("Verify", app.Find("#modal-forgot-password button[type=submit]").TextContent));
+            Assert.DoesNotContain("The code is not correct.", app.Find("#modal-forgot-password").TextContent);
+            lock (Store)
+            {
+                Assert.Equal(2, Store.Outbox.Count(m => m.Recipient == email));
+                Assert.DoesNotContain(email, Store.VerifiedRecipients);
+            }
+        }
+
+        [Fact]
         public async Task Registration_refuses_a_short_or_unconfirmed_password_and_a_used_email_and_shows_the_terms_and_privacy()
         {
             await using var site = new SiteTestContext(_fixture.Globals);
@@ -346,6 +370,20 @@ namespace QuavoBex.Sales.Tests.Site
 
             WaitFor(app, () => Assert.Equal("Password", ModalHeading(app)));
             Assert.True(StubStore.PasswordMatches("NewPass2", customer.Password));
+        }
+
+        [Fact]
+        public async Task An_account_page_ends_the_layouts_busy_state_and_stays_when_called_again()
+        {
+            var customer = AddCustomer("Hazel", "OldPass1");
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenMyDetailsSignedIn(site, customer);
+            WaitFor(app, () => Assert.False(site.Service<BasicViewModel>().IsBusy));
+
+            await app.InvokeAsync(() => site.Service<INavService>().CallLastPageInitOnly());
+
+            Assert.Equal("http://demo.localhost/account/myDetails", site.Navigation.Uri);
+            WaitFor(app, () => Assert.Equal("Hazel", app.Find("#first-name").GetAttribute("value")));
         }
 
         [Fact]

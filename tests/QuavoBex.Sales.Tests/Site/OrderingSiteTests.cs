@@ -77,6 +77,19 @@ namespace QuavoBex.Sales.Tests.Site
         }
 
         [Fact]
+        public async Task Enter_in_the_mobile_postcode_field_lists_the_branches()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenLandingPage(site);
+            ChooseChannel(app, "Collection");
+
+            Act(app, () => app.Find("#name").Change("SE10 9BJ"));
+            Act(app, () => app.Find(".search-form-mobile form").Submit());
+
+            WaitFor(app, () => Assert.Equal("Greenwich", ListedShops(app).First()));
+        }
+
+        [Fact]
         public async Task An_empty_or_unknown_postcode_gets_its_message_and_the_devices_position_lists_branches()
         {
             await using var site = new SiteTestContext(_fixture.Globals);
@@ -173,6 +186,27 @@ namespace QuavoBex.Sales.Tests.Site
             WaitFor(app, () => Assert.Equal("You are offline", app.Find("#modal-generic-action .modal-heading").TextContent));
             Act(app, () => app.Find("#modal-generic-action .modal-close").Click());
             WaitFor(app, () => Assert.Empty(app.FindAll("#modal-generic-action")));
+        }
+
+        [Fact]
+        public async Task A_confirm_dialog_tells_the_caller_which_button_was_chosen()
+        {
+            await using var site = new SiteTestContext(_fixture.Globals);
+            var app = OpenLandingPage(site);
+            var dialogs = site.Service<IDialogService>();
+            var answers = new List<bool>();
+
+            foreach (var button in new[] { "No", "Yes" })
+            {
+                Task<bool> asked = null;
+                await app.InvokeAsync(() => { asked = dialogs.ShowMessage("Empty the basket?", "Basket", "Yes", "No", answers.Add); });
+                WaitFor(app, () => Assert.Equal("Basket", app.Find("#modal-generic-action .modal-heading").TextContent));
+                Act(app, () => app.FindAll("#modal-generic-action button").Single(b => b.TextContent == button).Click());
+                Assert.Equal(button == "Yes", await asked);
+                WaitFor(app, () => Assert.Empty(app.FindAll("#modal-generic-action")));
+            }
+
+            Assert.Equal(new[] { false, true }, answers);
         }
     }
 }
