@@ -154,7 +154,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
             }
             catch (Exception ex)
             {
-
+                Console.WriteLine("collection/delivery text exception, " + ex.StackTrace);
             }
             
         }

@@ -26,19 +26,14 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         public bool IsRendreing { get; set; } = false;
 
         /// <summary>
-        /// The view model handler attached here is never detached, so each layout instance stays
-        /// subscribed to it after it goes away; the hide-popup handler leaves with the layout.
+        /// The view model and hide-popup handlers attached here leave with the layout.
         /// </summary>
         protected override Task OnInitializedAsync()
         {
             // While this flag is set BuildRenderTree emits nothing, so the StateHasChanged below
             // renders an empty tree.
             IsRendreing = true;
-            vm.PropertyHasChanged += () =>
-            {
-                OnPropertyChangeHandler();
-                return;
-            };
+            vm.PropertyHasChanged += OnPropertyChangeHandler;
             _navService.HidePopupEvent += close;
             // Marks the popup as open for the navigation service; Dispose clears it once no
             // modal's layout is left.
@@ -76,6 +71,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         /// </summary>
         public void Dispose()
         {
+            vm.PropertyHasChanged -= OnPropertyChangeHandler;
             _navService.HidePopupEvent -= close;
             _navService.IsPopUpInUse = _navService.HidePopupEvent != null;
         }

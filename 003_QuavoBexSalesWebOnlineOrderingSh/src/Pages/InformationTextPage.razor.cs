@@ -64,9 +64,11 @@ public class InformationTextPage : ComponentBase
             return;
         }
         _shownItemID = item.CustomerInfoItemID;
+        // The loader shows while Init loads the item's data, instead of an empty card.
+        _informationTextPageViewModel.IsBusy = true;
+        StateHasChanged();
         await _informationTextPageViewModel.Init(item);
-        // Busy is set only after Init has finished, so the loader appears just during the header
-        // updates that follow.
+        // Init clears busy when it is done; it is set again for the header updates that follow.
         _informationTextPageViewModel.IsBusy = true;
         _sharedDataService.HasSubHeader = true;
         _sharedDataService.PageTitle = _informationTextPageViewModel.Title;

@@ -146,8 +146,13 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             try
             {
                 var data = value;
-                // Null is never cached; the previously cached value stays in place.
-                if (data != null)
+                // Null empties the cached value, so the next read finds the reset value where it
+                // is stored.
+                if (data == null)
+                {
+                    typeof(SharedDataService).GetProperty(Enum.GetName(typeof(DataName), dataName))?.SetValue(_sharedDataService, null);
+                }
+                else
                 {
                     var dataType = data.GetType();
 
