@@ -132,8 +132,7 @@ namespace QuavoBex.Sales.Core.Mappers
         {
             // Each space, ampersand and following run of spaces becomes a line break, e.g. "Mon
             // 9-5 & Tue 9-5" becomes "Mon 9-5\nTue 9-5".
-            var formattedOpeningTimes = Regex.Replace(src.OpeningTimes, " & +", "\n");
-            return formattedOpeningTimes;
+            return Regex.Replace(src.OpeningTimes, " & +", "\n");
         }
 
         /// <summary>
@@ -156,9 +155,7 @@ namespace QuavoBex.Sales.Core.Mappers
 
         private string CustomerWishlistImages(ICollection<ProductVariantImage> productVariantImages)
         {
-            var firstProductVariantImage = productVariantImages.FirstOrDefault();
-
-            return firstProductVariantImage.FileName;
+            return productVariantImages.FirstOrDefault().FileName;
         }
 
         /// <summary>
@@ -182,9 +179,7 @@ namespace QuavoBex.Sales.Core.Mappers
 
         private int ProductVariantMenuItemID(List<MenuItem> menuItems, int productVariantID, int systemID)
         {
-            var menuItemID = menuItems.Where(mi => mi.ProductVariantID == productVariantID && mi.SystemID == systemID).FirstOrDefault().MenuItemID;
-
-            return menuItemID;
+            return menuItems.Where(mi => mi.ProductVariantID == productVariantID && mi.SystemID == systemID).FirstOrDefault().MenuItemID;
         }
 
         /// <summary>
@@ -192,9 +187,7 @@ namespace QuavoBex.Sales.Core.Mappers
         /// </summary>
         private string ProductVariantImagePath(ICollection<ProductVariantImage> productVariantImages)
         {
-            var firstProductVariantImage = productVariantImages.FirstOrDefault();
-
-            return firstProductVariantImage?.FilePath;
+            return productVariantImages.FirstOrDefault()?.FilePath;
         }
 
         /// <summary>
@@ -203,11 +196,9 @@ namespace QuavoBex.Sales.Core.Mappers
         /// </summary>
         private bool isLocationEnabled(Branch branch)
         {
-            var avaliableBranches = branch.BranchMenus
+            return branch.BranchMenus
                 .Where(bm => bm.MenuActiveTimes
                     .Where(mat => mat.IsEnabled()).Count() > 0).Any();
-
-            return avaliableBranches;
         }
 
         /// <summary>
@@ -215,11 +206,9 @@ namespace QuavoBex.Sales.Core.Mappers
         /// </summary>
         private bool isLocationAvaliableToday(Branch branch)
         {
-            var avaliableBranches = branch.BranchMenus
+            return branch.BranchMenus
                 .Where(bm => bm.MenuActiveTimes
                     .Where(mat => mat.IsAvaliableToday()).Count() > 0).Any();
-
-            return avaliableBranches;
         }
 
         /// <summary>
@@ -243,15 +232,13 @@ namespace QuavoBex.Sales.Core.Mappers
         private int ImageHeightValue(SalesChannel salesChannel)
         {
             var image = salesChannel.Images?.FirstOrDefault();
-            var originalHeight = image?.OriginalHeight;
-            return originalHeight ?? 0;
+            return image?.OriginalHeight ?? 0;
         }
 
         private int ImageWidthValue(SalesChannel salesChannel)
         {
             var image = salesChannel.Images?.FirstOrDefault();
-            var originalWidth = image?.OriginalWidth;
-            return originalWidth ?? 0;
+            return image?.OriginalWidth ?? 0;
         }
 
         /// <summary>
@@ -269,8 +256,7 @@ namespace QuavoBex.Sales.Core.Mappers
             {
                 if(salesChannel.Height != null)
                 {
-                    var originalHeight = salesChannel.Height;
-                    return originalHeight == 0;
+                    return salesChannel.Height == 0;
                 }
 
                 return true;
