@@ -82,16 +82,16 @@ namespace QuavoBex.Sales.Core.ViewModels
             if (await InvalidBasicDataLeavePage())
                 return;
 
-            var _Categories = await _configurationDataService.GetMenuCategories(menuId, branchId.Value);
+            var menuCategories = await _configurationDataService.GetMenuCategories(menuId, branchId.Value);
 
             // With a single category the list screen is skipped: the product list opens with that
             // category active, and this page is then removed so going back does not land on it.
-            if (_Categories.Count == 1)
+            if (menuCategories.Count == 1)
             {
                 var categories = new System.Collections.Generic.List<HeaderCategoriesListItemUIModel>();
                 categories.Add(new HeaderCategoriesListItemUIModel {
-                    ItemID = _Categories[0].MenuCategoryID,
-                    CategoryName = _Categories[0].Name,
+                    ItemID = menuCategories[0].MenuCategoryID,
+                    CategoryName = menuCategories[0].Name,
                     IsActive = true
                 });
                 await _navService.NavigateTo<ProductListViewModel, System.Collections.Generic.List<HeaderCategoriesListItemUIModel>>(categories, true);
@@ -106,7 +106,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             // rather than per added item.
             Categories = new ObservableCollection<ShopCategoriesListItemUIModel>();
 
-            foreach (var category in _Categories)
+            foreach (var category in menuCategories)
             {
                 // Categories without images pass a null file path to the photo service.
                 var categoryImageName = category.Images.FirstOrDefault()?.FilePath;

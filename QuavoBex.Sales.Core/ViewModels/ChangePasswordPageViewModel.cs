@@ -35,11 +35,11 @@ namespace QuavoBex.Sales.Core.ViewModels
 
         #region Override Methods 'Navigationable'
 
-        protected override async Task InitCode(ChangePasswordUIModel _changePasswordModel)
+        protected override async Task InitCode(ChangePasswordUIModel changePasswordModel)
         {
             IsBusy = true;
-            ChangePasswordModel = _changePasswordModel;
-            TimerText = _changePasswordModel.CodeExpireIn;
+            ChangePasswordModel = changePasswordModel;
+            TimerText = changePasswordModel.CodeExpireIn;
             // MessageText still holds its template with {0} and {1}, so formatting it again on a
             // later init would find no placeholders left.
             MessageText = string.Format(MessageText, ChangePasswordModel.Mode.ToString().ToLower(), ChangePasswordModel.MobileOrEmailvalue);

@@ -51,15 +51,15 @@ namespace QuavoBex.Sales.Core.ViewModels
         protected override async Task<Dictionary<int, string>> SetIdNameList()
         {
             // Country is read as a byte while the sales channel is read as an int.
-            var _salesChannel = await _localStorageService.GetData<int>(DataName.SalesChannelID);
+            var salesChannelID = await _localStorageService.GetData<int>(DataName.SalesChannelID);
             var country = await _localStorageService.GetData<byte>(DataName.CountryID);
 
             var idNameList = new Dictionary<int, string>();
             // With no sales channel stored (zero or less) the list stays empty and Locations is
             // never loaded.
-            if (_salesChannel > 0)
+            if (salesChannelID > 0)
             {
-                Locations = await _configurationDataService.LocationListItems(_salesChannel, country);
+                Locations = await _configurationDataService.LocationListItems(salesChannelID, country);
                 foreach (var item in Locations)
                 {
                     string extraText = "";
@@ -102,7 +102,7 @@ namespace QuavoBex.Sales.Core.ViewModels
         {
             try
             {
-                var l = Locations.FirstOrDefault(loc => loc.ItemID == SelectedItem.Key);
+                var location = Locations.FirstOrDefault(loc => loc.ItemID == SelectedItem.Key);
                 await _locationService.ChangeLocationProcedures(ConfirmPopup, CancelPopup);
             }
             catch (OfflineException)
@@ -132,12 +132,12 @@ namespace QuavoBex.Sales.Core.ViewModels
 
         protected override async Task ExecuteSelecListItem(KeyValuePair<int, string> branch)
         {
-            // If no location matches, l is null and reading IsEnabled throws.
-            var l = Locations.FirstOrDefault(loc => loc.ItemID == branch.Key);
+            // If no location matches, location is null and reading IsEnabled throws.
+            var location = Locations.FirstOrDefault(loc => loc.ItemID == branch.Key);
             // Picking an unavailable location does nothing, and the popup stays open.
-            if (l.IsEnabled)
+            if (location.IsEnabled)
             {
-                await _locationService.ChangeLocation(l, true, ConfirmPopup, CancelPopup, _bagService);
+                await _locationService.ChangeLocation(location, true, ConfirmPopup, CancelPopup, _bagService);
             }
 
         }
