@@ -73,8 +73,8 @@ namespace QuavoBex.Sales.Core.ViewModels
             IsBusy = true;
             try
             {
-                var value = ResetByPhoneNumber ? CustomerPhoneNumber.Code + emailOrMobileNumber.Trim() : emailOrMobileNumber.Trim();
-                var result = await _accountService.ResetPawwsord(value);
+                var mobileOrEmail = ResetByPhoneNumber ? CustomerPhoneNumber.Code + emailOrMobileNumber.Trim() : emailOrMobileNumber.Trim();
+                var result = await _accountService.ResetPawwsord(mobileOrEmail);
                 if (!result.Item1)
                 {
                     EmailOrMobileNumberStateMsg = result.Item2;
@@ -85,7 +85,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                 await _navService.NavigateTo<ChangePasswordPageViewModel, ChangePasswordUIModel>(new ChangePasswordUIModel
                 {
                     Mode = ResetByPhoneNumber ? ChangePasswordPageModes.Mobile : ChangePasswordPageModes.Email,
-                    MobileOrEmailvalue = value
+                    MobileOrEmailvalue = mobileOrEmail
                 }, true);
             }
             catch (OfflineException)

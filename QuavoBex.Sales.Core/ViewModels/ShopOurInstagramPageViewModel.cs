@@ -27,10 +27,10 @@ namespace QuavoBex.Sales.Core.ViewModels
             if(InstagramItemUIModels == null)
             {
                 IsBusy = true;
-                var clickAndCollectBranches = await _configurationDataService.InstamPostProductsUI();
+                var instagramItems = await _configurationDataService.InstamPostProductsUI();
                 // Copied into an ObservableCollection so the bound list refreshes when the
                 // property is set.
-                InstagramItemUIModels = new ObservableCollection<InstagramItemUIModel>(clickAndCollectBranches);
+                InstagramItemUIModels = new ObservableCollection<InstagramItemUIModel>(instagramItems);
                 IsBusy = false;
             }
         }

@@ -36,27 +36,27 @@ namespace QuavoBex.Sales.Core.ViewModels
         {            
         }
 
-        protected override async Task InitCode(TableOrderingUIModel parent)
+        protected override async Task InitCode(TableOrderingUIModel scannedTable)
         {
             IsBusy = true;
 
             // A branch below one, or a table number that is blank or only "0", counts as an
             // invalid scan.
-            if( parent.BranchID < 1 ||
-                string.IsNullOrWhiteSpace(parent.TableNumber) ||
-                parent.TableNumber.Trim()=="0")
+            if( scannedTable.BranchID < 1 ||
+                string.IsNullOrWhiteSpace(scannedTable.TableNumber) ||
+                scannedTable.TableNumber.Trim()=="0")
             {
-                var scannedInfoSerialized = JsonConvert.SerializeObject(parent);
+                var scannedInfoSerialized = JsonConvert.SerializeObject(scannedTable);
                 System.Console.WriteLine($"Fabrikam QR Scan is wrong. table data: {scannedInfoSerialized}" );
                 // The backing field is set without raising the change notification, so the invalid
                 // data is never shown, but GoToScanAgain can still read its completion callback.
-                tableOrderingUI = parent;
+                tableOrderingUI = scannedTable;
                 await GoToScanAgain();
                 IsBusy = false;
                 return;
             }
 
-            TableOrderingUI = parent;
+            TableOrderingUI = scannedTable;
 
             IsBusy = false;
         }
