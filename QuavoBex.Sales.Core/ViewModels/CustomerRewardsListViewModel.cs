@@ -63,14 +63,12 @@ namespace QuavoBex.Sales.Core.ViewModels
         }
 
         /// <summary>
-        /// The dictionary passed in is used as it is; the new empty one is replaced at once.
+        /// The dictionary passed in is used as it is.
         /// </summary>
         protected override async Task<Dictionary<int, string>> SetIdNameList(Dictionary<int, string> parameter)
         {
-            Dictionary<int, string> idNameList = new Dictionary<int, string>();
-            idNameList = parameter;
             _rewardsList = new List<KeyValuePair<string, string>>();
-            foreach (var item in idNameList)
+            foreach (var item in parameter)
             {
                 // Only the first two hyphen parts are kept, so "A-B-C" shows as A and B; a value
                 // with no hyphen gets an empty label.
@@ -83,7 +81,7 @@ namespace QuavoBex.Sales.Core.ViewModels
             // Assigning the rebuilt list through the setter raises the change notification for the
             // view.
             RewardsList = _rewardsList;
-            return await Task.Run(() => idNameList);
+            return await Task.Run(() => parameter);
         }
 
         protected override async Task<bool> SetShowCloseButton()

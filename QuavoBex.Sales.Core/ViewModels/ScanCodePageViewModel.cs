@@ -39,8 +39,7 @@ namespace QuavoBex.Sales.Core.ViewModels
 
             try
             {
-                var checkServiceChargeDiscount = await _configurationDataService.CheckServiceChargeDiscount(_branchID, result);
-                if (checkServiceChargeDiscount)
+                if (await _configurationDataService.CheckServiceChargeDiscount(_branchID, result))
                 {
                     // The scanned code itself is handed to the bag, which removes the service
                     // charge only after the branch check succeeds.
