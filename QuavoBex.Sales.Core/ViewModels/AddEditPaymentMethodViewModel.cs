@@ -16,7 +16,7 @@ namespace QuavoBex.Sales.Core.ViewModels
     /// Screen for adding or editing one saved payment card. The navigation parameter is the card's
     /// ID, or null when adding a new card.
     /// </summary>
-    public class AddEditPaymentMethodViewModel : BaseViewModel<int?> //* has Param
+    public class AddEditPaymentMethodViewModel : BaseViewModel<int?>
     { 
         private Globals _globals;
         private IPostcodeLookupService _postcodeLookupService;

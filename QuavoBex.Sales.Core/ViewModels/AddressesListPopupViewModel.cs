@@ -10,7 +10,7 @@ namespace QuavoBex.Sales.Core.ViewModels
     /// Popup that lists the postcode matches. The calling screen passes in both the list and the
     /// command to run when one is picked.
     /// </summary>
-    public class AddressesListPopupViewModel : BaseViewModel<AddressPopupParam> // * has Param
+    public class AddressesListPopupViewModel : BaseViewModel<AddressPopupParam>
     {
         Command < AddressResult> _selectItemCommand;
         public AddressesListPopupViewModel(INavService navService, IDialogService dialogService, ILoggingApiService loggingApiService, IConfigurationDataService configurationDataService, ILocalStorageService localStorageService) : base(navService, dialogService, loggingApiService, configurationDataService, localStorageService)
