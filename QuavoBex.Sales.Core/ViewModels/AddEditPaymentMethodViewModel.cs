@@ -429,13 +429,13 @@ namespace QuavoBex.Sales.Core.ViewModels
             }
         }
 
-        InputStates _AddressLineOne;
+        InputStates _AddressLineOneState;
         public InputStates AddressLineOneState
         {
-            get { return _AddressLineOne; }
+            get { return _AddressLineOneState; }
             set
             {
-                _AddressLineOne = value;
+                _AddressLineOneState = value;
                 OnPropertyChanged(nameof(AddressLineOneState));
             }
         }
