@@ -73,7 +73,7 @@ namespace QuavoBex.Sales.Core.ViewModels
         /// <summary>
         /// The chosen sales channel's id; 0 until one is chosen.
         /// </summary>
-        public int _salesChannel { get; private set; }
+        public int SelectedSalesChannelID { get; private set; }
 
         private List<LocationListItemUIModel> _locations;
         public List<LocationListItemUIModel> Locations
@@ -112,7 +112,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                     .OrderBy(c => c.Position)
                     .ToList();
                 var salesChannelID = await _localStorageService.GetData<int>(DataName.SalesChannelID);
-                _salesChannel = SalesChannelList.Any(c => c.SalesChannelID == salesChannelID) ? salesChannelID : 0;
+                SelectedSalesChannelID = SalesChannelList.Any(c => c.SalesChannelID == salesChannelID) ? salesChannelID : 0;
             }
             catch (OfflineException)
             {
@@ -134,7 +134,7 @@ namespace QuavoBex.Sales.Core.ViewModels
 
         private async Task ExecuteItemSelect(int salesChannelID)
         {
-            _salesChannel = salesChannelID;
+            SelectedSalesChannelID = salesChannelID;
             Locations = null;
             PostCodeInputStateMsg = null;
             try
@@ -191,7 +191,7 @@ namespace QuavoBex.Sales.Core.ViewModels
                 }
 
                 var countryID = await _localStorageService.GetData<byte>(DataName.CountryID);
-                Locations = await _configurationDataService.GetNearestLocations(_salesChannel, countryID, coords.Latitude, coords.Longitude);
+                Locations = await _configurationDataService.GetNearestLocations(SelectedSalesChannelID, countryID, coords.Latitude, coords.Longitude);
                 if (Locations == null || Locations.Count == 0)
                 {
                     PostCodeInputStateMsg = "There are no stores for this way of ordering yet.";

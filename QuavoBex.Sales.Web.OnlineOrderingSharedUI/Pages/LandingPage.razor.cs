@@ -70,7 +70,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
                 RenderSalesChannels(builder);
                 // A channel ID of zero or less counts as "none chosen", so search and results stay
                 // hidden until a real channel is selected.
-                if (vm._salesChannel > 0)
+                if (vm.SelectedSalesChannelID > 0)
                 {
                     RenderLocationSearch(builder);
                     RenderNearestStores(builder);
@@ -104,7 +104,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
                 builder.AddAttribute(27, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => SelectSalesChannel(saleschannel)));
                 // The button whose ID matches the current selection gets the active style, so only
                 // one channel is highlighted at a time.
-                builder.AddAttribute(28, "class", vm._salesChannel == saleschannel.SalesChannelID ? "big-button active" : "big-button");
+                builder.AddAttribute(28, "class", vm.SelectedSalesChannelID == saleschannel.SalesChannelID ? "big-button active" : "big-button");
                 builder.AddContent(29, saleschannel.ChannelName);
                 builder.CloseElement();
                 builder.CloseElement();
