@@ -96,7 +96,7 @@ namespace QuavoBex.Sales.Core.ViewModels
         /// <summary>
         /// Fills the street and town from the postcode; with several addresses the customer picks one.
         /// </summary>
-        public async Task _SetAddress()
+        public async Task SetAddress()
         {
             PostCodeStateMsg = null;
             if (string.IsNullOrWhiteSpace(AddressModel.PostCode))
