@@ -12,10 +12,10 @@ namespace QuavoBex.Core.RalbeFen
     /// </summary>
     public class Communications
     {
-        private string RALBEFEN_BASE_URL_RALBEFEN_APP_URL;
-        public Communications(string RALBEFEN_BASE_URL_RALBEFEN_APP_URL)
+        private string baseUrl;
+        public Communications(string baseUrl)
         {
-            this.RALBEFEN_BASE_URL_RALBEFEN_APP_URL = RALBEFEN_BASE_URL_RALBEFEN_APP_URL;
+            this.baseUrl = baseUrl;
         }
         /// <summary>
         /// Posts the parameter as JSON. Any exception, or a blank or whitespace-only reply, becomes
@@ -60,7 +60,7 @@ namespace QuavoBex.Core.RalbeFen
         /// </summary>
         internal async Task<string> SendCall(string methodAndOrParamerters, object bodyObject, Dictionary<string, string> headers, string type)
         {
-            string url = RALBEFEN_BASE_URL_RALBEFEN_APP_URL;
+            string url = baseUrl;
 
             // With no base URL configured, the call returns "ERROR" without throwing. "-1" callers
             // will pass this value through as a valid result.

@@ -15,9 +15,9 @@ namespace QuavoBex.Core.RalbeFen.Services
     {
 
         Communications commHelper;
-        public CustomerServices(string RALBEFEN_BASE_URL_RALBEFEN_APP_URL)
+        public CustomerServices(string baseUrl)
         {
-            this.commHelper = new Communications(RALBEFEN_BASE_URL_RALBEFEN_APP_URL);
+            this.commHelper = new Communications(baseUrl);
         }
 
         /// <summary>

@@ -10,9 +10,9 @@ namespace QuavoBex.Core.RalbeFen.Services
     public class OrderServices
     {
         Communications commHelper;
-        public OrderServices(string RALBEFEN_BASE_URL_RALBEFEN_APP_URL)
+        public OrderServices(string baseUrl)
         {
-            this.commHelper = new Communications(RALBEFEN_BASE_URL_RALBEFEN_APP_URL);
+            this.commHelper = new Communications(baseUrl);
         }
         public async Task<long> SendOrder(SPosOrderEvent sPosOrderEvent)
         {
