@@ -103,7 +103,7 @@ namespace QuavoBex.Core.RalbeFen
                 {
                     var URL = url + (string.IsNullOrEmpty(methodAndOrParamerters) ? "" : "/" + methodAndOrParamerters);
 
-                    var ResultByte = await client.UploadDataTaskAsync(URL, type.ToString(), Encoding.Default.GetBytes(body));
+                    var ResultByte = await client.UploadDataTaskAsync(URL, type, Encoding.Default.GetBytes(body));
                     // The reply is decoded as UTF-8 and every backslash is removed, which strips
                     // escape characters from JSON that was returned as a quoted string.
                     Result = Encoding.UTF8.GetString(ResultByte).Replace("\\", "").Replace("\\", "");

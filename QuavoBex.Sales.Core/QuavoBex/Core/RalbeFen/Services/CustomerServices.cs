@@ -72,7 +72,7 @@ namespace QuavoBex.Core.RalbeFen.Services
             string results = await commHelper.ServicePost("Login", request);
             // "-1" stands for a failed login; it is swapped for a wrapped invalid-user payload so
             // the same unwrapping and parsing path handles both cases.
-            if (results.ToString() == "-1")
+            if (results == "-1")
             {
                 results = "\"{\"isValidUser\":false,\"User\":null,\"DeliveryAddresses\":[],\"PreviousOrders\":[]}\"";
             }
@@ -98,7 +98,7 @@ namespace QuavoBex.Core.RalbeFen.Services
 
             string results = await commHelper.ServicePost("RegisterCustomer", oc);
             // Failure is reported as serialized JSON with both IDs set to -1, not as an exception.
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 return JsonConvert.SerializeObject(new ResponseRegisterUser
                 {
                     AddressID = -1,
@@ -154,7 +154,7 @@ namespace QuavoBex.Core.RalbeFen.Services
             string results = await commHelper.ServicePost("UpdateCustomer", updateOnlineCustomer);
 
 
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 return JsonConvert.SerializeObject(new ResponseRegisterUser
                 {
                     AddressID = -1,
@@ -180,7 +180,7 @@ namespace QuavoBex.Core.RalbeFen.Services
         public async Task<string> ResetPassword(HubRiseResetPassword resetPasswordModel)
         {
             var results = await commHelper.ServicePost("ResetPassword", resetPasswordModel);
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 throw new System.Exception("I Can not get a response from RalbeFen");
             return results;
         }
