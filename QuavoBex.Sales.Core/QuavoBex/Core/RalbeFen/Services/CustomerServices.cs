@@ -24,9 +24,9 @@ namespace QuavoBex.Core.RalbeFen.Services
         /// Returns the login data only when the user is valid and a branchId is passed; otherwise,
         /// and on any exception, the result is a fresh object with isValidUser false.
         /// </summary>
-        public async Task<UserLoginData> Login(Guid admincompanyud, Models.Credentials request, long? branchId = null)
+        public async Task<UserLoginData> Login(Guid clientID, Models.Credentials request, long? branchId = null)
         {
-            request.ClientID = admincompanyud.ToString();
+            request.ClientID = clientID.ToString();
             // Overwrites ClientID and PasswordEncrypted on the caller's Credentials object, so the
             // request is changed after the call.
             request.PasswordEncrypted = Encoding.UTF8.GetBytes(request.Password);
@@ -86,17 +86,17 @@ namespace QuavoBex.Core.RalbeFen.Services
             if (customer.ClientUD == default(Guid))
                 throw new Exception("ClientUD/AdminClientID is not provided!");
 
-            OnlineCustomer oc = new OnlineCustomer();
-            oc.Customer = customer;
+            OnlineCustomer onlineCustomer = new OnlineCustomer();
+            onlineCustomer.Customer = customer;
 
             // An address with an empty line 1 or postcode is sent as null, so the customer
             // registers without an address.
             if (string.IsNullOrEmpty(customerAddress?.AddressLine1) || string.IsNullOrEmpty(customerAddress?.Postcode))
-                oc.Address = null;
+                onlineCustomer.Address = null;
             else
-                oc.Address = customerAddress;
+                onlineCustomer.Address = customerAddress;
 
-            string results = await commHelper.ServicePost("RegisterCustomer", oc);
+            string results = await commHelper.ServicePost("RegisterCustomer", onlineCustomer);
             // Failure is reported as serialized JSON with both IDs set to -1, not as an exception.
             if (results == "-1" || results.Equals("ERROR"))
                 return JsonConvert.SerializeObject(new ResponseRegisterUser
