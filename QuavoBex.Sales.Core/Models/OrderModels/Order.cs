@@ -179,7 +179,7 @@ namespace QuavoBex.Sales.Core.Models.OrderModels
                 ProviderLocationID = ProviderLocationId,
                 LoyaltyPointPaymentAmount = LoyaltyPointPaymentAmount,
                 LoyaltyPointsEarned = this.EarnedPoints,
-                TableNumber = TableNumber?.ToString(),
+                TableNumber = TableNumber,
                 OrderState = OrderState,
                 DeliveryAddress = DeliveryAddress,
                 Notes = Notes,
@@ -338,7 +338,7 @@ namespace QuavoBex.Sales.Core.Models.OrderModels
                     // the fields below dereference it.
                     foreach (OrderItemModifier orderItemModifier in orderItem.OrderItems.OrderBy(oi => oi.ItemModifier.AddedDate))
                     {
-                        SPosModifier spsoMdel = new SPosModifier
+                        SPosModifier ralbeFenModifier = new SPosModifier
                         {
                             mod_name = orderItemModifier.ItemModifier.Name,
                             unit_price = (int)(orderItemModifier.ItemModifier.Price * 100),
@@ -346,7 +346,7 @@ namespace QuavoBex.Sales.Core.Models.OrderModels
                                  Convert.ToInt32(orderItemModifier.ItemModifier.PLU), 
                             quantity = orderItemModifier.ItemModifier.Quantity
                         };
-                        ralbeFenOrderItem.modifiers.Add(spsoMdel);
+                        ralbeFenOrderItem.modifiers.Add(ralbeFenModifier);
                 }
                 }
                 ralbeFenOrder.order.items.Add(ralbeFenOrderItem);
