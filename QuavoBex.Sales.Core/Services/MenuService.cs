@@ -149,16 +149,16 @@ namespace QuavoBex.Sales.Core.Services
 
             if (MenuID > -1)
             {
-                var _Categories = await ConfigurationDataService.GetMenuCategories(MenuID, BranchID);
+                var menuCategories = await ConfigurationDataService.GetMenuCategories(MenuID, BranchID);
 
                 // With exactly one category there is nothing to choose, so the product list opens
                 // directly. Categories is still built below.
-                if (_Categories.Count == 1)
-                    await NavigateCategoryToProductList(_Categories);
+                if (menuCategories.Count == 1)
+                    await NavigateCategoryToProductList(menuCategories);
 
 
                 Categories = new ObservableCollection<ShopCategoriesListItemUIModel>(
-                    _Categories.Select(c => new ShopCategoriesListItemUIModel()
+                    menuCategories.Select(c => new ShopCategoriesListItemUIModel()
                     {
                         ItemID = c.MenuCategoryID,
                         ItemBtnMainText = c.Name,
