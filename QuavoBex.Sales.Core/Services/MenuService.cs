@@ -280,7 +280,6 @@ namespace QuavoBex.Sales.Core.Services
             var products = await ConfigurationDataService.GetProducts(SelectedCategoryID, BranchID, SalesChannelID);
             foreach (var p in products)
             {
-                p.ProductName = p.ProductName;
                 // Fixed web width of 305, not scaled by the retina factor like the list images.
                 p.ProductImage = p.ProductImage + string.Format("?w={0}", GetWebImageWidth());
 
