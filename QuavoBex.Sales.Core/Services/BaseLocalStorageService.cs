@@ -16,7 +16,6 @@ namespace QuavoBex.Sales.Core.Services
         /// </summary>
         protected string GetDataTypeName(DataName dataName)
         {
-            var UnderlyingType = System.Enum.GetUnderlyingType(typeof(DataName));
             var MemberInfo = typeof(DataName).GetField(System.Enum.GetName(typeof(DataName), dataName));
             var DataTypeAttributes = MemberInfo.GetCustomAttributes(typeof(DataType), false);
             // A member without the attribute fails here instead of returning a default type name.

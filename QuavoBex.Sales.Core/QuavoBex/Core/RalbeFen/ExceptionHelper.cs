@@ -33,7 +33,7 @@ namespace QuavoBex.Core.RalbeFen
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception)
             {
                 lineNumber = "Exception line cannot be retrieved!";
             }
