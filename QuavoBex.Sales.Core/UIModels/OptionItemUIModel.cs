@@ -35,12 +35,12 @@ namespace QuavoBex.Sales.Core.UIModels
                         {
                             // ToList snapshots the selected items first, because resetting each
                             // one changes the IsSelected value the filter reads.
-                            foreach (var i in _childOption.OptionItems.Where(oi => oi.IsSelected).ToList())
+                            foreach (var childItem in _childOption.OptionItems.Where(oi => oi.IsSelected).ToList())
                             {
-                                i.IsChecked = false;
+                                childItem.IsChecked = false;
                                 // Both the check and the quantity are cleared, since IsSelected is
                                 // true while either is set.
-                                i.Quantity = 0;
+                                childItem.Quantity = 0;
                             }
                         }
                     }
