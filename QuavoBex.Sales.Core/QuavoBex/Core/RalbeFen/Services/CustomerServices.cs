@@ -15,18 +15,18 @@ namespace QuavoBex.Core.RalbeFen.Services
     {
 
         Communications commHelper;
-        public CustomerServices(string RALBEFEN_BASE_URL_RALBEFEN_APP_URL)
+        public CustomerServices(string baseUrl)
         {
-            this.commHelper = new Communications(RALBEFEN_BASE_URL_RALBEFEN_APP_URL);
+            this.commHelper = new Communications(baseUrl);
         }
 
         /// <summary>
         /// Returns the login data only when the user is valid and a branchId is passed; otherwise,
         /// and on any exception, the result is a fresh object with isValidUser false.
         /// </summary>
-        public async Task<UserLoginData> Login(Guid admincompanyud, Models.Credentials request, long? branchId = null)
+        public async Task<UserLoginData> Login(Guid clientID, Models.Credentials request, long? branchId = null)
         {
-            request.ClientID = admincompanyud.ToString();
+            request.ClientID = clientID.ToString();
             // Overwrites ClientID and PasswordEncrypted on the caller's Credentials object, so the
             // request is changed after the call.
             request.PasswordEncrypted = Encoding.UTF8.GetBytes(request.Password);
@@ -72,7 +72,7 @@ namespace QuavoBex.Core.RalbeFen.Services
             string results = await commHelper.ServicePost("Login", request);
             // "-1" stands for a failed login; it is swapped for a wrapped invalid-user payload so
             // the same unwrapping and parsing path handles both cases.
-            if (results.ToString() == "-1")
+            if (results == "-1")
             {
                 results = "\"{\"isValidUser\":false,\"User\":null,\"DeliveryAddresses\":[],\"PreviousOrders\":[]}\"";
             }
@@ -86,19 +86,19 @@ namespace QuavoBex.Core.RalbeFen.Services
             if (customer.ClientUD == default(Guid))
                 throw new Exception("ClientUD/AdminClientID is not provided!");
 
-            OnlineCustomer oc = new OnlineCustomer();
-            oc.Customer = customer;
+            OnlineCustomer onlineCustomer = new OnlineCustomer();
+            onlineCustomer.Customer = customer;
 
             // An address with an empty line 1 or postcode is sent as null, so the customer
             // registers without an address.
             if (string.IsNullOrEmpty(customerAddress?.AddressLine1) || string.IsNullOrEmpty(customerAddress?.Postcode))
-                oc.Address = null;
+                onlineCustomer.Address = null;
             else
-                oc.Address = customerAddress;
+                onlineCustomer.Address = customerAddress;
 
-            string results = await commHelper.ServicePost("RegisterCustomer", oc);
+            string results = await commHelper.ServicePost("RegisterCustomer", onlineCustomer);
             // Failure is reported as serialized JSON with both IDs set to -1, not as an exception.
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 return JsonConvert.SerializeObject(new ResponseRegisterUser
                 {
                     AddressID = -1,
@@ -154,7 +154,7 @@ namespace QuavoBex.Core.RalbeFen.Services
             string results = await commHelper.ServicePost("UpdateCustomer", updateOnlineCustomer);
 
 
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 return JsonConvert.SerializeObject(new ResponseRegisterUser
                 {
                     AddressID = -1,
@@ -180,7 +180,7 @@ namespace QuavoBex.Core.RalbeFen.Services
         public async Task<string> ResetPassword(HubRiseResetPassword resetPasswordModel)
         {
             var results = await commHelper.ServicePost("ResetPassword", resetPasswordModel);
-            if (results.ToString() == "-1" || results.ToString().Equals("ERROR"))
+            if (results == "-1" || results.Equals("ERROR"))
                 throw new System.Exception("I Can not get a response from RalbeFen");
             return results;
         }
