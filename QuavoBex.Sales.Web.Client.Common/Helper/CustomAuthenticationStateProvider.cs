@@ -88,15 +88,15 @@ namespace QuavoBex.Sales.Web.Client.Common.Helper
             // system_id and id are read only when they are JSON strings holding integers. A
             // numeric JSON value or text like "abc" leaves them at 0.
             if (root.TryGetProperty("system_id", out var sysNode) && sysNode.ValueKind == JsonValueKind.String
-                && int.TryParse(sysNode.GetString(), out var sid))
+                && int.TryParse(sysNode.GetString(), out var parsedSystemId))
             {
-                systemId = sid;
+                systemId = parsedSystemId;
             }
 
             if (root.TryGetProperty("id", out var idNode) && idNode.ValueKind == JsonValueKind.String
-                && int.TryParse(idNode.GetString(), out var iid))
+                && int.TryParse(idNode.GetString(), out var parsedId))
             {
-                id = iid;
+                id = parsedId;
             }
 
             if (root.TryGetProperty("role", out var roleNode) && roleNode.ValueKind == JsonValueKind.String)

@@ -62,7 +62,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         Task<int> GetAnonymousCustomersCountBySystemID();
 
         Task<FaqDto> UpdateFaqItem(FaqDto faqItem);
-        Task<CustomerInfoItem> GetCustomerIntoItem(int item2);
+        Task<CustomerInfoItem> GetCustomerIntoItem(int customerInfoItemId);
         Task DeleteBranchLink(int id);
         Task<Campaign> UpdateCampaign(Campaign campaign);
         Task<BranchLink> GetBranchLink(int id);
@@ -72,7 +72,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         Task<BranchLink> UpdateBranchLink(BranchLink branchLink);
         Task<Campaign> GetCampaign(int id);
         Task<List<DefaultCustomerDto>> GetCampaignCustomer(int id);
-        Task<InstagramUser> GetIntagramUser(string v);
+        Task<InstagramUser> GetIntagramUser(string url);
 
         /// <summary>
         /// The result is paged by baseQueryStringParameters. ExportCustomerExcel takes the same

@@ -159,7 +159,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         /// The Instagram graph address goes to the backend as a query value; the backend makes the
         /// call.
         /// </summary>
-        public Task<Core.Models.Instagram.InstagramUser> GetIntagramUser(string v) => GetAsync<Core.Models.Instagram.InstagramUser>(Url("Instagram", nameof(GetIntagramUser), new { url = v }));
+        public Task<Core.Models.Instagram.InstagramUser> GetIntagramUser(string url) => GetAsync<Core.Models.Instagram.InstagramUser>(Url("Instagram", nameof(GetIntagramUser), new { url }));
 
         public Task<Core.Models.Instagram.InstagramMediaResponse> GetInstagramMediaResponse(string url) => GetAsync<Core.Models.Instagram.InstagramMediaResponse>(Url("Instagram", nameof(GetInstagramMediaResponse), new { url }));
 
@@ -191,7 +191,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public Task<List<FaqDto>> DeleteFaqItem(int id) => DeleteAsync<List<FaqDto>>(Url("Faqs", nameof(DeleteFaqItem), new { id }));
 
-        public Task<CustomerInfoItem> GetCustomerIntoItem(int item2) => GetAsync<CustomerInfoItem>(Url("CustomerInfo", nameof(GetCustomerIntoItem), new { customerInfoItemId = item2 }));
+        public Task<CustomerInfoItem> GetCustomerIntoItem(int customerInfoItemId) => GetAsync<CustomerInfoItem>(Url("CustomerInfo", nameof(GetCustomerIntoItem), new { customerInfoItemId }));
 
         public Task<CustomerInfoItem> UpdateCustomerIntoItem(CustomerInfoItem customerInfoItem) => PostAsync<CustomerInfoItem>(Url("CustomerInfo", nameof(UpdateCustomerIntoItem)), customerInfoItem);
 

@@ -182,9 +182,9 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
         /// </summary>
         public string QueryUri(string param)
         {
-            if (Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(_navigationManager.ToAbsoluteUri(_navigationManager.Uri).Query).TryGetValue(param, out var suid))
+            if (Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(_navigationManager.ToAbsoluteUri(_navigationManager.Uri).Query).TryGetValue(param, out var values))
             {
-                return (string)suid;
+                return values;
             }
             return null;
         }
@@ -202,9 +202,9 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             // Every slash is removed from the path, so "/home/" becomes "home". This only matches
             // a registered route that has no slashes of its own.
             var current = _navigationManager.ToAbsoluteUri(_navigationManager.Uri).AbsolutePath.Replace("/", "");
-            var savedBranchID = _pageRegistration.ViewModelRoutes.Where(x => x.Key == typeof(IndexPageViewModel)).Select(x => x.Value).FirstOrDefault();
+            var startPageRoute = _pageRegistration.ViewModelRoutes.Where(x => x.Key == typeof(IndexPageViewModel)).Select(x => x.Value).FirstOrDefault();
 
-            if (current == savedBranchID)
+            if (current == startPageRoute)
             {
                 return true;
             }

@@ -22,7 +22,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
             _webConfigurationDataService = webConfigurationDataService;
         }
 
-        public async Task GetTextResources(BasicViewModel sSKBaseView)
+        public async Task GetTextResources(BasicViewModel basicViewModel)
         {
         }
     }
