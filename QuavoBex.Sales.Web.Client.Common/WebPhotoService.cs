@@ -30,7 +30,6 @@ namespace QuavoBex.Sales.Web.Client.Common
         /// </summary>
         public async Task<string> GenerateImageQueryParams(string image, double? imageHeight=null, double? imageWidth=null)
         {
-            var imageParams = string.Empty;
             if (string.IsNullOrWhiteSpace(image))
                 return string.Empty;
            
@@ -60,9 +59,7 @@ namespace QuavoBex.Sales.Web.Client.Common
                 // changes, which defeats cached copies.
                 Guid dataVersion = await _localStorageService.GetData<Guid>(DataName.DataVersion);
                 imageUrl.Append($"dataVersion={dataVersion}");
-                imageParams = imageUrl.ToString();
-            
-            return imageParams;
+                return imageUrl.ToString();
         }
 
         public Tuple<double, double> GetRetinaFactor()

@@ -20,7 +20,6 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
 
         public async Task<T> GetData<T>(DataName dataName)
         {
-            T responseObject;
             try
             {
                 var recordName = Enum.GetName(typeof(DataName), dataName);
@@ -30,12 +29,11 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
                 {
                     try
                     {
-                        var ResponseString = await _blazoredlocalStorage.GetItemAsync<string>(recordName);
-                        if (ResponseString == null)
+                        var storedText = await _blazoredlocalStorage.GetItemAsync<string>(recordName);
+                        if (storedText == null)
                             return (T)GetDefaultValue<T>(dataName);
                         // Stored text is Base64 of the UTF-8 JSON, mirroring SetData.
-                        responseObject = JsonConvert.DeserializeObject<T>(Decode(ResponseString));
-                        return responseObject;
+                        return JsonConvert.DeserializeObject<T>(Decode(storedText));
                     }
                     catch (Exception)
                     {
@@ -68,9 +66,7 @@ namespace QuavoBex.Sales.Web.Client.Common.Services
                 // Exact type check: a subclass of BagUIModel is stored unencoded.
                 if (value.GetType() == typeof(BagUIModel))
                 {
-                    string ResponseString = JsonConvert.SerializeObject(value);
-                    string ResponseStringEncoded = Encode(ResponseString);
-                    value = ResponseStringEncoded;
+                    value = Encode(JsonConvert.SerializeObject(value));
                 }
 
                 await _blazoredlocalStorage.SetItemAsync(name, value);
