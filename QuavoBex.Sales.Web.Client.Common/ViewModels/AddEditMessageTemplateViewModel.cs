@@ -171,11 +171,11 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     setting.DataType = "string";
                     setting.IsReadOnly = true;
                     setting.IsHidden = true;
-                    var result2 = await _webConfigurationDataService.CreateUpdateSetting(setting);
+                    var settingSaved = await _webConfigurationDataService.CreateUpdateSetting(setting);
 
                     ShowAlert = false;
                     IsBusy = false;
-                    return result2;
+                    return settingSaved;
                 }
                 else
                 {

@@ -143,17 +143,17 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         /// </summary>
         public async Task<bool> ValidateRententionSchemeName()
         {
-            bool check2 = false;
+            bool nameExists = false;
             if (RetentionSchemeID > 0)
             {
-                check2 = await _webConfigurationDataService.RetentionSchemeNameExistsCheck(RetentionScheme.RetentionName, RetentionSchemeID);
+                nameExists = await _webConfigurationDataService.RetentionSchemeNameExistsCheck(RetentionScheme.RetentionName, RetentionSchemeID);
             }
             else
             {
-                check2 = await _webConfigurationDataService.RetentionSchemeNameExistsCheck(RetentionScheme.RetentionName);
+                nameExists = await _webConfigurationDataService.RetentionSchemeNameExistsCheck(RetentionScheme.RetentionName);
             }
 
-            if (check2)
+            if (nameExists)
             {
                 AlertContent = "Rentention name already exists";
                 AlertClass = "alert-danger";
@@ -167,17 +167,17 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 ShowAlert = true;
                 return false;
             }
-            bool check = false;
+            bool daysExist = false;
             if (RetentionSchemeID > 0)
             {
                 // RetentionDays is cast to int; a null value was refused above.
-                check = await _webConfigurationDataService.CheckRetentionSchemeDays((int)RetentionScheme.RetentionDays, RetentionSchemeID);
+                daysExist = await _webConfigurationDataService.CheckRetentionSchemeDays((int)RetentionScheme.RetentionDays, RetentionSchemeID);
             }
             else
             {
-                check = await _webConfigurationDataService.CheckRetentionSchemeDays((int)RetentionScheme.RetentionDays);
+                daysExist = await _webConfigurationDataService.CheckRetentionSchemeDays((int)RetentionScheme.RetentionDays);
             }
-            if (check)
+            if (daysExist)
             {
                 AlertContent = "Rentention days already exists";
                 AlertClass = "alert-danger";
@@ -244,7 +244,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
         #endregion
         #region private properties
-        private List<Branch> _branch;
+        private List<Branch> _branches;
         private readonly ISecurityProvider _securityProvider;
         private List<SalesChannel> _salesChannels;
         #endregion
@@ -253,12 +253,12 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         /// </summary>
         public List<Branch> Branches
         {
-            get { return _branch; }
+            get { return _branches; }
             // The private setter raises PropertyChanged, so reassigning the list (not mutating it)
             // refreshes the UI.
             private set
             {
-                _branch = value;
+                _branches = value;
                 OnPropertyChanged("Branches");
             }
         }

@@ -291,10 +291,10 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
         public List<Branch> Branches
         {
-            get { return _branch; }
+            get { return _branches; }
             private set
             {
-                _branch = value;
+                _branches = value;
                 OnPropertyChanged(nameof(Branches));
             }
         }
@@ -331,7 +331,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
         public Customer Customer { get; set; }
         public AddEditVoucherDto AddEditVoucherDto { get; set; }
-        private List<Branch> _branch;
+        private List<Branch> _branches;
         private List<SalesChannel> _salesChannels;
         private List<Customer> customersList;
         private List<Customer> _customerSearchList;

@@ -77,10 +77,10 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
                     if (payloadJson.TryGetProperty("role", out var role) && role.ValueKind == JsonValueKind.String)
                     {
-                        var Role = role.GetString();
+                        var roleStr = role.GetString();
                          // The role compare ignores case: "SuperAdmin" and "superadmin" both
                          // match.
-                         IsSuperAdmin = Role?.ToLower() == SuperAdmin;
+                         IsSuperAdmin = roleStr?.ToLower() == SuperAdmin;
                     }
 
 

@@ -98,8 +98,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 // A new filter is refused while two filters share a type; the warning flag is
                 // raised for five seconds and then cleared.
-                var group = CampaignFilters.GroupBy(x => x.FilterType).Any(g => g.Count() > 1);
-                if (group)
+                var hasDuplicateType = CampaignFilters.GroupBy(x => x.FilterType).Any(g => g.Count() > 1);
+                if (hasDuplicateType)
                 {
                     wrongChoose = true;
                     await Task.Delay(TimeSpan.FromSeconds(5));
@@ -115,8 +115,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             CampaignFilters.Remove(campaignFilter);
             // The warning is kept only while a duplicate type remains after the removal.
-            var group = CampaignFilters.GroupBy(x => x.FilterType).Any(g => g.Count() > 1);
-            if (group)
+            var hasDuplicateType = CampaignFilters.GroupBy(x => x.FilterType).Any(g => g.Count() > 1);
+            if (hasDuplicateType)
             {
                 wrongChoose = true;
                 return;

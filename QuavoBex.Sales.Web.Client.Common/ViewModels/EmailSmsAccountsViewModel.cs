@@ -434,14 +434,14 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
 
         /// <summary>
-        /// myobj must match the active tab (EmailAccount for tab 0, SmsAccount otherwise). A
+        /// account must match the active tab (EmailAccount for tab 0, SmsAccount otherwise). A
         /// mismatch makes the cast return null and the property reads throw.
         /// </summary>
-        public async Task<Tuple<bool,string>> TestAccounts(object myobj)
+        public async Task<Tuple<bool,string>> TestAccounts(object account)
         {
             if(selectedIndex == 0)
             {
-                var emailAccount = myobj as EmailAccount;
+                var emailAccount = account as EmailAccount;
                 var MessagingData = new TestingEmailSmsMessagingDto()
                 {
                     UserName = emailAccount.MailUserName,
@@ -458,7 +458,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
             else
             {
-                var smsAccount = myobj as SmsAccount;
+                var smsAccount = account as SmsAccount;
                 // The SMS account's Password is not copied into the test message; only UserName,
                 // ApiKey and SenderName are sent.
                 var MessagingData = new TestingEmailSmsMessagingDto()

@@ -52,19 +52,19 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             var managePerBranch = await _webConfigurationDataService.GetSettingsValueBySystemId("ManagePerBranch");
             // A missing or non-boolean setting parses as false, so per-branch management is off by
             // default.
-            var res = bool.TryParse(managePerBranch, out var result);
+            bool.TryParse(managePerBranch, out var result);
             ManageSetting = result;
             await _localStorageService.SetData(DataName.ManagePerBranch, result);
 
-          var isUserFeedbackGeneral=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackGeneral.ToString());
-            var isUserFeedbackGeneralR= bool.TryParse(isUserFeedbackGeneral, out var result1);
+          var userFeedbackGeneral=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackGeneral.ToString());
+            bool.TryParse(userFeedbackGeneral, out var showGeneralFeedbacks);
             // The two feedback flags also default to false when the setting is missing or
             // unreadable.
-            ShowGeneralFeedbacks = result1;
+            ShowGeneralFeedbacks = showGeneralFeedbacks;
 
-          var isUserFeedbackPostOrder=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackPostOrder.ToString());
-            var isUserFeedbackPostOrderR= bool.TryParse(isUserFeedbackPostOrder, out var result2);
-            ShowOrderFeedbacks = result2;
+          var userFeedbackPostOrder=  await _webConfigurationDataService.GetSettingsValueBySystemId(SettingNameEnum.UserFeedbackPostOrder.ToString());
+            bool.TryParse(userFeedbackPostOrder, out var showOrderFeedbacks);
+            ShowOrderFeedbacks = showOrderFeedbacks;
         }
     }
 }

@@ -140,13 +140,13 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             _isCurrentSelected = false;
             IsBusy = false;
         }
-        public async void OnShowRecordsChange(string pageNum)
+        public async void OnShowRecordsChange(string pageSize)
         {
             IsBusy = true;
             // A new page size resets to page 1, because the current page number may no longer
             // exist.
             lastUsedQueryStringParameters.PageNumber = 1;
-            lastUsedQueryStringParameters.PageSize = int.Parse(pageNum);
+            lastUsedQueryStringParameters.PageSize = int.Parse(pageSize);
             Customers = await _webConfigurationDataService.GetCustomersByCountry(countryID, lastUsedQueryStringParameters);
             _isCurrentSelected = false;
             IsBusy = false;

@@ -71,10 +71,10 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
             // The TryParse result is ignored, so unparsable text leaves the default
             // VoucherValueType, and that value's short is stored.
-            Enum.TryParse(ReferaFriendScheme.ReferrerDiscountTypeText, out VoucherValueType Vouchertype);
-            ReferaFriendScheme.ReferrerDiscType = (short)Vouchertype;
-            Enum.TryParse(ReferaFriendScheme.ReferredDiscountTypeText, out VoucherValueType VoucherType);
-            ReferaFriendScheme.ReferredDiscType = (short)VoucherType;
+            Enum.TryParse(ReferaFriendScheme.ReferrerDiscountTypeText, out VoucherValueType referrerDiscountType);
+            ReferaFriendScheme.ReferrerDiscType = (short)referrerDiscountType;
+            Enum.TryParse(ReferaFriendScheme.ReferredDiscountTypeText, out VoucherValueType referredDiscountType);
+            ReferaFriendScheme.ReferredDiscType = (short)referredDiscountType;
             // An ID above zero marks an existing scheme and is edited; zero or a negative ID is
             // saved as a new scheme.
             if (ReferaFriendScheme.ReferaFriendSchemeID > 0)
