@@ -18,7 +18,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
     public abstract class SSKBaseViewModel : BaseViewModel
     {
         protected IWebNavigationService _webNavService { get; }
-        protected readonly IMenuService pn;
+        protected readonly IMenuService _menuService;
         protected IBagService _bagService;
         protected readonly Globals _globals;
         private NavigationManager _navigationManager;
@@ -31,13 +31,13 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                                                     IConfigurationDataService configurationDataService,
                                                     ILocalStorageService localStorageService,
                                                     IMenuService menuService, IBagService bagService, NavigationManager navigationManager, Globals globals) :
-                                                                base((INavService)webNavService, dialogService,
+                                                                base(webNavService, dialogService,
                                                                          loggingApiService, configurationDataService, localStorageService)
         {
             _webNavService = webNavService;
             _bagService = bagService;
             _globals = globals;
-            pn = menuService;
+            _menuService = menuService;
             _navigationManager = navigationManager;
         }
 
@@ -56,7 +56,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                 // under the new system and branch.
                 await _bagService.ClearBag();
                 _bagService.Bag = new BagUIModel();
-                ((BaseDto)_bagService.Bag).SystemID = int.Parse(SystemID);
+                _bagService.Bag.SystemID = int.Parse(SystemID);
                 _bagService.Bag.BranchID = int.Parse(BranchID);
                 // The bag is stored before the global system ID is set, so a parse failure in a
                 // later step still leaves the new bag saved.
@@ -111,7 +111,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
                 // The setter ignores the assigned value and takes the categories from the menu
                 // service instead.
-                _categoriesList = pn.Categories;
+                _categoriesList = _menuService.Categories;
 
                 OnPropertyChanged();
             }
