@@ -155,7 +155,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             InvalidFields = new ObservableCollection<string>();
 
-            if (type == 1)
+            if (type == (int)IntegrationTypesEnum.Airship)
             {
                 if (string.IsNullOrEmpty(AirshipData.GroupName))
                     InvalidFields.Add("Group Name is required!");
@@ -183,7 +183,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             ValidateData(type);
             if (InvalidFields.Count == 0)
             {
-                if (type == 1)
+                if (type == (int)IntegrationTypesEnum.Airship)
                 {
                     bool error = false;
                     //Edit Data

@@ -64,7 +64,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 Languages = await _webConfigurationDataService.GetAllLanguagesAndFlags(false);
                 var customerInfoItem = new CustomerInfoItem();
-                ((BaseModel)customerInfoItem).SystemID = _globals.SystemID;
+                customerInfoItem.SystemID = _globals.SystemID;
                 customerInfoItem.BodyResource = new S_TextResources();
                 customerInfoItem.TitleResource = new S_TextResources();
                 customerInfoItem.LinkResource = new S_TextResources();

@@ -58,7 +58,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             CustomerFeedback = await _webConfigurationDataService.GetCustomerFeedbackByID(FeedbackID);
             // A null behaviour ID counts as 0, so only an explicit value of 2 marks this as order
             // feedback.
-            if(CustomerFeedback.FeedbackBehaiourID.GetValueOrDefault() == 2)
+            if(CustomerFeedback.FeedbackBehaiourID.GetValueOrDefault() == (int)FeedbackBehaviour.OrderFeedback)
             {
                 IsOrderFeedback = true;
             }
