@@ -66,8 +66,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 			// for the current branch, menu and system.
 			if (tuple.Item3.HasValue && tuple.Item3.Value>0)
             {
-                    var result = await _webConfigurationDataService.GetDeliveryPricingById(tuple.Item3.Value);
-                    mDeliveries = result;
+                    mDeliveries = await _webConfigurationDataService.GetDeliveryPricingById(tuple.Item3.Value);
                     EditContext = new EditContext(mDeliveries);
             }
             else

@@ -81,7 +81,6 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
             catch (Exception ex)
             {
-                string x = ex.Message;
                 AlertContent = "Oops! Something went wrong.";
                 AlertClass = "alert-danger";
                 ShowAlert = true;

@@ -113,7 +113,6 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 // Load errors are swallowed. The page is left with whatever was assigned before
                 // the failure.
-                var msg = e.Message;
                 IsBusy = false;
             }
         }

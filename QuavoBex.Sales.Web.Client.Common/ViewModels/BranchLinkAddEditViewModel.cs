@@ -66,8 +66,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             }
             else
             {
-                var branchLink = await _webConfigurationDataService.GetBranchLink(id);
-                BranchLink = branchLink;
+                BranchLink = await _webConfigurationDataService.GetBranchLink(id);
                 EditContext = new EditContext(BranchLink);
             }
         }

@@ -89,9 +89,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             // Only absolute, well-formed URIs pass, so a relative path such as "shop/1" returns
             // false.
-            var uriResult = Uri.IsWellFormedUriString(url, UriKind.Absolute);
-
-            return uriResult;
+            return Uri.IsWellFormedUriString(url, UriKind.Absolute);
         }
     }
 }

@@ -226,11 +226,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
             if (isValid)
             {
-                var startDate = Campaign.StartDate;
-                DateTime? endDate = Campaign.EndDate;
-
                 // The end must be strictly after the start; equal dates are rejected.
-                if (startDate >= endDate)
+                if (Campaign.StartDate >= Campaign.EndDate)
                 {
                     isValid = false;
                     InvalidFields.Add("End Date should be greater than Start Date");

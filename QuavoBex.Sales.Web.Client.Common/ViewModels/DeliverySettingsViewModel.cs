@@ -57,13 +57,11 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     if (currentBranch != tuple.Item1)
                     {
                         await _localStorageService.SetData(DataName.CurrentBranch, tuple.Item1);
-                        string branch = await _webConfigurationDataService.GetDecodedBranch(tuple.Item1);
-                        bid = branch;
+                        bid = await _webConfigurationDataService.GetDecodedBranch(tuple.Item1);
                     }
                     else
                     {
-                        string branch = await _webConfigurationDataService.GetDecodedBranch(tuple.Item1);
-                        bid = branch;
+                        bid = await _webConfigurationDataService.GetDecodedBranch(tuple.Item1);
                     }
                     
                 }

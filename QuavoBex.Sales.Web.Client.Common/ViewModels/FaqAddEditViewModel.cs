@@ -46,15 +46,14 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
             {
                 // A new entry defaults to the first language in the list, or to a null language
                 // when no languages come back.
-                FaqDto _FaqItem = new FaqDto() { SystemID = _globals.SystemID, LanguageId = Languages.FirstOrDefault()?.LanguageID };
+                FaqDto faqItem = new FaqDto() { SystemID = _globals.SystemID, LanguageId = Languages.FirstOrDefault()?.LanguageID };
 
-                EditContext = new EditContext(_FaqItem);
-                FaqItem = _FaqItem;
+                EditContext = new EditContext(faqItem);
+                FaqItem = faqItem;
             }
             else
             {
-                FaqDto _FaqItem = await _webConfigurationDataService.GetFaqItemByFaqId(id);
-                FaqItem = _FaqItem;
+                FaqItem = await _webConfigurationDataService.GetFaqItemByFaqId(id);
                 // The EditContext is built around the same FaqDto instance, so form edits land
                 // directly in FaqItem.
                 EditContext = new EditContext(FaqItem);

@@ -33,8 +33,7 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         protected override async Task InitCode()
         {
             // Calls GetGiftCards with two null arguments and true, passed as given.
-            var giftCardList = await _webConfigurationDataService.GetGiftCards(null, null, true);
-            GiftCardListDto = giftCardList;
+            GiftCardListDto = await _webConfigurationDataService.GetGiftCards(null, null, true);
         }
 
         /// <summary>

@@ -28,10 +28,9 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
         protected override async Task InitCode()
         {
-            var SSKWelcomeMsgResource = await _configurationDataService.GetTextResource(Core.UIEnums.TextResourceKeys.SSKWelMsg);
             // A text resource that is missing or has a null value falls back to built-in English
             // text.
-            SSKWelcomeMsg = SSKWelcomeMsgResource?.Value ?? "Welcome to";
+            SSKWelcomeMsg = (await _configurationDataService.GetTextResource(Core.UIEnums.TextResourceKeys.SSKWelMsg))?.Value ?? "Welcome to";
 
             SSKResturantName = (await _configurationDataService.GetTextResource(Core.UIEnums.TextResourceKeys.SSKResturantName))?.Value ?? "our store";
             SSKHomePageBtnText = (await _configurationDataService.GetTextResource(Core.UIEnums.TextResourceKeys.SSKHomePageBtnText))?.Value ?? "TOUCH SCREEN TO GET STARTED";

@@ -38,14 +38,12 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         {
             if (string.IsNullOrEmpty(BestSellerHeaderName))
             {
-                var bestSellerText = await _configurationDataService.GetTextResource(TextResourceKeys.BestSeller);
-                BestSellerHeaderName = bestSellerText?.Value ?? "Best Sellers";
+                BestSellerHeaderName = (await _configurationDataService.GetTextResource(TextResourceKeys.BestSeller))?.Value ?? "Best Sellers";
             }
 
             if (string.IsNullOrEmpty(AddToBagbtnText))
             {
-                var addToBagtext = await _configurationDataService.GetTextResource(TextResourceKeys.AddToBag);
-                AddToBagbtnText = addToBagtext?.Value ?? "ADD";
+                AddToBagbtnText = (await _configurationDataService.GetTextResource(TextResourceKeys.AddToBag))?.Value ?? "ADD";
             }
 
             // Categories already fetched by the sales channel screen are reused, and the list is

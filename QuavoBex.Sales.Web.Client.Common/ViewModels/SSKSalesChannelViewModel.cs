@@ -25,14 +25,13 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
 
         protected override async Task InitCode()
         {
-            var textResource = await _configurationDataService.GetTextResource(TextResourceKeys.WouldLikeTo);
-            SalesChannelQuestion = textResource?.Value ?? "I WOULD LIKE TO";
+            SalesChannelQuestion = (await _configurationDataService.GetTextResource(TextResourceKeys.WouldLikeTo))?.Value ?? "I WOULD LIKE TO";
 
             // A missing or non-numeric countryID query value leaves countryID at 0.
             int.TryParse(_webNavService.QueryUri("countryID"), out int countryID);
-            var imageList = await _configurationDataService.HomeListItems(countryID,true);
+            var homeListItems = await _configurationDataService.HomeListItems(countryID,true);
             // Channels are shown in ascending Position order.
-            SalesChannelList = imageList.OrderBy(x => x.Position).ToList();
+            SalesChannelList = homeListItems.OrderBy(x => x.Position).ToList();
         }
         #region Properties
 
