@@ -453,8 +453,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     OutMailServer = emailAccount.OutMailServer
                 };
 
-                var isTested = await _webConfigurationDataService.SendTestEmail(MessagingData);
-                return new Tuple<bool,string> (isTested.Item1,isTested.Item2);
+                var testResult = await _webConfigurationDataService.SendTestEmail(MessagingData);
+                return new Tuple<bool,string> (testResult.Item1,testResult.Item2);
             }
             else
             {
@@ -470,8 +470,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     ToNumber = smsAccount.SendTo
                 };
 
-                var isTested = await _webConfigurationDataService.SendTestSms(MessagingData);                
-                return new Tuple<bool, string>(isTested.Item1 , isTested.Item2);
+                var testResult = await _webConfigurationDataService.SendTestSms(MessagingData);                
+                return new Tuple<bool, string>(testResult.Item1 , testResult.Item2);
             }
         }
 
