@@ -434,14 +434,14 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
         }
 
         /// <summary>
-        /// myobj must match the active tab (EmailAccount for tab 0, SmsAccount otherwise). A
+        /// account must match the active tab (EmailAccount for tab 0, SmsAccount otherwise). A
         /// mismatch makes the cast return null and the property reads throw.
         /// </summary>
-        public async Task<Tuple<bool,string>> TestAccounts(object myobj)
+        public async Task<Tuple<bool,string>> TestAccounts(object account)
         {
             if(selectedIndex == 0)
             {
-                var emailAccount = myobj as EmailAccount;
+                var emailAccount = account as EmailAccount;
                 var MessagingData = new TestingEmailSmsMessagingDto()
                 {
                     UserName = emailAccount.MailUserName,
@@ -453,12 +453,12 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     OutMailServer = emailAccount.OutMailServer
                 };
 
-                var isTested = await _webConfigurationDataService.SendTestEmail(MessagingData);
-                return new Tuple<bool,string> (isTested.Item1,isTested.Item2);
+                var testResult = await _webConfigurationDataService.SendTestEmail(MessagingData);
+                return new Tuple<bool,string> (testResult.Item1,testResult.Item2);
             }
             else
             {
-                var smsAccount = myobj as SmsAccount;
+                var smsAccount = account as SmsAccount;
                 // The SMS account's Password is not copied into the test message; only UserName,
                 // ApiKey and SenderName are sent.
                 var MessagingData = new TestingEmailSmsMessagingDto()
@@ -470,8 +470,8 @@ namespace QuavoBex.Sales.Web.Client.Common.ViewModels
                     ToNumber = smsAccount.SendTo
                 };
 
-                var isTested = await _webConfigurationDataService.SendTestSms(MessagingData);                
-                return new Tuple<bool, string>(isTested.Item1 , isTested.Item2);
+                var testResult = await _webConfigurationDataService.SendTestSms(MessagingData);                
+                return new Tuple<bool, string>(testResult.Item1 , testResult.Item2);
             }
         }
 
