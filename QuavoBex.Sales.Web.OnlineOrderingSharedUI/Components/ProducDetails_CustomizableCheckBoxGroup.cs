@@ -106,14 +106,14 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 // The handler is fire-and-forget. Its await on OnValueChanged is not tied to this
                 // event's render.
                 builder.AddAttribute(36, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, (ChangeEventArgs eventArgs) => { _ = HandleInputChange(value, eventArgs); }));
-                builder.AddAttribute(37, "value", (object)value);
+                builder.AddAttribute(37, "value", value);
                 builder.AddAttribute(38, "class", "w-checkbox-input pds-item-checkbox pds-item-options-checkbox");
                 builder.CloseElement();
                 builder.AddMarkupContent(39, "<div class=\"pds-item-checkbox-icon w-embed\"><svg xmlns=\"http://www.w3.org/2000/svg\" height=\"1em\" viewbox=\"0 0 448 512\"><path fill=\"currentColor\" d=\"M438.6 105.4c12.5 12.5 12.5 32.8 0 45.3l-256 256c-12.5 12.5-32.8 12.5-45.3 0l-128-128c-12.5-12.5-12.5-32.8 0-45.3s32.8-12.5 45.3 0L160 338.7 393.4 105.4c12.5-12.5 32.8-12.5 45.3 0z\"></path></svg></div>");
                 builder.OpenElement(40, "span");
                 builder.AddAttribute(41, "class", "pds-item-checkbox-label w-form-label");
                 builder.AddAttribute(42, "for", "checkbox-4");
-                builder.AddContent(43, (object)value.value);
+                builder.AddContent(43, value.value);
                 builder.CloseElement();
                 builder.CloseElement();
                 builder.CloseElement();

@@ -95,7 +95,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Components
                 // different name. Exclusivity comes from IsChecked and re-rendering, not from
                 // browser radio grouping.
                 builder.AddAttribute(32, "name", "Name-" + value.Name.Replace(" ", "_") + ";");
-                builder.AddAttribute(33, "value", (object)value.ProductVariantID);
+                builder.AddAttribute(33, "value", value.ProductVariantID);
                 builder.AddAttribute(34, "onchange", EventCallback.Factory.Create<ChangeEventArgs>(this, () => UpdateSelectedOption(value)));
                 builder.AddAttribute(35, "class", "w-form-formradioinput pds-item-radio w-radio-input");
                 builder.AddAttribute(36, "checked", value.IsChecked);

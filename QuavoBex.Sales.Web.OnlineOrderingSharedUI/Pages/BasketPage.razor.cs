@@ -63,7 +63,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
                     // The quantity is passed boxed as a double, so the template's ProductQuantity
                     // parameter must be declared as double or the attribute will fail to bind at
                     // render time.
-                    builder.AddAttribute(13, "ProductQuantity", (object)(double)item.ProductQuantity);
+                    builder.AddAttribute(13, "ProductQuantity", (double)item.ProductQuantity);
                     builder.CloseComponent();
                 }
                 builder.CloseElement();

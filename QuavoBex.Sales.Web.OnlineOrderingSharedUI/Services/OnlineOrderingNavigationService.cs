@@ -298,7 +298,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 }
                 else
                 {
-                    BaseViewModel vm = (BaseViewModel)ActivatorUtilities.CreateInstance<TVM>(_serviceProvider);
+                    BaseViewModel vm = ActivatorUtilities.CreateInstance<TVM>(_serviceProvider);
 
                     // Any open popup is closed before the new modal is initialised and shown, so
                     // that only one modal stays on screen.
