@@ -117,8 +117,6 @@ public class Footer : ComponentBase
 
     private async Task ExecutSelectInformation(CustomerInfoItem customerInfoItem)
     {
-        var type = customerInfoItem.Type;
-        
         // The item is stored before navigating, so it is already saved when the information page
         // opens.
         await _localStorageService.SetData(DataName.CustomerInfoItem, customerInfoItem);

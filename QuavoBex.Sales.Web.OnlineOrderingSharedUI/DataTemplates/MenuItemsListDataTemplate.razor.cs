@@ -103,7 +103,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.DataTemplates
         {
             // The first argument is the modal title, given as empty text.
             var modal = Modal.Show<ProductDetailsModal>("", Modalparameters);
-            var result = await modal.Result;
+            await modal.Result;
         }
         private async void AddObservers()
         {

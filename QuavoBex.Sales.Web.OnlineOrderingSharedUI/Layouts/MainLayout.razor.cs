@@ -138,7 +138,6 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         private void LocationChanged(object sender, LocationChangedEventArgs e)
         {
             // Handle the location change if needed
-            var fromInternalLinkFlag = e.IsNavigationIntercepted;
         }
 
         // Remember to unsubscribe to avoid memory leaks

@@ -597,7 +597,6 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
             // storage and in the counter and selector.
             var bag = await _localStorageService.GetData<QuavoBex.Sales.Core.UIModels.BagUIModel>(QuavoBex.Sales.Core.ServiceInterfaces.DataName.Bag);
             bag.Tip = 0;
-            var bagTotal = bag.Total; 
             await _localStorageService.SetData(QuavoBex.Sales.Core.ServiceInterfaces.DataName.Bag, bag);
 
             await _checkoutPageViewModel.Init();
