@@ -473,13 +473,11 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Pages
         // the profile page.
         if (NavigationManager.ToAbsoluteUri(NavigationManager.Uri).AbsoluteUri.Contains("CheckoutPageViewModel"))
         {
-            var redirect = new PageRedirect { PageViewModel = typeof(CheckoutPageViewModel) };
-            await _RegistrationViewModel.Init(redirect);
+            await _RegistrationViewModel.Init(new PageRedirect { PageViewModel = typeof(CheckoutPageViewModel) });
         }
         else
         {
-            var redirect = new PageRedirect { PageViewModel = typeof(ProfilePageViewModel) };
-            await _RegistrationViewModel.Init(redirect);
+            await _RegistrationViewModel.Init(new PageRedirect { PageViewModel = typeof(ProfilePageViewModel) });
         }
 
         // Re-renders once Init has filled RegisterCustomer, CustomerPhoneNumber and

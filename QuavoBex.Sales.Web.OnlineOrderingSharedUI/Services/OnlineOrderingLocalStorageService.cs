@@ -90,7 +90,6 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             }
             catch (Exception ex)
             {
-                _ = ex;
                 // Any failure clears the cached and stored entry so a bad value is not read again,
                 // then the default is returned.
                 await ClearData(dataName);
@@ -145,24 +144,21 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
         {
             try
             {
-                var data = value;
                 // Null empties the cached value, so the next read finds the reset value where it
                 // is stored.
-                if (data == null)
+                if (value == null)
                 {
                     typeof(SharedDataService).GetProperty(Enum.GetName(typeof(DataName), dataName))?.SetValue(_sharedDataService, null);
                 }
                 else
                 {
-                    var dataType = data.GetType();
-
                     // Get the name of the enum member you want to retrieve info for
                     var enumMemberName = Enum.GetName(typeof(DataName), dataName);
 
                     // Use reflection to get the PropertyInfo for the property with the specified name
                     typeof(SharedDataService)
                         .GetProperty(enumMemberName)
-                        ?.SetValue(_sharedDataService, data);
+                        ?.SetValue(_sharedDataService, value);
                 }
 
             }

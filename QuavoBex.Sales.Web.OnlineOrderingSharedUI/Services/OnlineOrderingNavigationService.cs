@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
 using System.ComponentModel;
-using System.Text;
 
 namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
 {
@@ -291,10 +290,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             {
                 if (page.Route is string)
                 {
-                    StringBuilder sb = new StringBuilder();
-                    sb.Append($"{page.Route}");
-
-                    _navigationManager.NavigateTo($"{sb}");
+                    _navigationManager.NavigateTo($"{page.Route}");
                 }
                 else
                 {
@@ -404,10 +400,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             // the redirect is not opened.
             if (page.Route is string)
             {
-                StringBuilder sb = new StringBuilder();
-                sb.Append($"{page.Route}");
-
-                _navigationManager.NavigateTo($"{sb}");
+                _navigationManager.NavigateTo($"{page.Route}");
             }
         }
 
@@ -432,7 +425,6 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             if (callPreviousPagesInit)
             {
                 var uri = _navigationManager.ToAbsoluteUri(_navigationManager.Uri);
-                var lastSegment = uri.Segments.LastOrDefault()?.TrimEnd('/');
 
                 // Navigating to the current absolute URI makes the router render the page again,
                 // so its initialisation runs once more.
