@@ -49,13 +49,13 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
         /// The provider is kept only for ActivatorUtilities, which builds view models with their
         /// registered dependencies.
         /// </summary>
-        public OnlineOrderingNavigationService(IServiceProvider scopeFactory, NavigationManager navigationManager, OnlineOrderingPageRegistration onlineOrderingPageRegistration, IModalService modalService, 
+        public OnlineOrderingNavigationService(IServiceProvider serviceProvider, NavigationManager navigationManager, OnlineOrderingPageRegistration onlineOrderingPageRegistration, IModalService modalService, 
             IJSRuntime jsRuntime, ILocalStorageService localStorageService)
         {
             _modalService = modalService;
             _jsRuntime = jsRuntime;
             _localStorageService = localStorageService;
-            _serviceProvider = scopeFactory;
+            _serviceProvider = serviceProvider;
             _navigationManager = navigationManager;
             _onlineOrderingPageRegistration = onlineOrderingPageRegistration;
         }
@@ -322,17 +322,17 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
             // property, so it has to be assigned before a RequiresLogin page is requested.
             if (page.RequiresLogin)
             {
-                var islogged = await AccountService.IsSignedIn();
-                if (!islogged)
+                var isSignedIn = await AccountService.IsSignedIn();
+                if (!isSignedIn)
                 {
-                    SignInViewModel vmm = ActivatorUtilities.CreateInstance<SignInViewModel>(_serviceProvider);
+                    SignInViewModel signInViewModel = ActivatorUtilities.CreateInstance<SignInViewModel>(_serviceProvider);
                     await HidePopup();
                     // The redirect carries the requested view model type, so LoginRedirect can
                     // look the page up again after sign-in.
-                    await vmm.Init(new PageRedirect() {PageViewModel = typeof(TVM)});
+                    await signInViewModel.Init(new PageRedirect() {PageViewModel = typeof(TVM)});
                     _modalService.Show(typeof(SignInModal), "",
                             new ModalParameters()
-                                .Add($"_{typeof(SignInViewModel).Name}", vmm));
+                                .Add($"_{typeof(SignInViewModel).Name}", signInViewModel));
                     // This returns without opening the requested page; it is reached only through
                     // the redirect.
                     return;
@@ -350,8 +350,8 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                     if (parameter != null && typeof(TParameter) == typeof(PageRedirect))
                     {
 
-                        PageRedirect r = parameter as PageRedirect;
-                        _navigationManager.NavigateTo($"{page.Route}/{r?.PageViewModel?.Name?.ToString()}");
+                        PageRedirect redirect = parameter as PageRedirect;
+                        _navigationManager.NavigateTo($"{page.Route}/{redirect?.PageViewModel?.Name}");
                     }
                     else
                     {
