@@ -28,7 +28,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         /// True only while OnInitializedAsync is running; Body is withheld then so pages do not
         /// render before the subdomain and country are set.
         /// </summary>
-        public bool _isRedering { get; set; }
+        public bool IsInitializing { get; set; }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
@@ -54,7 +54,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
                     content.CloseComponent();
                 }
                 // Header, sub-header and footer still render while the body is withheld.
-                if (!_isRedering)
+                if (!IsInitializing)
                 {
                     content.AddContent(10, Body);
                 }
@@ -67,7 +67,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
 
         protected override async Task OnInitializedAsync()
         {
-            _isRedering = true;
+            IsInitializing = true;
 
             vm.IsBusy = true;
             NavigationManager.LocationChanged += LocationChanged;
@@ -91,7 +91,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
 
             vm.IsBusy = false;
             // Cleared last so the next render includes Body.
-            _isRedering = false;
+            IsInitializing = false;
         }
 
         protected override async Task OnAfterRenderAsync(bool firstRender)

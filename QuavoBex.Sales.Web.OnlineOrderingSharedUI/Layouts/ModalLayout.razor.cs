@@ -23,7 +23,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         [Parameter]
         public RenderFragment PageContent { get; set; }
         [CascadingParameter] BlazoredModalInstance BlazoredModalInstance { get; set; }
-        public bool IsRendreing { get; set; } = false;
+        public bool IsInitializing { get; set; } = false;
 
         /// <summary>
         /// The view model and hide-popup handlers attached here leave with the layout.
@@ -32,14 +32,14 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         {
             // While this flag is set BuildRenderTree emits nothing, so the StateHasChanged below
             // renders an empty tree.
-            IsRendreing = true;
+            IsInitializing = true;
             vm.PropertyHasChanged += OnPropertyChangeHandler;
             _navService.HidePopupEvent += close;
             // Marks the popup as open for the navigation service; Dispose clears it once no
             // modal's layout is left.
             _navService.IsPopUpInUse = true;
             StateHasChanged();
-            IsRendreing = false;
+            IsInitializing = false;
             return base.OnInitializedAsync();
         }
 
@@ -80,7 +80,7 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Layouts
         {
 
 
-            if (!IsRendreing)
+            if (!IsInitializing)
             {
                 __builder.AddContent(0, PageContent);
             }
