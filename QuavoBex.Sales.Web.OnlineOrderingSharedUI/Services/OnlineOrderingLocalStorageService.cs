@@ -44,12 +44,12 @@ namespace QuavoBex.Sales.Web.OnlineOrderingSharedUI.Services
                 var propertyInfo = typeof(SharedDataService).GetProperty(enumMemberName);
                 if (propertyInfo != null)
                 {
-                    var ObjDataValue = propertyInfo.GetValue(_sharedDataService);
+                    var cachedValue = propertyInfo.GetValue(_sharedDataService);
                     // A cached value of another type than T counts as a miss, so the value is
                     // fetched again from its storage location.
-                    if (ObjDataValue != null && (ObjDataValue is T DataValue))
+                    if (cachedValue != null && (cachedValue is T typedValue))
                     {
-                        return DataValue;
+                        return typedValue;
                     }
                 }
 
